@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Quit : MonoBehaviour {
+	void OnClick()
+	{
+		Application.Quit();
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SelfCarFactory : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

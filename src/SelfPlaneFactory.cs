@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to TankFactory.
+/// </summary>
+public class SelfPlaneFactory : TankFactory {
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections;
+public class Skip : MonoBehaviour
+{
+	public ScoreManager manager;
+	private bool has_click = false;
+	void Start()
+	{
+		StartCoroutine(SetDelay());
+	}
+	/// <summary>
+	/// Clicks are ignored for the first 1.5 s and after the first accepted click.
+	/// </summary>
+	void OnClick()
+	{
+		if(!has_click)
+		{
+			return;
+		}
+		has_click = false;
+		manager.ShowAll();
+	}
+	IEnumerator SetDelay()
+	{
+		yield return new WaitForSeconds(1.5f);
+		has_click = true;
+	}
+}

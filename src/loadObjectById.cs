@@ -1,0 +1,23 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Same one-per-frame activation; the static id is not read here.
+/// </summary>
+public class loadObjectById : MonoBehaviour {
+	public GameObject[] Objects;
+	public static int id;
+	// Use this for initialization
+	void Start () {
+		StartCoroutine(loadAllObject());
+	}
+	
+	IEnumerator loadAllObject() {
+		foreach (GameObject obj in Objects) {
+			obj.SetActive(true);
+			yield return 0;
+		}
+		
+		yield return 0;		
+	}
+}
