@@ -9,7 +9,7 @@ public class UFOFactory : MonoBehaviour
 {
     private bool isInit = false;
     protected int id;
-    protected Object ufo_object;
+    protected UnityEngine.Object ufo_object;
     protected UFO ufo_script;
     protected List<GameObject> ufoList = new List<GameObject>();
     protected GameObject game_panel;

@@ -1,0 +1,22 @@
+// Stand-in for UnityEngine.Application: level loading at the end of the frame, and Quit.
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static string loadedLevelName = "";
+        public static int targetFrameRate = -1;
+        public static string dataPath { get { return System.AppContext.BaseDirectory; } }
+
+        public static void LoadLevel(string name) { Engine.pendingLevel = name; }
+
+        public static AsyncOperation LoadLevelAsync(string name)
+        {
+            LoadLevel(name);
+            return new AsyncOperation();
+        }
+
+        public static void Quit() { Engine.Quit = true; }
+
+        public static void CaptureScreenshot(string filename) { }
+    }
+}
