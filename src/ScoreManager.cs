@@ -549,6 +549,7 @@ public class ScoreManager : MonoBehaviour
 
 	public void ShowAll()
 	{
+		if(cur_event_no >= EventList.Count) return;
 		// Stops the event chain so tween callbacks cannot replay steps after the jump to the final
 		// state.
 		Is_RunEvent = false;
