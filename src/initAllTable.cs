@@ -196,8 +196,8 @@ public class initAllTable : MonoBehaviour {
 			if(TankData.Instance.GetBuildingBuyTypeById(number*100+i*10+(l == 0 ? 1 : l)+1) == "golden"){
 				theItem.setSpDec2("golden");
 
-				// The tip needs strictly more currency than the cost at id plus level minus one.
-				if(upgrade_tips && l != 0 && PlayInfor.Instance.getGolden() > TankData.Instance.GetBuildingBuyCostById(id+l-1)){
+				// The tip needs strictly more currency than the next level's price shown on the card.
+				if(upgrade_tips && l != 0 && PlayInfor.Instance.getGolden() > TankData.Instance.GetBuildingBuyCostById(id+l)){
 					upgrade_tips = false;
 					initScene tScene = initObj.GetComponent<initScene>();
 					tScene.setIsShowingAlter(true);
@@ -207,7 +207,7 @@ public class initAllTable : MonoBehaviour {
 			}else{
 				theItem.setSpDec2("money");
 
-				if(upgrade_tips && l != 0 && PlayInfor.Instance.getMoney() > TankData.Instance.GetBuildingBuyCostById(id+l-1)){
+				if(upgrade_tips && l != 0 && PlayInfor.Instance.getMoney() > TankData.Instance.GetBuildingBuyCostById(id+l)){
 					upgrade_tips = false;
 					initScene tScene = initObj.GetComponent<initScene>();
 					tScene.setIsShowingAlter(true);
