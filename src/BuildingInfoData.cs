@@ -323,7 +323,7 @@ public class BuildingInfoData : MonoBehaviour {
 					tmbs[i].GetComponent<UISlider>().value=1;
 				}
 			}else if(tmbs[i].name.Equals("minecar_speed_pb_bg_increase")){					
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetMiningTankSpeed(id)/(float)TankData.Instance.GetMiningTankSpeed(id);
+				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetMiningTankSpeed(id)/(float)TankData.Instance.GetMiningTankSpeed(maxIndex);
 			}else if(tmbs[i].name.Equals("next_minecar_speed_pb_bg_increase")){				
 				if(id<maxIndex){
 					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetMiningTankSpeed(id+1)/(float)TankData.Instance.GetMiningTankSpeed(maxIndex);
@@ -544,7 +544,7 @@ public class BuildingInfoData : MonoBehaviour {
 					tmbs[i].GetComponent<UISlider>().value=1;
 				}
 			}else if(tmbs[i].name.Equals("minecar_speed_pb_bg_increase")){					
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetMiningTankSpeed(id)/(float)TankData.Instance.GetMiningTankSpeed(id);
+				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetMiningTankSpeed(id)/(float)TankData.Instance.GetMiningTankSpeed(maxIndex);
 			}else if(tmbs[i].name.Equals("next_minecar_speed_pb_bg_increase")){				
 				if(id<maxIndex){
 					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetMiningTankSpeed(id+1)/(float)TankData.Instance.GetMiningTankSpeed(maxIndex);
