@@ -117,7 +117,7 @@ public class PlayInfor : MonoBehaviour
     {
         DesCode.SetInt(signDaysStr, 1);
         DesCode.SetString(signLastTimeStr, string.Empty);
-        DesCode.SetString(signRewardStr, string.Empty);
+        DesCode.SetString(signRewardStr, ((TextAsset)Resources.Load("Data/SignReward")).text);
         DesCode.SetInt(signGetRewardStr, 1);
 
         selectLevel = DesCode.IntToMomey(1);
