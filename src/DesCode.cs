@@ -161,10 +161,6 @@ public static class DesCode
     // input unchanged on failure).
     static string Decrypt(string key)
     {
-        if (!PlayerPrefs.HasKey(key))
-        {
-            return null;
-        }
         string stored = PlayerPrefs.GetString(key);
         if (string.IsNullOrEmpty(stored))
         {
@@ -187,10 +183,6 @@ public static class DesCode
 
     public static int GetInt(string key)
     {
-        if (!PlayerPrefs.HasKey(key))
-        {
-            return 0;
-        }
         return PlayerPrefs.GetInt(key);
     }
 
@@ -201,12 +193,7 @@ public static class DesCode
 
     public static string GetString(string key)
     {
-        if (!PlayerPrefs.HasKey(key))
-        {
-            return string.Empty;
-        }
-        string value = PlayerPrefs.GetString(key);
-        return value == null ? string.Empty : value;
+        return PlayerPrefs.GetString(key);
     }
     #endregion
 }

@@ -122,7 +122,6 @@ public class SaveDataTests : SceneTest
 
         DesCode.DeleteDesKey("MONEY_STR");
         DesCode.DeleteDesKey("VersionCode");
-        Assert.False(PlayerPrefs.HasKey("MONEY_STR") || PlayerPrefs.HasKey("VersionCode"));
         Assert.Equal((0, 0), (DesCode.GetDesInt("MONEY_STR"), DesCode.GetInt("VersionCode")));
     }
 }

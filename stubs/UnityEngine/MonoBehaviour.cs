@@ -34,8 +34,6 @@ namespace UnityEngine
         /// <summary>Stops only the coroutines that were started by this name.</summary>
         public void StopCoroutine(string methodName) { Engine.StopRoutines(this, methodName); }
 
-        public void StopAllCoroutines() { Engine.StopRoutines(this, null); }
-
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
@@ -76,9 +74,5 @@ namespace UnityEngine
         internal Coroutine waitFor;
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-    }
+    public class AsyncOperation : YieldInstruction { }
 }

@@ -8,8 +8,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger = true;
-        public Vector3 center = Vector3.zero;
 
         internal bool Live()
         {
@@ -21,7 +19,7 @@ namespace UnityEngine
         /// <summary>The outline in world x-y: a circle (centre, radius) or a polygon of corners.</summary>
         internal virtual Vector2[] Corners() { return null; }
         internal virtual float Radius() { return 0f; }
-        internal Vector2 WorldCenter() { Vector3 p = transform.TransformPoint(center); return new Vector2(p.x, p.y); }
+        internal Vector2 WorldCenter() { Vector3 p = transform.position; return new Vector2(p.x, p.y); }
     }
 
     public class SphereCollider : Collider
@@ -45,7 +43,7 @@ namespace UnityEngine
             float[] sx = { -0.5f, 0.5f, 0.5f, -0.5f }, sy = { -0.5f, -0.5f, 0.5f, 0.5f };
             for (int i = 0; i < 4; i++)
             {
-                Vector3 p = transform.TransformPoint(center + new Vector3(size.x * sx[i], size.y * sy[i], 0));
+                Vector3 p = transform.TransformPoint(new Vector3(size.x * sx[i], size.y * sy[i], 0));
                 corners[i] = new Vector2(p.x, p.y);
             }
             return corners;
@@ -55,7 +53,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool detectCollisions = true;
-        public bool isKinematic = true;
     }
 
     public static class Physics

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.PlayerPrefs: Int, Float and String values kept in one file, so they survive a
+// Stand-in for UnityEngine.PlayerPrefs: Int and String values kept in one file, so they survive a
 // restart of the program. The host chooses the folder with Engine.PrefsFolder.
 using System;
 using System.Collections.Generic;
@@ -27,7 +27,6 @@ namespace UnityEngine
                     if (p.Length != 3) continue;
                     string key = Uri.UnescapeDataString(p[1]), text = Uri.UnescapeDataString(p[2]);
                     if (p[0] == "i") values[key] = int.Parse(text, CultureInfo.InvariantCulture);
-                    else if (p[0] == "f") values[key] = float.Parse(text, CultureInfo.InvariantCulture);
                     else values[key] = text;
                 }
                 return values;
@@ -42,13 +41,13 @@ namespace UnityEngine
             Save();
         }
 
-        public static void Save()
+        static void Save()
         {
             var sb = new StringBuilder();
             foreach (var pair in Values)
             {
-                string kind = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-                string text = pair.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+                string kind = pair.Value is int ? "i" : "s";
+                string text = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
                 sb.Append(kind).Append('\t').Append(Uri.EscapeDataString(pair.Key)).Append('\t').Append(Uri.EscapeDataString(text)).Append('\n');
             }
             Directory.CreateDirectory(Engine.PrefsFolder);
@@ -56,24 +55,14 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
-        public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static int GetInt(string key) { return Values.TryGetValue(key, out object v) && v is int i ? i : 0; }
+        public static string GetString(string key) { return Values.TryGetValue(key, out object v) && v is string s ? s : ""; }
 
         public static void DeleteKey(string key)
         {
             if (Values.Remove(key)) Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
         }
     }
 
