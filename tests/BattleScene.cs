@@ -9,10 +9,11 @@ using UnityEngine;
 /// </summary>
 public class BattleScene
 {
-    public GameObject Camera, Root, PanelGame, MainBase, EnemyPanel, SelfPanel, EnemyFactory, Marks, Loading;
+    public GameObject Camera, Root, PanelGame, MainBase, EnemyPanel, SelfPanel, EnemyFactory, Marks, Ui, Loading;
     public GameObject Curtain, Dialog, FailBox, Revive, Bank, BankList, WinTips, KillAll, BuildFx;
     public UILabel Money, Golden, CurMining, MaxMining, Wave, LevelTitle, LevelName, Tip, BankMoney, ReviveTime, RevivePrice;
     public UISlider Progress;
+    public UISprite SpeedUp;
     public GameControl Control;
     public EnemyControlCenter Center;
     public DamageCalculator BaseHp;
@@ -31,7 +32,7 @@ public class BattleScene
         return new BattleScene();
     }
 
-    /// <summary>The battle's static state as at program start (an earlier test may have left it changed).</summary>
+    /// <summary>The battle's static state as at program start (an earlier test may have changed it).</summary>
     static void ResetStatics()
     {
         GameControl.money_delta = GameControl.golden_delta = GameControl.exp_delta = GameControl.orig_timescale = 1;
@@ -44,60 +45,59 @@ public class BattleScene
 
     BattleScene()
     {
-        Camera = Obj("Camera", null, typeof(Camera), typeof(UICamera), typeof(TouchLayerControl), typeof(LinesGL));
-        var lines = Camera.GetComponent<LinesGL>();
+        LinesGL lines = Add<LinesGL>("Camera", null, typeof(Camera), typeof(UICamera), typeof(TouchLayerControl));
+        Camera = lines.gameObject;
         lines.SelectMaterial = Materials();
         lines.UsingMaterial = Materials();
         GameObject game = Obj("GameRoot", null);
         Root = Obj("ROOT", game);
-        PanelGame = Obj("PanelGame", Root, typeof(MoveManager));
-        PanelGame.GetComponent<MoveManager>().game_root = Root;
+        PanelGame = Obj("PanelGame", Root);
+        PanelGame.AddComponent<MoveManager>().game_root = Root;
         Obj("Map", PanelGame, typeof(tk2dSprite), typeof(GameBackMapControl));
-        Obj("Maps", PanelGame, typeof(GameSceneMapManager)).GetComponent<GameSceneMapManager>().Maps =
-            new[] { Obj("Tile", PanelGame, typeof(tk2dSprite)).GetComponent<tk2dSprite>() };
+        Add<GameSceneMapManager>("Maps", PanelGame).Maps = new[] { Add<tk2dSprite>("Tile", PanelGame) };
         for (int i = 1; i <= 3; i++) Obj("Cloud" + i, PanelGame, typeof(tk2dSprite), typeof(GameCloudMove));
-        foreach (string panel in new[] { "SelfPanel", "BulletPanel", "EffectPanel", "ShadowPanel", "RunTracePanel", "TipstPanel" }) Obj(panel, PanelGame);
+        foreach (string panel in new[] { "BulletPanel", "EffectPanel", "ShadowPanel", "RunTracePanel", "TipstPanel" }) Obj(panel, PanelGame);
+        SelfPanel = Obj("SelfPanel", PanelGame);
         EnemyPanel = Obj("EnemyPanel", PanelGame);
-        SelfPanel = GameObject.Find("SelfPanel");
         Marks = Obj("NotGameAndUI", game);
 
-        GameObject ui = Obj("UI", game);
-        Money = Label("Lb_Money", ui);
-        Golden = Label("Lb_Golden", ui);
-        CurMining = Label("Lb_Cur_Mining", ui);
-        CurMining.gameObject.AddComponent<Mining>();
-        MaxMining = Label("Lb_Max_Mining", ui);
-        Progress = Obj("Progress", ui, typeof(UISlider)).GetComponent<UISlider>();
-        Wave = Label("Lb_Wave", ui);
-        var speedUp = Obj("Btn_SpeedUp", ui, typeof(UISprite)).GetComponent<UISprite>();
+        Ui = Obj("UI", game);
+        Money = Label("Lb_Money", Ui);
+        Golden = Label("Lb_Golden", Ui);
+        CurMining = Label("Lb_Cur_Mining", Ui);
+        Mining mining = CurMining.gameObject.AddComponent<Mining>();
+        MaxMining = Label("Lb_Max_Mining", Ui);
+        Progress = Add<UISlider>("Progress", Ui);
+        Wave = Label("Lb_Wave", Ui);
+        SpeedUp = Add<UISprite>("Btn_SpeedUp", Ui);
 
-        MainBase = Obj("MainBase", PanelGame, typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(Animation), typeof(SphereCollider));
+        MainBase = Obj("MainBase", PanelGame, typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(Animation));
         MainBase.tag = "MainBase";
-        MainBase.GetComponent<SphereCollider>().radius = 60;
+        MainBase.AddComponent<SphereCollider>().radius = 60;
         BaseHp = MainBase.AddComponent<DamageCalculator>();
-        BaseHp.blood = Obj("MainBaseBlood", MainBase, typeof(UISlider)).GetComponent<UISlider>();
+        BaseHp.blood = Add<UISlider>("MainBaseBlood", MainBase);
         Platform("SelfCarPlatform", MainBase, typeof(TankFactory), typeof(LinearDrawLine));
-        GameObject miner = Platform("MinePlatform", MainBase, typeof(SphereCollider), typeof(SelfMineFactory), typeof(LinearDrawOnMinePlatform));
+        GameObject miner = Platform("MinePlatform", MainBase, typeof(SelfMineFactory), typeof(LinearDrawOnMinePlatform));
         miner.tag = "MinePlatform";
-        miner.GetComponent<SphereCollider>().radius = 30;
+        miner.AddComponent<SphereCollider>().radius = 30;
         Obj("Piece", Obj("Part", Obj("Damage", MainBase)));
-        var blast = Obj("MainBase_Explosion", MainBase, typeof(MainBaseExplosion)).GetComponent<MainBaseExplosion>();
+        MainBaseExplosion blast = Add<MainBaseExplosion>("MainBase_Explosion", MainBase);
         blast.explosion1 = Obj("Blast1", blast.gameObject, typeof(tk2dSpriteAnimator));
         blast.explosion2 = Obj("Blast2", blast.gameObject, typeof(tk2dSpriteAnimator));
         blast.explosion3 = Obj("Blast3", blast.gameObject, typeof(tk2dSpriteAnimator));
         blast.game_root = Root;
         Obj("MainBase_Explosion_Step", MainBase, typeof(tk2dSpriteAnimator));
-        var building = MainBase.AddComponent<Building>();
+        Building building = MainBase.AddComponent<Building>();
         building.building_sprite = MainBase.GetComponent<tk2dSprite>();
-        building.shadow = Obj("Shadow", MainBase, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+        building.shadow = Add<tk2dSprite>("Shadow", MainBase);
         MainBase.AddComponent<BuildingFactory>();
 
         EnemyFactory = Obj("EnemyFactory", PanelGame, typeof(EnemyCarFactory), typeof(EnemyTankFactory), typeof(EnemyPlaneFactory),
             typeof(EnemyBossFactory), typeof(UFOFactory));
         EnemyFactory.AddComponent<MineManager>().mine_pos = Obj("MinePos", EnemyFactory);
 
-        Dialog = Obj("StoryDialog", ui, typeof(StoryDialog));
-        var story = Dialog.GetComponent<StoryDialog>();
+        StoryDialog story = Add<StoryDialog>("StoryDialog", Ui);
+        Dialog = story.gameObject;
         story.actor_left_dialog = Talk("Left", "actor");
         story.actor_right_diaog = Talk("Right", "actor");
         story.guide_image_dialog = Talk("Guide", "tool");
@@ -105,76 +105,73 @@ public class BattleScene
         story.disappear_obj = new GameObject[0];
         Dialog.SetActive(false);
 
-        Bank = Obj("Bank", ui);
+        Bank = Obj("Bank", Ui);
         BankMoney = Label("moneyNum", Bank);
-        BankList = Obj("BankList", Bank, typeof(InitBankData));
-        var list = BankList.GetComponent<InitBankData>();
-        list.item_parent = Obj("Grid", BankList, typeof(UIGrid)).transform;
-        list.item_obj = Obj("Item", BankList, typeof(BankDataItem), typeof(BankBtn));
-        var item = list.item_obj.GetComponent<BankDataItem>();
-        item.Icon = Obj("Icon", list.item_obj, typeof(UISprite));
-        item.Description = Label("Description", list.item_obj).gameObject;
-        item.BtnLabel = Label("BtnLabel", list.item_obj).gameObject;
-        list.item_obj.SetActive(false);
+        InitBankData list = Add<InitBankData>("BankList", Bank);
+        BankList = list.gameObject;
+        list.item_parent = Add<UIGrid>("Grid", BankList).transform;
+        BankDataItem item = Add<BankDataItem>("Item", BankList, typeof(BankBtn));
+        list.item_obj = item.gameObject;
+        item.Icon = Obj("Icon", item.gameObject, typeof(UISprite));
+        item.Description = Label("Description", item.gameObject).gameObject;
+        item.BtnLabel = Label("BtnLabel", item.gameObject).gameObject;
+        item.gameObject.SetActive(false);
         list.golden = Label("goldenNum", BankList);
         list.money = BankMoney;
         Obj("Bank_back", BankList, typeof(BankBtn));
         BankList.SetActive(false);
         Bank.SetActive(false);
 
-        FailBox = Obj("GameFailBox", ui, typeof(GameFailBox));
-        var fail = FailBox.GetComponent<GameFailBox>();
-        ReviveTime = Label("Time", FailBox);
-        RevivePrice = Label("Price", FailBox);
-        fail.TimeLabel = ReviveTime.gameObject;
-        fail.MoneyLabel = RevivePrice.gameObject;
-        Revive = Obj("Resurgence", FailBox, typeof(Resurgence));
-        var revive = Revive.GetComponent<Resurgence>();
+        GameFailBox fail = Add<GameFailBox>("GameFailBox", Ui);
+        FailBox = fail.gameObject;
+        fail.TimeLabel = (ReviveTime = Label("Time", FailBox)).gameObject;
+        fail.MoneyLabel = (RevivePrice = Label("Price", FailBox)).gameObject;
+        Resurgence revive = Add<Resurgence>("Resurgence", FailBox);
+        Revive = revive.gameObject;
         revive.disappear_obj = new GameObject[0];
         revive.game_fail_box = FailBox;
-        revive.speed_up = speedUp;
+        revive.speed_up = SpeedUp;
         revive.bank = Bank;
         revive.bank_list = BankList;
         revive.money = Money.gameObject;
         FailBox.SetActive(false);
         building.game_fail_box_obj = FailBox;
 
-        WinTips = Obj("GameWinTips", ui, typeof(LevelEndTips));
-        WinTips.GetComponent<LevelEndTips>().win_tip = Obj("WinTip", WinTips, typeof(UISprite));
+        LevelEndTips win = Add<LevelEndTips>("GameWinTips", Ui);
+        WinTips = win.gameObject;
+        win.win_tip = Obj("WinTip", WinTips, typeof(UISprite));
         WinTips.SetActive(false);
-        KillAll = Obj("Btn_kill", ui);
-        BuildFx = Obj("Btn_build", ui);
 
-        Loading = Obj("Loading", ui, typeof(GameControl), typeof(EnemyControlCenter), typeof(VisualEnemy));
-        Control = Loading.GetComponent<GameControl>();
+        Loading = Obj("Loading", Ui);
+        Control = Loading.AddComponent<GameControl>();
         Control.money_lb = Money;
         Control.golden_lb = Golden;
         Control.main_base_damage = BaseHp;
-        Control.mining_scrip = CurMining.GetComponent<Mining>();
+        Control.mining_scrip = mining;
         Control.story_dialog = Dialog;
-        Center = Loading.GetComponent<EnemyControlCenter>();
+        Center = Loading.AddComponent<EnemyControlCenter>();
         Center.progressbar = Progress;
         Center.progressbar_wave_lb = Wave;
         Center.mine_lb = CurMining;
         Center.game_root = Root;
-        Center.all_kill_tip_go = Hidden("all_kill_tip", ui);
-        Center.draw_line_tip_go = Hidden("draw_line_tip", ui);
-        Center.hand_move_go = Hidden("hand_move", ui);
-        Center.paodan_tip_go = Hidden("paodan_tip", ui);
-        Center.hand_tip_go = Hidden("hand_tip", ui);
-        Center.build_tip_go = Hidden("build_tip", ui);
-        Center.show_label = Obj("ShowLabel", ui, typeof(UILabel), typeof(LabelEffect)).GetComponent<LabelEffect>();
+        Center.all_kill_tip_go = Hidden("all_kill_tip");
+        Center.draw_line_tip_go = Hidden("draw_line_tip");
+        Center.hand_move_go = Hidden("hand_move");
+        Center.paodan_tip_go = Hidden("paodan_tip");
+        Center.hand_tip_go = Hidden("hand_tip");
+        Center.build_tip_go = Hidden("build_tip");
+        Center.show_label = Add<LabelEffect>("ShowLabel", Ui, typeof(UILabel));
         Center.game_win_tips = WinTips;
         Center.story_dialog = Dialog;
         Center.enemy_panel = EnemyPanel.transform;
-        Center.kill_all_obj = KillAll;
-        Center.build_obj = BuildFx;
-        var visual = Loading.GetComponent<VisualEnemy>();
+        Center.kill_all_obj = KillAll = Obj("Btn_kill", Ui);
+        Center.build_obj = BuildFx = Obj("Btn_build", Ui);
+        VisualEnemy visual = Loading.AddComponent<VisualEnemy>();
         visual.enemy_panel = EnemyPanel.transform;
         visual.main_base = MainBase.transform;
 
-        Curtain = Obj("LoadingEffect", ui, typeof(LoadingEffect));
-        var curtain = Curtain.GetComponent<LoadingEffect>();
+        LoadingEffect curtain = Add<LoadingEffect>("LoadingEffect", Ui);
+        Curtain = curtain.gameObject;
         curtain.level = LevelTitle = Label("Level", Curtain);
         curtain.level_name = LevelName = Label("LevelName", Curtain);
         curtain.tips = Tip = Label("Tips", Curtain);
@@ -188,7 +185,7 @@ public class BattleScene
     {
         for (float t = 0; t < seconds; t += Engine.Step)
         {
-            if (Dialog != null && Dialog.activeSelf) Dialog.SendMessage("OnClick");
+            if (Dialog.activeSelf) Dialog.SendMessage("OnClick");
             Engine.Frame();
         }
     }
@@ -199,13 +196,17 @@ public class BattleScene
         return Array.FindAll(EnemyPanel.GetComponentsInChildren<Enemy>(), e => !e.is_dead);
     }
 
-    /// <summary>A tank platform: its count label (child 0) with the rebuild bar under it.</summary>
-    public static GameObject Platform(string name, GameObject parent, params Type[] types)
+    /// <summary>Destroys every enemy on the field with the hit a bullet of the main base's cars deals.</summary>
+    public void Kill()
     {
-        GameObject go = Obj(name, parent);
-        Obj("Bar", Obj("Count", go, typeof(UILabel)), typeof(UISlider));
-        foreach (Type t in types) go.AddComponent(t);
-        return go;
+        foreach (Enemy e in Enemies()) e.GetComponent<DamageCalculator>().CalculateHp(10000, 111);
+    }
+
+    /// <summary>The base takes a fatal hit, then the game runs until the revive countdown shows.</summary>
+    public void Fall()
+    {
+        BaseHp.CalculateHp(10000, 1011);
+        Engine.Run(8.5f);
     }
 
     Transform Talk(string name, string picture)
@@ -217,9 +218,9 @@ public class BattleScene
         return go.transform;
     }
 
-    static GameObject Hidden(string name, GameObject parent)
+    GameObject Hidden(string name)
     {
-        GameObject go = Obj(name, parent);
+        GameObject go = Obj(name, Ui);
         go.SetActive(false);
         return go;
     }
@@ -238,66 +239,77 @@ public class BattleScene
         return go;
     }
 
-    public static UILabel Label(string name, GameObject parent)
+    /// <summary>An object with these components, then T, whose component T is returned.</summary>
+    public static T Add<T>(string name, GameObject parent, params Type[] types) where T : Component
     {
-        return Obj(name, parent, typeof(UILabel)).GetComponent<UILabel>();
+        return Obj(name, parent, types).AddComponent<T>();
     }
 
-    /// <summary>A prefab under a Resources path, with a tag and components.</summary>
-    public static GameObject Prefab(string path, string tag, params Type[] types)
+    public static UILabel Label(string name, GameObject parent) { return Add<UILabel>(name, parent); }
+
+    /// <summary>A tank platform: its count label (child 0) with the rebuild bar under it.</summary>
+    public static GameObject Platform(string name, GameObject parent, params Type[] types)
     {
-        GameObject go = Engine.Prefab(path);
-        go.tag = tag;
+        GameObject go = Obj(name, parent);
+        Obj("Bar", Obj("Count", go, typeof(UILabel)), typeof(UISlider));
         foreach (Type t in types) go.AddComponent(t);
         return go;
     }
 
-    /// <summary>A body that takes hits: its script, a damage calculator, sprite, animator and collider.</summary>
-    static GameObject Body(string path, string tag, Type script, float radius)
+    /// <summary>A prefab under a Resources path, tagged (unless null), with these components; a sphere collider
+    /// gets radius 20.</summary>
+    public static GameObject Prefab(string path, string tag, params Type[] types)
     {
-        GameObject go = Prefab(path, tag, script, typeof(DamageCalculator), typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(SphereCollider), typeof(Rigidbody));
-        go.GetComponent<SphereCollider>().radius = radius;
+        GameObject go = Engine.Prefab(path);
+        if (tag != null) go.tag = tag;
+        foreach (Type t in types) go.AddComponent(t);
+        if (go.GetComponent<SphereCollider>() is SphereCollider c) c.radius = 20;
         return go;
+    }
+
+    /// <summary>A vehicle prefab, tagged as its kind: its script, damage calculator, sprite, animator, rigidbody, collider.</summary>
+    public static GameObject Vehicle(string path, string tag, Type script)
+    {
+        return Prefab(path, tag, script, typeof(DamageCalculator), typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(Rigidbody), typeof(SphereCollider));
     }
 
     static void RegisterPrefabs()
     {
         foreach (Type t in new[] { typeof(EnemyCar), typeof(EnemyTank), typeof(EnemyPlane), typeof(EnemyBoss) })
         {
-            GameObject enemy = Body("GameScene/Enemy/" + t.Name, t.Name, t, 20);
-            GameObject scope = Obj("AttackScope", enemy, typeof(EnemyAttackScope), typeof(SphereCollider));
-            scope.GetComponent<SphereCollider>().radius = 120;
-            scope.GetComponent<EnemyAttackScope>().Tank = enemy;
+            GameObject enemy = Vehicle("GameScene/Enemy/" + t.Name, t.Name, t);
+            EnemyAttackScope scope = Add<EnemyAttackScope>("AttackScope", enemy);
+            scope.Tank = enemy;
+            scope.gameObject.AddComponent<SphereCollider>().radius = 120;
             Obj("Shield", enemy, typeof(tk2dSprite), typeof(SphereCollider));
         }
-        Prefab("GameScene/Enemy/EnemyBossBlood", "Untagged", typeof(UISlider));
-        foreach (string[] s in new[] { new[] { "SelfCar", "SelfCar" }, new[] { "SelfTank", "SelfTank" }, new[] { "SelfPlane", "SelfPlane" } })
+        Prefab("GameScene/Enemy/EnemyBossBlood", null, typeof(UISlider));
+        foreach (string kind in new[] { "SelfCar", "SelfTank", "SelfPlane" })
         {
-            GameObject tank = Body("GameScene/SelfTank/" + s[0], s[1], typeof(Tank), 20);
-            GameObject scope = Obj("AttackScope", tank, typeof(TankAttackScope), typeof(SphereCollider));
-            scope.GetComponent<SphereCollider>().radius = 100;
-            scope.GetComponent<TankAttackScope>().Tank = tank;
+            GameObject tank = Vehicle("GameScene/SelfTank/" + kind, kind, typeof(Tank));
+            TankAttackScope scope = Add<TankAttackScope>("AttackScope", tank);
+            scope.Tank = tank;
+            scope.gameObject.AddComponent<SphereCollider>().radius = 100;
         }
-        Obj("LittleMine", Body("GameScene/SelfTank/SelfMine", "SelfMine", typeof(SelfMine), 20), typeof(tk2dSprite));
-        GameObject ufo = Prefab("GameScene/Enemy/UFO", "UFO", typeof(UFO), typeof(UFODamageCalculator), typeof(tk2dSprite), typeof(SphereCollider));
-        Obj("Spin", ufo, typeof(tk2dSprite));
+        Obj("LittleMine", Vehicle("GameScene/SelfTank/SelfMine", "SelfMine", typeof(SelfMine)), typeof(tk2dSprite));
+        Obj("Spin", Prefab("GameScene/Enemy/UFO", "UFO", typeof(UFO), typeof(UFODamageCalculator), typeof(tk2dSprite), typeof(SphereCollider)), typeof(tk2dSprite));
         GameObject mine = Prefab("GameScene/MinePrefab/MineMountain", "MineMountain", typeof(MineMountain), typeof(DamageCalculator), typeof(tk2dSprite), typeof(SphereCollider));
-        mine.GetComponent<MineMountain>().blood = Obj("Blood", mine, typeof(UISlider)).GetComponent<UISlider>();
+        mine.GetComponent<MineMountain>().blood = Add<UISlider>("Blood", mine);
         GameObject crate = Prefab("GameScene/MinePrefab/Supplieses", "Supplieses", typeof(Supplieses), typeof(DamageCalculator), typeof(tk2dSprite), typeof(SphereCollider));
-        crate.GetComponent<Supplieses>().blood = Obj("Blood", crate, typeof(UISlider)).GetComponent<UISlider>();
-        Prefab("GameScene/Bullet", "Untagged", typeof(Bullet), typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(SphereCollider)).GetComponent<SphereCollider>().radius = 5;
-        Prefab("GameScene/Fire_Effect", "Untagged", typeof(FireEffect), typeof(tk2dSprite));
-        Prefab("GameScene/Shadow", "Untagged", typeof(Shadow), typeof(tk2dSprite));
-        Prefab("GameScene/EnemyMark", "Untagged", typeof(EnemyMark), typeof(tk2dSprite));
-        Obj("Icon", Prefab("GameScene/Tips", "Untagged", typeof(Tips), typeof(tk2dTextMesh)), typeof(tk2dSprite));
-        Prefab("GameScene/Golden", "Untagged", typeof(GoldenMoney), typeof(UISprite));
-        Prefab("GameScene/Money", "Untagged", typeof(GoldenMoney), typeof(UISprite)).GetComponent<GoldenMoney>().type = "Money";
-        Obj("White", Prefab("GameScene/AllExplorsion_Sprite", "Untagged", typeof(AllExplorsion), typeof(tk2dSprite), typeof(tk2dSpriteAnimator)), typeof(UISprite));
+        crate.GetComponent<Supplieses>().blood = Add<UISlider>("Blood", crate);
+        Prefab("GameScene/Bullet", null, typeof(Bullet), typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(SphereCollider)).GetComponent<SphereCollider>().radius = 5;
+        Prefab("GameScene/Fire_Effect", null, typeof(FireEffect), typeof(tk2dSprite));
+        Prefab("GameScene/Shadow", null, typeof(Shadow), typeof(tk2dSprite));
+        Prefab("GameScene/EnemyMark", null, typeof(EnemyMark), typeof(tk2dSprite));
+        Obj("Icon", Prefab("GameScene/Tips", null, typeof(Tips), typeof(tk2dTextMesh)), typeof(tk2dSprite));
+        Prefab("GameScene/Golden", null, typeof(GoldenMoney), typeof(UISprite));
+        Prefab("GameScene/Money", null, typeof(GoldenMoney), typeof(UISprite)).GetComponent<GoldenMoney>().type = "Money";
+        Obj("White", Prefab("GameScene/AllExplorsion_Sprite", null, typeof(AllExplorsion), typeof(tk2dSprite), typeof(tk2dSpriteAnimator)), typeof(UISprite));
 
         GameObject building = Prefab("GameScene/Building", "NormalBase", typeof(Building), typeof(DamageCalculator), typeof(BoxCollider));
-        GameObject look = Obj("Sprite", building, typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(Animation));
-        building.GetComponent<Building>().building_sprite = look.GetComponent<tk2dSprite>();
-        building.GetComponent<Building>().shadow = Obj("Shadow", look, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
-        building.GetComponent<DamageCalculator>().blood = Obj("Blood", building, typeof(UISlider)).GetComponent<UISlider>();
+        Building script = building.GetComponent<Building>();
+        script.building_sprite = Add<tk2dSprite>("Sprite", building, typeof(tk2dSpriteAnimator), typeof(Animation));
+        script.shadow = Add<tk2dSprite>("Shadow", script.building_sprite.gameObject);
+        building.GetComponent<DamageCalculator>().blood = Add<UISlider>("Blood", building);
     }
 }

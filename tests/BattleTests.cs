@@ -12,7 +12,9 @@ public class BattleTests : SceneTest
     public void G1_LevelStartsWithTitleLabelsReplayRateThenWaves()
     {
         BattleScene s = BattleScene.Build(3, reached: 5, money: 300);
+        GameControl.cur_game_kill_enemy = GameControl.cur_game_money = 7;
         Engine.Frame();
+        Assert.Equal((0, 0), (GameControl.cur_game_kill_enemy, GameControl.cur_game_money));
         Assert.Equal("第 3 关", s.LevelTitle.text);
         Assert.Equal("矿区争夺", s.LevelName.text);
         Assert.StartsWith("__", s.Tip.text);
@@ -54,8 +56,113 @@ public class BattleTests : SceneTest
         Assert.Equal(4, s.Enemies().Count(e => e is EnemyTank));
         Assert.True(s.BaseHp.hp < s.BaseHp.max_hp, "enemies shoot at the base");
         s.Play(15);
-        Assert.Equal("3/14", s.Wave.text);
+        Assert.Equal(("3/14", 3f / 14), (s.Wave.text, s.Progress.value));
         Assert.Equal(4, s.Enemies().Count(e => e is EnemyPlane));
         Assert.Equal(EnemyRoad.ufo_path2, s.PanelGame.GetComponentInChildren<UFO>().path_list);
+    }
+
+    [Fact]
+    public void G16_FallenBaseRevivesFor200ThenOpensTheBankWhenMoneyIsShort()
+    {
+        BattleScene s = BattleScene.Build(2, money: 300);
+        s.Play(9);
+        Assert.Equal(2, s.Enemies().Length);
+        s.Fall();
+        Assert.True(s.FailBox.activeSelf);
+        Assert.Equal(("200", 0f), (s.RevivePrice.text, Time.timeScale));
+        Engine.Run(2);
+        Assert.InRange(int.Parse(s.ReviveTime.text), 5, 7);
+        s.Revive.SendMessage("OnClick");
+        Assert.False(s.FailBox.activeSelf);
+        Assert.Equal(("100", 100, 1f), (s.Money.text, PlayInfor.Instance.getMoney(), Time.timeScale));
+        Assert.Contains(Engine.AnalyticsEvents, e => e[0] == "Player_Reborn");
+        s.Play(6);
+        Assert.Empty(s.Enemies());
+        Assert.Equal(800f, s.BaseHp.hp);
+        Assert.True(s.MainBase.collider.enabled && s.MainBase.transform.FindChild("SelfCarPlatform").gameObject.activeSelf);
+
+        s.Fall();
+        Assert.Equal("400", s.RevivePrice.text);
+        s.Revive.SendMessage("OnClick");
+        Assert.True(s.Bank.activeSelf && s.BankList.activeSelf);
+        Assert.Equal("100", s.BankMoney.text);
+        string left = s.ReviveTime.text;
+        Engine.Run(3);
+        Assert.Equal(left, s.ReviveTime.text);
+        Assert.True(s.FailBox.activeSelf);
+    }
+
+    [Fact]
+    public void G17_ClearingTheLastWaveWinsAndLoadsScoreScene()
+    {
+        BattleScene s = BattleScene.Build(2, reached: 3);
+        PlayerPrefs.SetString("FAIL_TIPS", "old");
+        s.Play(8);
+        for (int wave = 1; wave <= 11; wave++)
+        {
+            s.Kill();
+            s.Play(wave < 11 ? 15 : 4);
+        }
+        Assert.Equal("完成！", s.Wave.text);
+        Assert.True(s.WinTips.activeSelf);
+        s.Play(9);
+        Assert.Equal("ScoreScene", Application.loadedLevelName);
+        Assert.True(GameControl.IsWin);
+        Assert.Equal((38, 190), (GameControl.cur_game_kill_enemy, GameControl.cur_game_exp));
+        Assert.False(PlayerPrefs.HasKey("FAIL_TIPS"));
+    }
+
+    [Fact]
+    public void G17_CountdownEndsInLossWithTheLoseStoryAndFailTips()
+    {
+        BattleScene s = BattleScene.Build(2);
+        s.Play(10);
+        s.Kill();
+        s.Play(1);
+        s.Fall();
+        Engine.Run(9);
+        Assert.False(s.FailBox.activeSelf);
+        Assert.True(s.Dialog.activeSelf);
+        Assert.Equal("我们的基地失守了……", s.Dialog.transform.FindChild("Left").FindChild("text").GetComponent<UILabel>().text);
+        Assert.Equal("敌人很弱小，注意引导，提高指挥技能", PlayerPrefs.GetString("FAIL_TIPS"));
+        s.Play(1);
+        Assert.Equal("ScoreScene", Application.loadedLevelName);
+        Assert.False(GameControl.IsWin);
+        Assert.Equal(2, GameControl.cur_game_kill_enemy);
+    }
+
+    [Fact]
+    public void G18_BankListsPacksFailedPaymentCreditsNothingPaidPackIsDoubledOnlyFirstTime()
+    {
+        BattleScene s = BattleScene.Build(2, money: 0);
+        Engine.Frame();
+        s.Fall();
+        s.Revive.SendMessage("OnClick");
+        Engine.Frame();
+        Transform grid = s.BankList.transform.FindChild("Grid");
+        Assert.Equal(new[] { "1", "2", "3", "4" }, grid.Cast<Transform>().Select(t => t.name));
+        Assert.Equal(("600 游戏币", "￥ 5"), (grid.GetChild(1).FindChild("Description").GetComponent<UILabel>().text,
+            grid.GetChild(1).FindChild("BtnLabel").GetComponent<UILabel>().text));
+        GameObject pack = grid.GetChild(0).gameObject;
+        pack.SendMessage("OnClick");
+        Engine.Frames(2);
+        Assert.Equal(0, PlayInfor.Instance.getMoney());
+        Assert.True(s.Bank.activeSelf);
+        Assert.Contains(Engine.AnalyticsEvents, e => e[0] == "Pay_Fail");
+
+        Engine.PayAnswer = "success";
+        pack.SendMessage("OnClick");
+        Engine.Frames(2);
+        Assert.Equal((200, "200"), (PlayInfor.Instance.getMoney(), s.Money.text));
+        Assert.False(s.Bank.activeSelf || s.FailBox.activeSelf);
+
+        s.Play(6);
+        s.Fall();
+        s.Revive.SendMessage("OnClick");
+        Engine.PayAnswer = "success";
+        pack.SendMessage("OnClick");
+        Engine.Frames(2);
+        Assert.Equal(0, PlayInfor.Instance.getMoney());
+        Assert.False(s.Bank.activeSelf || s.FailBox.activeSelf);
     }
 }
