@@ -11,27 +11,27 @@ public class BattleRuleTests : SceneTest
     [Fact]
     public void TankDetectRanksTargetsOfTheOtherSideOnly()
     {
-        TankDetect d = TankDetect.GetInstance();
-        Assert.Equal(new[] { 1, 3, 4, F, F }, new[] { "EnemyCar", "EnemyPlane", "EnemyBoss", "UFO", "SelfTank" }.Select(t => d.Dectect("SelfCar", t)));
-        Assert.Equal(new[] { 1, 2 }, new[] { "EnemyPlane", "EnemyBoss" }.Select(t => d.Dectect("SelfPlane", t)));
-        Assert.Equal(F, d.Dectect("SelfMine", "EnemyCar"));
-        Assert.Equal(new[] { 1, 4, 3, F, F }, new[] { "MainBase", "SelfCar", "Supplieses", "MineMountain", "EnemyTank" }.Select(t => d.Dectect("EnemyCar", t)));
-        Assert.Equal(new[] { 1, 3 }, new[] { "SelfPlane", "MineMountain" }.Select(t => d.Dectect(t == "SelfPlane" ? "EnemyPlane" : "EnemyBoss", t)));
-        Assert.Equal(F, d.Dectect("UFO", "MainBase"));
-        Assert.Equal(F, d.Dectect("Untagged", "EnemyCar"));
-        Assert.Equal(F, d.Dectect(null, "EnemyCar"));
+        var cases = new (string, string, int)[] {
+            ("SelfCar", "EnemyCar", 1), ("SelfCar", "EnemyPlane", 3), ("SelfTank", "EnemyCar", 2), ("SelfPlane", "EnemyPlane", 1),
+            ("SelfPlane", "EnemyBoss", 2), ("SelfCar", "UFO", F), ("SelfCar", "SelfTank", F), ("SelfMine", "EnemyCar", F),
+            ("EnemyCar", "MainBase", 1), ("EnemyCar", "SelfCar", 4), ("EnemyPlane", "SelfCar", 2), ("EnemyPlane", "MainBase", 6),
+            ("EnemyTank", "NormalBase", 2), ("EnemyCar", "Supplieses", 3), ("EnemyCar", "MineMountain", F),
+            ("EnemyBoss", "MineMountain", 3), ("EnemyBoss", "SelfCar", F), ("UFO", "MainBase", F), ("EnemyCar", "EnemyTank", F),
+            ("Untagged", "EnemyCar", F), (null, "EnemyCar", F) };
+        Assert.All(cases, c => Assert.Equal(c.Item3, TankDetect.GetInstance().Dectect(c.Item1, c.Item2)));
     }
 
     [Fact]
-    public void BulletDetectLetsBulletsHitTheOtherSideButNotUfosAndMinesOnlyByBosses()
+    public void BulletsHitTheOtherSideByTheirShootersTagButNeverUfos()
     {
-        BulletDetect d = BulletDetect.GetInstance();
-        Assert.Equal(new[] { 1, 1, F, F, F }, new[] { "EnemyCar", "EnemyBoss", "SelfTank", "UFO", "MineMountain" }.Select(t => d.Detect("SelfCar", t)));
-        Assert.Equal(new[] { 1, 1, 1, F, 1 }, new[] { "MainBase", "NormalBase", "SelfMine", "MineMountain", "Supplieses" }.Select(t => d.Detect("EnemyCar", t)));
-        Assert.Equal(new[] { F, 1, F }, new[] { "Supplieses", "MineMountain", "SelfCar" }.Select(t => d.Detect(t == "Supplieses" ? "EnemyTank" : "EnemyBoss", t)));
-        Assert.Equal(F, d.Detect("MainBase", "EnemyCar"));
-        Assert.Equal(F, d.Detect("", "EnemyCar"));
-        Assert.Equal(new[] { 1, 1, F }, new[] { "UFO", "EnemyBoss", "SelfCar" }.Select(d.MissileDetect));
+        var cases = new (int, string, int)[] {
+            (111, "EnemyCar", 1), (311, "EnemyBoss", 1), (211, "SelfTank", F), (111, "UFO", F), (111, "MineMountain", F),
+            (1011, "MainBase", 1), (1011, "SelfMine", 1), (1011, "Supplieses", 1), (1011, "MineMountain", F),
+            (2021, "Supplieses", F), (3031, "SelfPlane", 1), (4031, "MineMountain", 1), (4031, "SelfCar", F), (4031, "NormalBase", 1),
+            (200, "EnemyCar", F), (5041, "MainBase", F) };
+        new GameObject("BulletPanel");
+        Assert.All(cases, c => Assert.Equal(c.Item3, BulletDetect.GetInstance().Detect(BulletPool.Instance.GetTagById(c.Item1), c.Item2)));
+        Assert.Equal(new[] { 1, 1, F }, new[] { "UFO", "EnemyBoss", "SelfCar" }.Select(BulletDetect.GetInstance().MissileDetect));
     }
 
     [Fact]
@@ -60,6 +60,7 @@ public class BattleRuleTests : SceneTest
         mine.CalculateHp(30, 4031);
         Assert.Equal(70f, mine.hp);
 
+        Assert.Equal(1f, s.BaseHp.GetDamagePercent(4031));
         s.BaseHp.CalculateHp(400, 1011);
         s.BaseHp.AddHp(100);
         Assert.Equal(700f, s.BaseHp.hp);

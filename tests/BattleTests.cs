@@ -13,7 +13,10 @@ public class BattleTests : SceneTest
     {
         BattleScene s = BattleScene.Build(3, reached: 5, money: 300);
         GameControl.cur_game_kill_enemy = GameControl.cur_game_money = 7;
+        for (int n = 1; n <= 3; n++) Engine.Register("Sound/fighting" + n, new AudioClip { name = "fighting" + n });
         Engine.Frame();
+        Assert.Contains(GameObject.Find("PlaySound").GetComponentsInChildren<AudioSource>(),
+            a => a.isPlaying && a.clip.name == "fighting" + GameControl.music_no);
         Assert.Equal((0, 0), (GameControl.cur_game_kill_enemy, GameControl.cur_game_money));
         Assert.Equal("第 3 关", s.LevelTitle.text);
         Assert.Equal("矿区争夺", s.LevelName.text);
