@@ -76,8 +76,8 @@ public class BattleScene
         MainBase.AddComponent<SphereCollider>().radius = 60;
         BaseHp = MainBase.AddComponent<DamageCalculator>();
         BaseHp.blood = Add<UISlider>("MainBaseBlood", MainBase);
-        Platform("SelfCarPlatform", MainBase, typeof(TankFactory), typeof(LinearDrawLine));
-        GameObject miner = Platform("MinePlatform", MainBase, typeof(SelfMineFactory), typeof(LinearDrawOnMinePlatform));
+        Platform(Obj("SelfCarPlatform", MainBase), typeof(TankFactory), typeof(LinearDrawLine));
+        GameObject miner = Platform(Obj("MinePlatform", MainBase), typeof(SelfMineFactory), typeof(LinearDrawOnMinePlatform));
         miner.tag = "MinePlatform";
         miner.AddComponent<SphereCollider>().radius = 30;
         Obj("Piece", Obj("Part", Obj("Damage", MainBase)));
@@ -247,10 +247,10 @@ public class BattleScene
 
     public static UILabel Label(string name, GameObject parent) { return Add<UILabel>(name, parent); }
 
-    /// <summary>A tank platform: its count label (child 0) with the rebuild bar under it.</summary>
-    public static GameObject Platform(string name, GameObject parent, params Type[] types)
+    /// <summary>Makes a tank platform of an object or prefab: its count label (child 0) with the rebuild bar
+    /// under it, then these components.</summary>
+    public static GameObject Platform(GameObject go, params Type[] types)
     {
-        GameObject go = Obj(name, parent);
         Obj("Bar", Obj("Count", go, typeof(UILabel)), typeof(UISlider));
         foreach (Type t in types) go.AddComponent(t);
         return go;
@@ -306,7 +306,8 @@ public class BattleScene
         Prefab("GameScene/Money", null, typeof(GoldenMoney), typeof(UISprite)).GetComponent<GoldenMoney>().type = "Money";
         Obj("White", Prefab("GameScene/AllExplorsion_Sprite", null, typeof(AllExplorsion), typeof(tk2dSprite), typeof(tk2dSpriteAnimator)), typeof(UISprite));
 
-        GameObject building = Prefab("GameScene/Building", "NormalBase", typeof(Building), typeof(DamageCalculator), typeof(BoxCollider));
+        GameObject building = Prefab("GameScene/Building", "NormalBase", typeof(Building), typeof(DamageCalculator));
+        building.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
         Building script = building.GetComponent<Building>();
         script.building_sprite = Add<tk2dSprite>("Sprite", building, typeof(tk2dSpriteAnimator), typeof(Animation));
         script.shadow = Add<tk2dSprite>("Shadow", script.building_sprite.gameObject);
