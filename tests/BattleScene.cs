@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -21,7 +20,6 @@ public class BattleScene
     /// <summary>The battle of a selected level, with the save set to this reached level and money.</summary>
     public static BattleScene Build(int level, int reached = 0, int money = 300)
     {
-        ResetStatics();
         PlayInfor save = PlayInfor.Instance;
         save.setSelectLevel(level);
         save.setGameLevel(Math.Max(level, reached));
@@ -30,17 +28,6 @@ public class BattleScene
         Application.loadedLevelName = "GameScene";
         RegisterPrefabs();
         return new BattleScene();
-    }
-
-    /// <summary>The battle's static state as at program start (an earlier test may have changed it).</summary>
-    static void ResetStatics()
-    {
-        GameControl.money_delta = GameControl.golden_delta = GameControl.exp_delta = GameControl.orig_timescale = 1;
-        EnemyControlCenter.enemy_left_num = 0;
-        AndroidKeyEvent.IsCanClickBackKey = true;
-        Array.Clear(ITank.skill, 0, ITank.skill.Length);
-        typeof(BankBtn).GetField("buy_handler", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        LinesGL.ShowLine(true);
     }
 
     BattleScene()

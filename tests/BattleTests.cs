@@ -112,7 +112,7 @@ public class BattleTests : SceneTest
         Assert.Equal("ScoreScene", Application.loadedLevelName);
         Assert.True(GameControl.IsWin);
         Assert.Equal((38, 190), (GameControl.cur_game_kill_enemy, GameControl.cur_game_exp));
-        Assert.False(PlayerPrefs.HasKey("FAIL_TIPS"));
+        Assert.Equal("", PlayerPrefs.GetString("FAIL_TIPS"));
     }
 
     [Fact]

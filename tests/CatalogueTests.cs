@@ -130,8 +130,6 @@ public class CatalogueTests : SceneTest
     /// <summary>The catalogue scene: what initAllTable, alertBtnManager, buyTip and the menu buttons look up.</summary>
     void BuildCatalogue()
     {
-        // A new run of the program: the once-a-run upgrade tip is due again.
-        typeof(initAllTable).GetField("upgrade_tips", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
         TipScene();
         zone = Make<TouchControl2dT>("ScrollZone").gameObject;
         var panel = Engine.Prefab("TankChoose2d/TablePanel");

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,10 +15,32 @@ public abstract class SceneTest : IDisposable
 {
     protected readonly string prefs_folder = Path.Combine(Path.GetTempPath(), "tankprefs-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>The game's static fields as the program starts: each test starts from them.</summary>
+    static readonly List<KeyValuePair<FieldInfo, object>> start_statics = ReadStatics();
+
     protected SceneTest()
     {
+        foreach (var field in start_statics)
+            if (!field.Key.IsInitOnly) field.Key.SetValue(null, Copy(field.Value));
         Engine.PrefsFolder = prefs_folder;
         Engine.Reset();
+    }
+
+    static List<KeyValuePair<FieldInfo, object>> ReadStatics()
+    {
+        var fields = new List<KeyValuePair<FieldInfo, object>>();
+        foreach (Type type in typeof(PlayInfor).Assembly.GetTypes())
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!field.IsLiteral && !type.ContainsGenericParameters) fields.Add(new KeyValuePair<FieldInfo, object>(field, Copy(field.GetValue(null))));
+        return fields;
+    }
+
+    /// <summary>Arrays and lists are copied, so that a test's changes to them don't reach the next test.</summary>
+    static object Copy(object value)
+    {
+        if (value is Array array) return array.Clone();
+        if (value is IList list && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), list);
+        return value;
     }
 
     /// <summary>The program starts again over the same PlayerPrefs file.</summary>
