@@ -3,18 +3,6 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-    private string mText = "";
-    private Color mEffectColor = Color.black;
-
-    public string text
-    {
-        get { return mText; }
-        set { mText = value ?? ""; }
-    }
-
-    public Color effectColor
-    {
-        get { return mEffectColor; }
-        set { mEffectColor = value; }
-    }
+    public string text = "";
+    public Color effectColor = Color.black;
 }

@@ -1,14 +1,8 @@
 // Stand-in for NGUI 3.x UISprite: a sprite widget that keeps its sprite name and fill amount.
 public class UISprite : UIWidget
 {
-    private string mSpriteName = "";
+    public string spriteName = "";
     private float mFillAmount = 1f;
-
-    public string spriteName
-    {
-        get { return mSpriteName; }
-        set { mSpriteName = value; }
-    }
 
     public float fillAmount
     {

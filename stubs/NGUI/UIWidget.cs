@@ -3,32 +3,14 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-    private Color mColor = Color.white;
-    private int mWidth = 100;
-    private int mHeight = 100;
-
-    public Color color
-    {
-        get { return mColor; }
-        set { mColor = value; }
-    }
+    public Color color = Color.white;
+    public int width = 100;
+    public int height = 100;
 
     public float alpha
     {
-        get { return mColor.a; }
-        set { Color c = mColor; c.a = value; mColor = c; }
-    }
-
-    public int width
-    {
-        get { return mWidth; }
-        set { mWidth = value; }
-    }
-
-    public int height
-    {
-        get { return mHeight; }
-        set { mHeight = value; }
+        get { return color.a; }
+        set { color.a = value; }
     }
 
     // With no atlas there is no pixel size to match: the size is kept as it is.

@@ -3,18 +3,6 @@ using UnityEngine;
 
 public class tk2dSlicedSprite : MonoBehaviour
 {
-    private Vector2 mDimensions = new Vector2(50f, 50f);
-    private Color mColor = Color.white;
-
-    public Vector2 dimensions
-    {
-        get { return mDimensions; }
-        set { mDimensions = value; }
-    }
-
-    public Color color
-    {
-        get { return mColor; }
-        set { mColor = value; }
-    }
+    public Vector2 dimensions = new Vector2(50f, 50f);
+    public Color color = Color.white;
 }

@@ -5,27 +5,9 @@ using UnityEngine;
 public class tk2dSprite : MonoBehaviour
 {
     private tk2dSpriteDefinition mCurrent = new tk2dSpriteDefinition();
-    private Color mColor = Color.white;
-    private Vector3 mScale = Vector3.one;
-    private int mSortingOrder = 0;
-
-    public Color color
-    {
-        get { return mColor; }
-        set { mColor = value; }
-    }
-
-    public Vector3 scale
-    {
-        get { return mScale; }
-        set { mScale = value; }
-    }
-
-    public int SortingOrder
-    {
-        get { return mSortingOrder; }
-        set { mSortingOrder = value; }
-    }
+    public Color color = Color.white;
+    public Vector3 scale = Vector3.one;
+    public int SortingOrder;
 
     public tk2dSpriteDefinition CurrentSprite
     {
@@ -39,8 +21,6 @@ public class tk2dSprite : MonoBehaviour
 
     public void SetSprite(string name)
     {
-        tk2dSpriteDefinition def = new tk2dSpriteDefinition();
-        def.name = name;
-        mCurrent = def;
+        mCurrent = new tk2dSpriteDefinition { name = name };
     }
 }

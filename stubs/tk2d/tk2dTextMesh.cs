@@ -4,27 +4,9 @@ using UnityEngine;
 
 public class tk2dTextMesh : MonoBehaviour
 {
-    private string mText = "";
-    private Color mColor = Color.white;
-    private Vector3 mScale = Vector3.one;
-
-    public string text
-    {
-        get { return mText; }
-        set { mText = value; }
-    }
-
-    public Color color
-    {
-        get { return mColor; }
-        set { mColor = value; }
-    }
-
-    public Vector3 scale
-    {
-        get { return mScale; }
-        set { mScale = value; }
-    }
+    public string text = "";
+    public Color color = Color.white;
+    public Vector3 scale = Vector3.one;
 
     public void Commit()
     {
