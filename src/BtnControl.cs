@@ -59,13 +59,11 @@ public class BtnControl : MonoBehaviour
         if (gameObject.name == "Btn_build")
         {
 			iTween.Stop(ROOT);
+            GameControl.orig_timescale = Time.timeScale < 1 ? 1 : Time.timeScale;
             Time.timeScale = 0;
 			ROOT.transform.position = new Vector3(0, 0, 0);
 			ROOT.transform.localPosition = new Vector3(0, 0, 0);
 			
-            // timeScale was already set to 0 above, so this always stores 1, and resuming from the
-            // build menu returns to normal speed even if double speed was on.
-            GameControl.orig_timescale = Time.timeScale < 1 ? 1 : Time.timeScale;
             SetUntouchGameObj(gameObject.name);
             building_panel.SetActive(true);
             building_panel_list.SetActive(true);

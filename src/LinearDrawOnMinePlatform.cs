@@ -63,6 +63,7 @@ public class LinearDrawOnMinePlatform : MonoBehaviour
             {
                 robj.GetComponent<ResourceBase>().Register(gameObject);
                 var sfmine = GetComponent<SelfMineFactory>();
+                sfmine.link_target = robj;
                 sfmine.mine_status = SelfMineFactory.MineStatus.Mining;
                 StartCoroutine(sfmine.GotoNewMine(robj));
 

@@ -80,6 +80,7 @@ public class Tank : ITank
 		{
 			line_list = pathlist;
 			guid_point_NO = 0;
+			StopCoroutine("MoveByGuidPoint");
 			if (null == hold_path)
 			{
 				gameObject.transform.position = pos;

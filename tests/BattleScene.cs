@@ -299,5 +299,56 @@ public class BattleScene
         script.building_sprite = Add<tk2dSprite>("Sprite", building, typeof(tk2dSpriteAnimator), typeof(Animation));
         script.shadow = Add<tk2dSprite>("Shadow", script.building_sprite.gameObject);
         building.GetComponent<DamageCalculator>().blood = Add<UISlider>("Blood", building);
+        RegisterPlatforms();
+    }
+
+    /// <summary>The platforms a building gets (G3): vehicle platforms, the mining platform; and the mark at a route's end.</summary>
+    static void RegisterPlatforms()
+    {
+        foreach (string kind in new[] { "SelfCar", "SelfTank", "SelfPlane" })
+            Platform(Engine.Prefab("GameScene/SelfTank/" + kind + "Platform"), typeof(TankFactory), typeof(LinearDrawLine));
+        Platform(Prefab("GameScene/SelfTank/MinePlatform", "MinePlatform", typeof(SphereCollider)), typeof(SelfMineFactory), typeof(LinearDrawOnMinePlatform));
+        Prefab("GameScene/LineLastPoint", null, typeof(tk2dSprite));
+    }
+
+    /// <summary>The build menu (G3) with BtnControl on Btn_build: the list panel copies its tab and item templates
+    /// (kept under a hidden object); CreateMenu holds the slots "Building1", ... at these places.</summary>
+    public BtnControl BuildMenu(params Vector3[] slots)
+    {
+        GameObject panel = Obj("BuildingPanel", Ui), list = Obj("BuildingPanelList", Ui);
+        InitBuildingData data = panel.AddComponent<InitBuildingData>();
+        data.menutable_obj = Obj("MenuTable", panel);
+        data.tips = Obj("Tips", panel);
+        GameObject templates = Hidden("Templates");
+        data.building_list_prefab = Obj("TablePanel", templates);
+        Obj("Grid", data.building_list_prefab, typeof(UIGrid));
+        GameObject item = data.building_list_item_prefab = Obj("item", templates);
+        foreach (string sprite in new[] { "BaseSprite", "Platform", "SelfSprite" }) Obj(sprite, item, typeof(UISprite));
+        Label("lab_dec", item);
+        SelectBuildingBtn select = item.AddComponent<SelectBuildingBtn>();
+        select.mineCost = Label("whiteMine_number", item);
+        select.Cover = Obj("Cover", item);
+        CreateMenu menu = Add<CreateMenu>("CreateMenu", Ui);
+        menu.untouch_list = new GameObject[0];
+        select.create_building_obj = menu.gameObject;
+        select.building_list_obj = panel;
+        select.building_list = list;
+        GameObject tip = Hidden("build_select_tip");
+        for (int i = 0; i < slots.Length; i++)
+        {
+            CreateBuildingBtn slot = Add<CreateBuildingBtn>("Building" + (i + 1), menu.gameObject);
+            slot.transform.position = slots[i];
+            slot.game_bg = PanelGame;
+            slot.building_list_bg = panel;
+            slot.building_list = list;
+            slot.build_select_tip_go = tip;
+        }
+        menu.gameObject.SetActive(false);
+        BtnControl build = BuildFx.AddComponent<BtnControl>();
+        build.building_panel = panel;
+        build.building_panel_list = list;
+        build.create_untouch_obj_list = new GameObject[0];
+        build.ROOT = Root;
+        return build;
     }
 }
