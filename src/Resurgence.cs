@@ -125,8 +125,9 @@ public class Resurgence : MonoBehaviour
                                                                 });
 
         // Raised last, so the price above and the event use the current count. The next revival
-        // costs 200 more.
+        // and the next kill-all cost 200 more, and the kill-all button shows that price.
         GameControl.kill_all_time++;
+        GameObject.Find("Loading").GetComponent<EnemyControlCenter>().kill_all_obj.transform.GetChild(0).GetComponent<UILabel>().text = (GameControl.kill_all_time * 200).ToString();
     }
 
     //主基地复活

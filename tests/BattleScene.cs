@@ -144,7 +144,7 @@ public class BattleScene
         Center.all_kill_tip_go = Hidden("all_kill_tip");
         Center.draw_line_tip_go = Hidden("draw_line_tip");
         Center.hand_move_go = Hidden("hand_move");
-        Center.paodan_tip_go = Hidden("paodan_tip");
+        Center.paodan_tip_go = Hidden("PaoDanTip");
         Center.hand_tip_go = Hidden("hand_tip");
         Center.build_tip_go = Hidden("build_tip");
         Center.show_label = Add<LabelEffect>("ShowLabel", Ui, typeof(UILabel));
@@ -165,6 +165,7 @@ public class BattleScene
         curtain.light_block = Obj("LightBlock", Curtain);
         curtain.up = Obj("Up", Curtain);
         curtain.down = Obj("Down", Curtain);
+        Controls();
     }
 
     /// <summary>Runs the game this long, reading each story dialog through as the player would.</summary>
@@ -299,5 +300,87 @@ public class BattleScene
         script.building_sprite = Add<tk2dSprite>("Sprite", building, typeof(tk2dSpriteAnimator), typeof(Animation));
         script.shadow = Add<tk2dSprite>("Shadow", script.building_sprite.gameObject);
         building.GetComponent<DamageCalculator>().blood = Add<UISlider>("Blood", building);
+        RegisterWeapons();
+    }
+
+    /// <summary>The cannon and laser platforms a building gets, and what their shots use.</summary>
+    static void RegisterWeapons()
+    {
+        GameObject cannon = Prefab("GameScene/CannonPlatform", null, typeof(tk2dSprite), typeof(CannonTarget), typeof(Cannon));
+        cannon.GetComponent<Cannon>().cannon_target_script = cannon.GetComponent<CannonTarget>();
+        cannon.GetComponent<Cannon>().fire_point = Obj("FirePoint", cannon).transform;
+        Obj("Small", Prefab("GameScene/CannonTarget", null));
+        Prefab("GameScene/CannonFireEffect", null, typeof(CannonFireEffect), typeof(tk2dSprite));
+        Prefab("GameScene/Missile", null, typeof(Missile), typeof(tk2dSprite));
+        LaserPlatform laser = Prefab("GameScene/LaserPlatform", null, typeof(UISprite), typeof(LaserPlatform)).GetComponent<LaserPlatform>();
+        laser.paohead = Add<tk2dSprite>("LaserHead", laser.gameObject);
+        laser.laser_sprite = Obj("Laser", Obj("LaserStart", laser.paohead.gameObject, typeof(tk2dSlicedSprite)), typeof(tk2dSlicedSprite), typeof(Laser));
+        laser.laser_sprite.AddComponent<BoxCollider>().size = new Vector3(70, 1600, 1);
+        laser.laser_sprite.transform.parent.gameObject.SetActive(false);
+        laser.line_obj = Obj("Line", laser.gameObject, typeof(UITexture));
+        Platform(Engine.Prefab("GameScene/SelfTank/SelfCarPlatform"), typeof(TankFactory), typeof(LinearDrawLine));
+        Prefab("GameScene/LineLastPoint", null, typeof(tk2dSprite));
+    }
+
+    // The player's own controls: the kill-all and speed buttons, the pause menu, the back key and the
+    // buttons of the tutorial tips.
+    public GameObject PauseBtn, Menu, PauseWin, SureWin, Keys;
+    public UILabel KillPrice;
+
+    void Controls()
+    {
+        KillPrice = Label("Price", KillAll);
+        KillPrice.text = "200";                 // as the scene shows it at the start
+        BtnControl kill = KillAll.AddComponent<BtnControl>();
+        kill.bank = Bank;
+        kill.bank_list = BankList;
+        kill.money = Money.gameObject;
+        kill.create_untouch_obj_list = new GameObject[0];
+        SpeedUp.gameObject.AddComponent<BtnControl>();
+
+        Menu = Obj("GameMenu", Ui, typeof(PauseMenu));
+        foreach (string name in new[] { "LevelLabel", "Golden_lb", "Total_Golden_lb", "Money_lb", "Total_Money_lb", "XP_lb", "Level_lb" }) Label(name, Menu);
+        Add<UISlider>("XP_Slider", Menu);
+        PauseWin = Obj("PauseWin", Menu);
+        SureWin = Obj("SureWin", Menu);
+        GameObject help = Obj("HelpWin", Menu), loading = Obj("EndLoading", Ui);
+        foreach (string side in new[] { "up", "down" }) Add<TweenPosition>(side, loading).enabled = false;
+        PauseBtn = Obj("Btn_Pause", Ui, typeof(BtnControl));
+        PauseBtn.GetComponent<BtnControl>().game_menu = Menu;
+        PauseBtn.GetComponent<BtnControl>().pause_untouch_obj_list = new GameObject[0];
+        UILabel text = Label("SureText", SureWin);
+        foreach (string name in new[] { "Resume", "Restart", "Home", "Help", "Music", "Voice", "Confirm", "Cancel", "HelpExit", "PauseCancel" })
+        {
+            GameObject parent = name == "PauseCancel" ? Menu : name == "HelpExit" ? help : name == "Confirm" || name == "Cancel" ? SureWin : PauseWin;
+            PauseMenuBtnControl button = Add<PauseMenuBtnControl>(name, parent, typeof(UISprite));
+            button.GetComponent<UISprite>().spriteName = name.ToLower();
+            button.game_menu = Menu;
+            button.pause_btn = PauseBtn;
+            button.pause_win = PauseWin;
+            button.sure_win = SureWin;
+            button.help_win = help;
+            button.sure_win_content = text;
+            button.end_game_loading = loading;
+        }
+        SureWin.SetActive(false);
+        help.SetActive(false);
+        loading.SetActive(false);
+        Menu.SetActive(false);
+        AndroidKeyEvent keys = Add<AndroidKeyEvent>("AndroidKeyEvent", null);
+        Keys = keys.gameObject;
+        keys.pause_button = PauseBtn;
+        keys.pause_cancle_bt = Menu.transform.FindChild("PauseCancel").gameObject;
+
+        BtnControl strike = Add<BtnControl>("all_kill_btn", Center.all_kill_tip_go);
+        strike.all_kill_tip_go = Center.all_kill_tip_go;
+        strike.kill_all_obj = KillAll;
+        Center.paodan_tip_go.AddComponent<PaodanTipsCheck>();
+        DrawLineTip draw = Add<DrawLineTip>("DrawLineBtn", Center.draw_line_tip_go);
+        draw.draw_line_tip_go = Center.draw_line_tip_go;
+        draw.hand_move_go = Center.hand_move_go;
+        draw.tip_label = Label("Tip", Center.draw_line_tip_go);
+        draw.num_label = Label("Num", Center.draw_line_tip_go);
+        draw.main_base_linear_draw_line = MainBase.transform.FindChild("SelfCarPlatform").gameObject;
+        draw.main_base = MainBase;
     }
 }
