@@ -257,4 +257,153 @@ public class BattleActionTests : SceneTest
         s.Play(5);
         Assert.Empty(s.Enemies());
     }
+
+    [Fact]
+    public void G15_BuildTutorialLeadsFromTheTipThroughTabItemAndSlotToTheBuilding()
+    {
+        BattleScene s = BattleScene.Build(2);
+        BtnControl build = s.BuildMenu(new Vector3(-150, 150, 0));
+        s.BuildTips(build);
+        s.Play(38);
+        Assert.Equal((true, 0f, false), (s.Center.build_tip_go.activeSelf, Time.timeScale, AndroidKeyEvent.IsCanClickBackKey));
+        foreach (string step in new[] { "build_btn", "selectBulidType", "selectType" })
+        {
+            GameObject.Find(step).SendMessage("OnClick");
+            Engine.Frame();
+        }
+        Assert.Equal("menuBtn2", build.building_panel.GetComponentsInChildren<SelectBuildingTypeBtn>(true)
+            .Single(t => t.GetComponent<UISprite>().spriteName.EndsWith("_select")).name);
+        Assert.Equal(("121", true, true), (BuildingFactory.building_id, GameObject.Find("CreateMenu") != null, GameObject.Find("selectPosition") != null));
+        GameObject.Find("Building1").SendMessage("OnClick");
+        Assert.Equal((false, 1f, true), (GameObject.Find("build_select_tip") != null, Time.timeScale, AndroidKeyEvent.IsCanClickBackKey));
+        Engine.Frame();
+        Assert.Equal(new Vector3(-150, 150, 0), GameObject.Find("Building(Clone)").transform.position);
+        Assert.Equal(1, GameControl.cur_game_buy_building);
+    }
+
+    // The rules the jobs rest on.
+
+    [Fact]
+    public void MissileHurtsFullyAtItsCentre30PercentAtItsEdgeNotBeyondAndSparesShieldedEvenIds()
+    {
+        BattleScene s = BattleScene.Build(9);
+        Engine.Frame();
+        s.Center.GetEnemyData("1011*3&1012*1");
+        Engine.Frame();
+        Enemy[] enemies = s.Enemies().OrderBy(e => e.id).ToArray();
+        float[] x = { 0, 30, 100, 0 };
+        for (int i = 0; i < 4; i++)
+        {
+            enemies[i].enabled = false;
+            enemies[i].transform.position = new Vector3(x[i], i == 3 ? -280 : -300, 0);
+        }
+        GameObject missile = MissilePool.Instance.GetMissile(511, 30);
+        missile.transform.localPosition = new Vector3(0, -320, 0);   // one frame's flight short of the centre
+        Engine.Frame();
+        missile.GetComponent<Missile>().Luanch(missile.transform.localPosition);
+        Engine.Frame();
+        Assert.Equal(new[] { 19f, 29.5f, 49f, 59f }, enemies.Select(e => e.GetComponent<DamageCalculator>().hp));
+    }
+
+    [Fact]
+    public void CannonsOfLostBuildingsAreSkippedAndACannonIsReadyAgainAfterItsCooldown()
+    {
+        BattleScene s = BattleScene.Build(9);
+        s.Play(1);
+        Tap(s.PanelGame, Vector3.zero);
+        Assert.Empty(s.PanelGame.GetComponentsInChildren<Tips>());
+        Building lost = Build(s, "511", 1, new Vector3(100, -100, 0));
+        Cannon cannon = Build(s, "511", 2, new Vector3(-100, -100, 0)).GetComponentInChildren<Cannon>();
+        lost.GetComponent<DamageCalculator>().CalculateHp(1000, 1011);
+        Tap(s.PanelGame, new Vector3(0, -300, 0));
+        Assert.False(cannon.can_fire);
+        s.Play(2.9f);
+        Assert.False(cannon.can_fire);
+        s.Play(0.2f);
+        Assert.True(cannon.can_fire);
+    }
+
+    [Fact]
+    public void LaserIgnoresAReleaseNearItselfAndWaitsItsCooldownToAimAndFireAgain()
+    {
+        BattleScene s = BattleScene.Build(9);
+        s.Play(1);
+        LaserPlatform laser = Build(s, "541", 1, new Vector3(0, -200, 0)).GetComponentInChildren<LaserPlatform>();
+        GameObject beam = laser.GetComponentsInChildren<Laser>(true)[0].gameObject;
+        UITexture line = laser.GetComponentInChildren<UITexture>();
+        Action<float, string> release = (dy, message) =>
+        {
+            UICamera.lastHit.point = laser.transform.position + new Vector3(0, dy, 0);
+            laser.SendMessage(message, message == "OnDrag" ? (object)Vector2.zero : false);
+        };
+        release(50, "OnPress");
+        Assert.False(beam.activeInHierarchy);
+        release(200, "OnPress");
+        Assert.True(beam.activeInHierarchy);
+        s.Play(2);
+        release(300, "OnDrag");
+        release(300, "OnPress");
+        Assert.Equal((false, 0), (beam.activeInHierarchy, line.width));
+        Assert.InRange(laser.GetComponent<UISprite>().fillAmount, 0.5f, 0.52f);
+        s.Play(2.1f);
+        release(300, "OnDrag");
+        Assert.Equal(300, line.width);
+    }
+
+    [Fact]
+    public void PickupsPayTheReplayRateAndVanishWhenLeftAlone()
+    {
+        BattleScene s = BattleScene.Build(9, reached: 10, money: 0);
+        s.Play(6);
+        s.Center.GetEnemyData("1012*2");
+        s.Play(0.5f);
+        s.Kill();
+        s.Play(1);
+        GoldenMoney[] coins = GameObject.Find("EffectPanel").GetComponentsInChildren<GoldenMoney>();
+        Assert.Equal(4, coins.Length);
+        coins.First(c => c.type == "Golden").SendMessage("OnClick");
+        coins.First(c => c.type == "Money").SendMessage("OnClick");
+        Assert.Equal((506, 18), (PlayInfor.Instance.getGolden(), PlayInfor.Instance.getMoney()));
+        s.Play(12);
+        Assert.Equal(2, GameObject.Find("EffectPanel").GetComponentsInChildren<GoldenMoney>().Length);
+        s.Play(2);
+        Assert.Empty(GameObject.Find("EffectPanel").GetComponentsInChildren<GoldenMoney>());
+    }
+
+    [Fact]
+    public void KillAllShortOfMoneyStrikesOnceAfterABankPurchaseAndNotAfterALeftBank()
+    {
+        BattleScene s = BattleScene.Build(3, reached: 5, money: 100);
+        s.Play(8);
+        int enemies = s.Enemies().Length;
+        s.KillAll.SendMessage("OnClick");
+        Engine.Frame();
+        s.BankList.transform.FindChild("Bank_back").SendMessage("OnClick");
+        Assert.Equal((false, 1f), (s.Bank.activeSelf, Time.timeScale));
+        s.Play(1);
+        Assert.Equal((enemies, 100), (s.Enemies().Length, PlayInfor.Instance.getMoney()));
+        s.KillAll.SendMessage("OnClick");
+        Engine.PayAnswer = "success";
+        s.BankList.transform.FindChild("Grid").GetChild(0).SendMessage("OnClick");
+        Engine.Frames(2);
+        Assert.Equal((false, 1f), (s.Bank.activeSelf, Time.timeScale));
+        s.Play(5);
+        Assert.Equal((100 + 400 - 200, "400", 2), (PlayInfor.Instance.getMoney(), s.KillPrice.text, GameControl.kill_all_time));
+        Assert.Empty(s.Enemies());
+    }
+
+    [Fact]
+    public void StoryItemsShowInThePanelOfTheirTypeAndATextKeepsItsHashes()
+    {
+        var item = new DialogItem("msg#a#hi|help_image#pic#x#y||guide_image#g");
+        Assert.Equal((3, "help_image pic x#y", "", ""), (item.Count, item.getTypeById(1) + " " + item.getImageById(1) + " " + item.getContentById(1),
+            item.getContentById(2), item.getTypeById(3)));
+        BattleScene s = BattleScene.Build(5, reached: 6);
+        Engine.Frame();
+        s.Dialog.GetComponent<StoryDialog>().ShowStoryDialog(5, 1);
+        s.Dialog.SendMessage("OnClick");
+        Transform help = s.Dialog.transform.FindChild("Help");
+        Assert.Equal((true, "help_tank"), (help.gameObject.activeSelf, help.FindChild("help_img").GetComponent<UISprite>().spriteName));
+        Assert.StartsWith("战车打坦克很吃力", help.FindChild("text").GetComponent<UILabel>().text);
+    }
 }

@@ -432,4 +432,37 @@ public class BattleScene
         draw.main_base_linear_draw_line = MainBase.transform.FindChild("SelfCarPlatform").gameObject;
         draw.main_base = MainBase;
     }
+
+    /// <summary>The build tutorial over a build menu: the build tip's button, the steps of the select tip (tab,
+    /// item, slot) and the menu's tabs menuBtn1..6.</summary>
+    public void BuildTips(BtnControl build)
+    {
+        GameObject panel = build.building_panel, select = Ui.GetComponentsInChildren<CreateBuildingBtn>(true)[0].build_select_tip_go;
+        UISprite picture = Add<UISprite>("BuildingSprite", panel);
+        GameObject none = Obj("NoBuilding", panel);
+        for (int i = 1; i <= 6; i++)
+        {
+            SelectBuildingTypeBtn tab = Add<SelectBuildingTypeBtn>("menuBtn" + i, panel, typeof(UISprite));
+            tab.menuTableView = panel.GetComponent<InitBuildingData>().menutable_obj;
+            tab.building_sprite = picture;
+            tab.Tips = none;
+        }
+        GameObject hand = Obj("Hand", select, typeof(TweenPosition));
+        BuildTip[] tips = { select.AddComponent<BuildTip>(), Add<BuildTip>("selectBulidType", select), Add<BuildTip>("selectType", select), Add<BuildTip>("selectPosition", select) };
+        foreach (BuildTip tip in tips)
+        {
+            tip.hand_go = hand;
+            tip.select_build_type_btn = tips[1].gameObject;
+            tip.select_type_btn = tips[2].gameObject;
+            tip.select_position_btn = tips[3].gameObject;
+            if (tip != tips[0]) tip.gameObject.SetActive(false);
+        }
+        BtnControl start = Add<BtnControl>("build_btn", Center.build_tip_go);
+        start.build_tip_go = Center.build_tip_go;
+        start.build_select_tip_go = select;
+        start.panel_game = PanelGame;
+        start.building_panel = panel;
+        start.building_panel_list = build.building_panel_list;
+        start.create_untouch_obj_list = new GameObject[0];
+    }
 }
