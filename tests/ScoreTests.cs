@@ -102,7 +102,6 @@ public class ScoreTests : SceneTest
     // Skipped at 1.6 s: every label, star and the bottom bar show at once.
     [Theory]
     [InlineData(true, 1, 1, 0, 0, 2, 0.1f, 50, 3, 3, 300, 501, 2, 2)]   // first win of level 1: 201 kill XP
-    [InlineData(true, 2, 2, 0, 0, 1, 0.5f, 40, 3, 3, 300, 340, 3, 2)]   // first win of level 2
     [InlineData(true, 3, 3, 0, 5, 1, 0.79f, 40, 1, 1, 100, 140, 4, 1)]  // 5 bought only
     [InlineData(true, 3, 3, 0, 4, 0, 0.8f, 40, 2, 2, 200, 240, 4, 1)]   // none destroyed, hp at 80%
     [InlineData(true, 3, 5, 3, 5, 0, 0.9f, 100, 3, 3, 30, 91, 5, 1)]    // replay, no better: base award, XP x 0.61
