@@ -50,7 +50,8 @@ public class BtnLevel : MonoBehaviour
                         BtnLevelBack_sprite.spriteName = "left";
                     }
                     else
-                        BtnLevelNext_sprite.spriteName = "right_light";
+                        BtnLevelBack_sprite.spriteName = "left_light";
+                    BtnLevelNext_sprite.spriteName = "right_light";
                 }
                 break;
             case "BtnLevelNext":
@@ -65,7 +66,8 @@ public class BtnLevel : MonoBehaviour
                         BtnLevelNext_sprite.spriteName = "right";
                     }
                     else
-                        BtnLevelBack_sprite.spriteName = "left_light";
+                        BtnLevelNext_sprite.spriteName = "right_light";
+                    BtnLevelBack_sprite.spriteName = "left_light";
                 }
                 break;
         }

@@ -41,6 +41,12 @@ public class LevelSceneTests : SceneTest
         Assert.Equal("left", back.spriteName);
         Assert.Equal("right_light", next.spriteName);
 
+        PlayInfor.Instance.setGameLevel(2);   // one step changes both ends
+        next.SendMessage("OnClick");
+        Assert.Equal(("left_light", "right"), (back.spriteName, next.spriteName));
+        back.SendMessage("OnClick");
+        Assert.Equal(("left", "right_light"), (back.spriteName, next.spriteName));
+
         Restart();
         Assert.Equal(1, PlayInfor.Instance.getSelectLevel());
         Assert.Equal(30, PlayInfor.Instance.getGameLevel());
