@@ -641,13 +641,12 @@ public class BuildingInfoData : MonoBehaviour {
 				
 			}else if(tmbs[i].name.Equals("next_attack_speed_pb_bg_increase")){					
 
-				// The "next" attack speed bar uses the current level's cooldown, not id+1. At max
-				// level it is full.
+				// The "next" attack speed bar uses the next level's cooldown. At max level it is full.
 				if(id<maxIndex){
 					if(TankData.Instance.GetCannonCooldownTime(maxIndex)==1){
-						tmbs[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonCooldownTime(id);
+						tmbs[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonCooldownTime(id+1);
 					}else{
-						tmbs[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonCooldownTime(maxIndex)/TankData.Instance.GetCannonCooldownTime(id);
+						tmbs[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonCooldownTime(maxIndex)/TankData.Instance.GetCannonCooldownTime(id+1);
 					}
 				}else{
 					tmbs[i].GetComponent<UISlider>().value=1;

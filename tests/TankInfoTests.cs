@@ -137,4 +137,14 @@ public class TankInfoTests : SceneTest
         for (int i = 0; i < bars.Length; i++)
             Assert.Equal(bars[i], GameObject.Find(names[i]).GetComponent<UISlider>().value, 4);
     }
+
+    [Fact]
+    public void CannonStatsPageShowsTheNextLevelsCooldown()
+    {
+        OpenPage(512, true);
+        UISlider now = Make<UISlider>("attack_speed_pb_bg_increase", page.canonbuidling_panel);
+        UISlider next = Make<UISlider>("next_attack_speed_pb_bg_increase", page.canonbuidling_panel);
+        Engine.Frame();
+        Assert.Equal((2 / 2.75f, 2 / 2.5f), (now.value, next.value));
+    }
 }
