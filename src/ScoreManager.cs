@@ -90,7 +90,6 @@ public class ScoreManager : MonoBehaviour
 			KillEnemyXPValue = (int)(KillEnemyXPValue * GameControl.replay_rate);
 			GoldenAward = (int)(GoldenAward * GameControl.replay_rate);
 		}
-		FinalScoreValue = KillEnemyXPValue + LeaveMiningValue;
 
 		// Star counting also sets evaluate and the default GoldenAward, so it must run before the
 		// win or lose branch changes them.
@@ -143,6 +142,7 @@ public class ScoreManager : MonoBehaviour
 			evaluate = "败北！";
 		}
 
+		FinalScoreValue = KillEnemyXPValue + LeaveMiningValue;
 		GetLabel(LevelName).text = title;
 		// Stars are saved only when they improve on the stored count.
 		if(PlayInfor.Instance.getStars(cur_level) < star_count)
@@ -553,6 +553,7 @@ public class ScoreManager : MonoBehaviour
 		// Stops the event chain so tween callbacks cannot replay steps after the jump to the final
 		// state.
 		Is_RunEvent = false;
+		CancelInvoke();
 		if(null != cur_object)
 		{
 			iTween.Stop(cur_object);

@@ -121,6 +121,7 @@ public class ScoreTests : SceneTest
         Assert.Equal(stars, m.Stars.Count(s => s.activeSelf));
         Assert.Equal(award.ToString(), Texts(m)[4]);
         Assert.Equal(xp.ToString(), Texts(m)[8]);
+        Assert.Equal((int.Parse(Texts(m)[0]) + 25).ToString(), Texts(m)[2]);   // total: kill XP shown and ore
         Assert.True(m.Buttom.activeSelf);
         Engine.Run(20);
         Assert.Equal(award.ToString(), Texts(m)[4]);
@@ -130,6 +131,19 @@ public class ScoreTests : SceneTest
         Restart();
         PlayInfor p = PlayInfor.Instance;
         Assert.Equal(new[] { savedStars, newGameLevel, xp, playerLevel }, new[] { p.getStars(select), p.getGameLevel(), p.getExp(), p.getLevel() });
+    }
+
+    [Fact]
+    public void SkipWhileTheNextStepIsQueuedCountsNothingAgain()
+    {
+        Battle(true, 5, 0, 0.9f, 50);
+        ScoreManager m = Scene();
+        while (Texts(m)[0] != "201") Engine.Frame();
+        Engine.Frame();
+        skip.SendMessage("OnClick");
+        string[] shown = Texts(m);
+        Engine.Run(0.5f);   // the ore step queued before the skip would be counting again
+        Assert.Equal(shown, Texts(m));
     }
 
     [Fact]
