@@ -88,7 +88,10 @@ public class SceneManager : MonoBehaviour {
         // and the level scene is returned instead.
         scenePointer -= 1;
         if (scenePointer < 0)
+        {
+            gotHomeScene();
             return "BeginScene";
+        }
 
 
        if (sceneArray[scenePointer] == "ScoreScene" || sceneArray[scenePointer] == "AchieveScene")

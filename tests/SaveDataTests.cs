@@ -56,6 +56,11 @@ public class SaveDataTests : SceneTest
         Enter("LevelScene");
         Enter("TankInfoScene");
         Assert.Equal("LevelScene", sm.popSceneName());
+        Assert.Equal("BeginScene", sm.popSceneName());
+        Assert.Equal("BeginScene", sm.popSceneName());   // a pop at home stays at home
+        Assert.Equal("BeginScene", sm.popSceneName());
+        Enter("LevelScene");
+        Assert.Equal("BeginScene", sm.getLastSceneName());
     }
 
     static UICamera StartUpdateCheck(out GameObject box)
