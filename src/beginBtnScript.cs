@@ -105,7 +105,7 @@ public class beginBtnScript : MonoBehaviour
 			                                 new string[] { "玩家当前等级", PlayInfor.Instance.getLevel().ToString() + "级",
 				"金币数", PlayInfor.Instance.getGolden().ToString() + "个金币",
 				"游戏币数", PlayInfor.Instance.getMoney().ToString() + "个游戏币",
-				"当前小时", System.DateTime.Now.ToString() + "点"});
+				"当前小时", System.DateTime.Now.Hour.ToString() + "点"});
 			Application.Quit();
 		}
 		else if (this.name.CompareTo("AchieveConfirmBtn") ==0 )

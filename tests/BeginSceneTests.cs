@@ -64,6 +64,7 @@ public class BeginSceneTests : SceneTest
         BeginScene.Key("BACK");
         Tap("exit_confirm");
         Assert.Equal("Game_End", Engine.AnalyticsEvents[Engine.AnalyticsEvents.Count - 1][0]);
+        Assert.Matches(@"\|当前小时-\d{1,2}点$", Engine.AnalyticsEvents[Engine.AnalyticsEvents.Count - 1][1]);
         Assert.True(Engine.Quit);
 
         Restart();
