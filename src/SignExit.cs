@@ -15,11 +15,26 @@ public class SignExit : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if (this.name == "SignExit"){
+			// The reward is gettable until claimed; a claim on an earlier day moves on to the next day.
+			if (!PlayInfor.Instance.getSignGetReward() && PlayInfor.Instance.getSignLastTime() != NetTime.GetBeijingTime().Date.Ticks.ToString())
+			{
+				PlayInfor.Instance.setSignDays(PlayInfor.Instance.getSignDays() % 7 + 1);
+				PlayInfor.Instance.setSignGetReward(true);
+			}
+			if (!PlayInfor.Instance.getSignGetReward()) SignExitBtn.spriteName = "confirm_light";
 			sign_days = PlayInfor.Instance.getSignDays();
 
 			json = JsonMapper.ToObject(PlayInfor.Instance.getSignReward());
+			for (int i = 0; i < json.Count; i++)
+			{
+				SignItemData item = UIGrid.transform.FindChild(i.ToString()).GetComponent<SignItemData>();
+				item.SetDay(json["data"+i]["day"].ToString());
+				item.SetIcon(json["data"+i]["type"].ToString());
+				item.SetNumber(json["data"+i]["number"].ToString());
+			}
 
 			todayItem = UIGrid.transform.FindChild((sign_days-1).ToString()).gameObject;
+			todayItem.GetComponent<SignItemData>().SetTodayStatus();
 		}
 	}
 
@@ -68,7 +83,8 @@ public class SignExit : MonoBehaviour {
 		{
 			if (SignExitBtn.spriteName.Equals("get_reward_button"))
 			{
-				PlayInfor.Instance.setSignGetReward(true);
+				PlayInfor.Instance.setSignGetReward(false);
+				PlayInfor.Instance.setSignSignLastTime(NetTime.GetBeijingTime().Date.Ticks.ToString());
 				SignExitBtn.spriteName = "confirm_light";
 				GetTheAwardById(sign_days);
 			}

@@ -74,7 +74,7 @@ public class BeginSceneTests : SceneTest
     }
 
     [Fact]
-    public void B3_FreshInstallClaimsDayOneOnceThenSignExitClosesTheWindow()
+    public void B3_FreshInstallClaimsDayOneOnceADayThenTheNextDayTheNextDaysReward()
     {
         int money = PlayInfor.Instance.getMoney();
         Tap("SignExit");
@@ -84,8 +84,27 @@ public class BeginSceneTests : SceneTest
         Tap("SignExit");
         Assert.False(Shown("SignWindow"));
         Assert.Equal(money + 100, PlayInfor.Instance.getMoney());
+
+        // A second start on the same day: claimed, a tap only closes.
         Restart();
+        BeginScene.Build();
+        Engine.Run(1f);
+        Assert.Equal("confirm_light", Sprite("SignExit"));
+        Tap("SignExit");
+        Assert.False(Shown("SignWindow"));
         Assert.Equal(money + 100, PlayInfor.Instance.getMoney());
+
+        // A start on the next day (the claim moved a day back) offers day 2: 10 gold, shown in its cell.
+        PlayInfor.Instance.setSignSignLastTime(NetTime.GetBeijingTime().Date.AddDays(-1).Ticks.ToString());
+        Restart();
+        BeginScene.Build();
+        Engine.Run(1f);
+        GameObject day2 = GameObject.Find("1");
+        Assert.Equal(("10", "golden", true), (day2.transform.FindChild("Number").GetComponent<UILabel>().text,
+            day2.transform.FindChild("Icon").GetComponent<UISprite>().spriteName, day2.transform.FindChild("Twinkle").gameObject.activeSelf));
+        int golden = PlayInfor.Instance.getGolden();
+        Tap("SignExit");
+        Assert.Equal((money + 100, golden + 10), (PlayInfor.Instance.getMoney(), PlayInfor.Instance.getGolden()));
     }
 
     [Fact]
