@@ -10,6 +10,7 @@ public static class BeginScene
     public const int SignDays = 7;
 
     static UICamera ui_camera;
+    static GameObject update_box;
     static int placed;
 
     /// <summary>Builds the scene; its scripts start on the next frame. Returns the UI root.</summary>
@@ -29,7 +30,7 @@ public static class BeginScene
         GameObject exit = Obj("ExitGameWindow", root, DialogLayer, false);
         GameObject sign = Obj("SignWindow", root, DialogLayer, true);
         GameObject sign_tip = Obj("SignTip", root, DialogLayer, false);
-        GameObject update_box = Obj("UpdateBox", root, 0, false);
+        update_box = Obj("UpdateBox", root, 0, false);
 
         // The info box is its own close button.
         info.AddComponent<BoxCollider>();
@@ -87,7 +88,8 @@ public static class BeginScene
 
     /// <summary>
     /// A tap as NGUI delivers it: only on a shown object with an enabled collider, on a layer the
-    /// event camera takes. Returns false when nothing of that name can be tapped.
+    /// event camera takes, and while UpdateBox shows only inside it (a window in front takes the taps
+    /// meant for what lies behind it). Returns false when nothing of that name can be tapped.
     /// </summary>
     public static bool Tap(string name)
     {
@@ -101,7 +103,8 @@ public static class BeginScene
     public static bool CanTap(string name)
     {
         GameObject go = GameObject.Find(name);
-        return go != null && go.collider != null && go.collider.enabled && (ui_camera.eventReceiverMask & (1 << go.layer)) != 0;
+        return go != null && go.collider != null && go.collider.enabled && (ui_camera.eventReceiverMask & (1 << go.layer)) != 0
+            && (!update_box.activeInHierarchy || System.Array.IndexOf(update_box.GetComponentsInChildren<Collider>(), go.collider) >= 0);
     }
 
     /// <summary>An Android key as Java sends it: UnitySendMessage to the object holding AndroidKeyEvent.</summary>

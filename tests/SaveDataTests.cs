@@ -85,6 +85,16 @@ public class SaveDataTests : SceneTest
             Assert.True(box.activeSelf);
             Assert.Equal(1 << 12, (int)ui.eventReceiverMask);
         }
+
+        // On the title, the box takes every tap: the sign window does not close, back's exit window
+        // does not answer, and no title button does.
+        Restart();
+        BeginScene.Build();
+        Engine.Run(1f);
+        BeginScene.Key("BACK");
+        foreach (string name in new[] { "SignExit", "SignExit", "exit_cancle", "AwardButton", "SettingBtn", "TeamInfo", "Quit" })
+            Assert.False(BeginScene.Tap(name), name);
+        Assert.NotNull(GameObject.Find("SignWindow"));
     }
 
     [Fact]
