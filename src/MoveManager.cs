@@ -72,9 +72,9 @@ public class MoveManager : MonoBehaviour
             return;
         }
         Vector3 pos;
-        // The map moves opposite to the finger delta, then is clamped to ±236 in x and ±346 in y.
-        pos.x = mapx - delta.x;
-        pos.y = mapy - delta.y;
+        // The map follows the finger delta, then is clamped to ±236 in x and ±346 in y.
+        pos.x = mapx + delta.x;
+        pos.y = mapy + delta.y;
 
         pos.z = 0;
 

@@ -196,13 +196,13 @@ public class BattleActionTests : SceneTest
         UICamera.lastHit.point = Vector3.zero;
         s.PanelGame.SendMessage("OnPress", true);
         s.PanelGame.SendMessage("OnDrag", new Vector2(100, 50));
-        Assert.Equal(new Vector3(-100, -50, 0), s.Root.transform.localPosition);
+        Assert.Equal(new Vector3(100, 50, 0), s.Root.transform.localPosition);
         s.PanelGame.SendMessage("OnDrag", new Vector2(-1000, 1000));
-        Assert.Equal(new Vector3(236, -346, 0), s.Root.transform.localPosition);
+        Assert.Equal(new Vector3(-236, 346, 0), s.Root.transform.localPosition);
         s.PanelGame.SendMessage("OnDrag", new Vector2(-10, 10));
-        Assert.Equal(new Vector3(236, -346, 0), s.Root.transform.localPosition);
+        Assert.Equal(new Vector3(-236, 346, 0), s.Root.transform.localPosition);
         s.PanelGame.SendMessage("OnDrag", new Vector2(10, -10));
-        Assert.Equal(new Vector3(226, -336, 0), s.Root.transform.localPosition);
+        Assert.Equal(new Vector3(-226, 336, 0), s.Root.transform.localPosition);
         s.PanelGame.SendMessage("OnPress", false);
         Assert.True(cannon.can_fire);
     }
