@@ -63,9 +63,9 @@ public class Laser : MonoBehaviour {
         tempdir.z = 0;
         tempdir.Normalize();
         // The sprite grows along its negative up axis, hence the negated direction.
-        m_transform.up = -tempdir;
-
         laser_start.transform.up = -tempdir;
+
+        m_transform.up = -tempdir;
 
 
         Lunch();

@@ -32,7 +32,7 @@ public class LaserPlatform : MonoBehaviour {
     //初始化
     void Start()
     {
-        panel_game = GameObject.Find("GameRoot").transform;
+        panel_game = GameObject.Find("PanelGame").transform;
         laser_head = transform.FindChild("LaserHead");
         laser = laser_sprite.GetComponent<Laser>();
         laser_platform_sprite = gameObject.GetComponent<UISprite>();

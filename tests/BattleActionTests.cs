@@ -57,6 +57,7 @@ public class BattleActionTests : SceneTest
         s.Play(6);
         s.Center.GetEnemyData("1011*3");
         s.Play(0.5f);
+        s.PanelGame.SendMessage("OnDrag", new Vector2(150, -150));
         Enemy[] cars = s.Enemies();
         Vector3 at = cars[0].transform.position;
         GameObject laser = Build(s, "541", 1, at + new Vector3(200, 200, 0)).GetComponentInChildren<LaserPlatform>().gameObject;
@@ -331,15 +332,17 @@ public class BattleActionTests : SceneTest
         LaserPlatform laser = Build(s, "541", 1, new Vector3(0, -200, 0)).GetComponentInChildren<LaserPlatform>();
         GameObject beam = laser.GetComponentsInChildren<Laser>(true)[0].gameObject;
         UITexture line = laser.GetComponentInChildren<UITexture>();
+        Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         Action<float, string> release = (dy, message) =>
         {
-            UICamera.lastHit.point = laser.transform.position + new Vector3(0, dy, 0);
+            UICamera.lastHit.point = laser.transform.position + new Vector3(dy / 2, dy, 0);
             laser.SendMessage(message, message == "OnDrag" ? (object)Vector2.zero : false);
         };
         release(50, "OnPress");
         Assert.False(beam.activeInHierarchy);
         release(200, "OnPress");
         Assert.True(beam.activeInHierarchy);
+        Assert.InRange(Vector3.Angle(new Vector3(1, 2, 0), -beam.transform.up), 0f, 0.01f);   // unaimed: the beam still goes to the release
         s.Play(2);
         release(300, "OnDrag");
         release(300, "OnPress");
@@ -347,7 +350,7 @@ public class BattleActionTests : SceneTest
         Assert.InRange(laser.GetComponent<UISprite>().fillAmount, 0.5f, 0.52f);
         s.Play(2.1f);
         release(300, "OnDrag");
-        Assert.Equal(300, line.width);
+        Assert.Equal(335, line.width);
     }
 
     [Fact]
