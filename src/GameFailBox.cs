@@ -94,17 +94,9 @@ public class GameFailBox : MonoBehaviour
         if (count_state && !buy_state)
         {
             time_label.text = ((int)(InitTime)).ToString();
-            //购买过，更新
-            if (buy_end_time != 0)
-            {
-                // After the bank closes, counting restarts from the moment it closed. Time spent
-                // in the bank is already in buy_detal_time, so that time is never counted twice.
-                CalTime = buy_end_time;
-                buy_end_time = 0;
-            }
-            // For example, with 2 s spent in the bank and 3 s since CalTime, the timer shows 9 - 2
-            // - 3 = 4.
-            InitTime = 9 - buy_detal_time - (Time.realtimeSinceStartup - CalTime);
+            // For example, with 2 s spent in the bank and 5 s since CalTime, the timer shows 9 + 2
+            // - 5 = 6.
+            InitTime = 9 + buy_detal_time - (Time.realtimeSinceStartup - CalTime);
             //时间到后结束游戏   
             if (InitTime <= 0f)
             {

@@ -93,6 +93,9 @@ public class BattleTests : SceneTest
         Engine.Run(3);
         Assert.Equal(left, s.ReviveTime.text);
         Assert.True(s.FailBox.activeSelf);
+        s.BankList.transform.FindChild("Bank_back").SendMessage("OnClick");
+        Engine.Frames(2);
+        Assert.Equal(left, s.ReviveTime.text);   // the bank used up no revive time
     }
 
     [Fact]
