@@ -99,6 +99,7 @@ public class Resurgence : MonoBehaviour
         // well as the bank.
         GameControl.cur_game_money -= GameControl.kill_all_time * 200;
         PlayInfor.Instance.useMoney(GameControl.kill_all_time * 200);
+        GameControl.all_game_money = PlayInfor.Instance.getMoney();
         money.GetComponent<UILabel>().text = PlayInfor.Instance.getMoney().ToString();
 
         Time.timeScale = 1;

@@ -83,12 +83,16 @@ public class BattleTests : SceneTest
         Assert.Empty(s.Enemies());
         Assert.Equal(800f, s.BaseHp.hp);
         Assert.True(s.MainBase.collider.enabled && s.MainBase.transform.FindChild("SelfCarPlatform").gameObject.activeSelf);
+        GoldenMoneyPool.Instance.PlaceMoney(Vector3.zero);
+        Engine.Frame();
+        GameObject.Find("EffectPanel").GetComponentInChildren<GoldenMoney>().SendMessage("OnClick");
+        Assert.Equal("130", s.Money.text);   // a coin after the revive counts on from the money left
 
         s.Fall();
         Assert.Equal("400", s.RevivePrice.text);
         s.Revive.SendMessage("OnClick");
         Assert.True(s.Bank.activeSelf && s.BankList.activeSelf);
-        Assert.Equal("100", s.BankMoney.text);
+        Assert.Equal("130", s.BankMoney.text);
         string left = s.ReviveTime.text;
         Engine.Run(3);
         Assert.Equal(left, s.ReviveTime.text);
