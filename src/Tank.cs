@@ -524,7 +524,6 @@ public class Tank : ITank
 		rotate_speed = stand_rotate_speed * (speed/stand_speed);
 		hp = TankData.Instance.GetTankHpById (id);
 		damage = TankData.Instance.GetTankAttackById (id);
-		damage *= self_damage_percent;
 		fire_time_interval = TankData.Instance.GetTankAttackDelay (id);
 
 		if (null == sprite) {

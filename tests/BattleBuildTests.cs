@@ -57,6 +57,7 @@ public class BattleBuildTests : SceneTest
     [Fact]
     public void G4_CarsLeaveAlongTheDrawnRouteOneLoopEachAreRebuiltAndFight()
     {
+        ITank.skill[1] = true;   // K1: the cars' skill
         BattleScene s = BattleScene.Build(2, reached: 3);
         Engine.Frame();
         GameObject platform = Child(s, "SelfCarPlatform");
@@ -79,6 +80,10 @@ public class BattleBuildTests : SceneTest
         Assert.Equal(("2", false), (count.text, cars[0].gameObject.activeSelf));
         s.Play(8);
         Assert.Equal(("3", true), (count.text, cars[0].gameObject.activeSelf));
+        DamageCalculator hit = null;
+        for (int i = 0; i < 1800 && hit == null; i++, s.Play(Engine.Step))
+            hit = s.Enemies().Select(e => e.GetComponent<DamageCalculator>()).FirstOrDefault(d => d.hp < d.max_hp);
+        Assert.Equal(10 * 1.25f, hit.max_hp - hit.hp);   // a car's shot, raised once by the skill
         for (int i = 0; i < 30 && GameControl.cur_game_kill_enemy == 0; i++) s.Play(1);
         Assert.True(GameControl.cur_game_kill_enemy > 0, "the cars shoot the enemies that come in range");
     }
