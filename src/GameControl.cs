@@ -255,6 +255,7 @@ public class GameControl : MonoBehaviour
 
         //重置大炮的伤害幅度
         Cannon.damage_percent = 1f;
+        DamageCalculator.building_hp_increase = false;
 
         ClearAllInstance();
         if (PlaySound.Instance.is_bg_playing)

@@ -237,5 +237,6 @@ public class PauseMenuBtnControl : MonoBehaviour
 
         //重置大炮的伤害幅度
         Cannon.damage_percent = 1f;
+        DamageCalculator.building_hp_increase = false;
     }
 }

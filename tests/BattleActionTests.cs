@@ -166,9 +166,10 @@ public class BattleActionTests : SceneTest
         Assert.Equal((true, false), (s.PauseWin.activeSelf, s.SureWin.activeSelf));
         button("Home").SendMessage("OnClick");
         GameControl.kill_all_time = 3;
+        DamageCalculator.building_hp_increase = true;
         Engine.Frame();
         button("Confirm").SendMessage("OnClick");
-        Assert.Equal((2f, 1), (Time.timeScale, GameControl.kill_all_time));
+        Assert.Equal((2f, 1, false), (Time.timeScale, GameControl.kill_all_time, DamageCalculator.building_hp_increase));
         Engine.Run(1.1f);
         Assert.Equal(("BeginScene", 1f), (Application.loadedLevelName, Time.timeScale));
     }

@@ -107,6 +107,7 @@ public class BattleTests : SceneTest
     {
         BattleScene s = BattleScene.Build(2, reached: 3);
         PlayerPrefs.SetString("FAIL_TIPS", "old");
+        DamageCalculator.building_hp_increase = true;   // skill 6, the base repair
         s.Play(8);
         for (int wave = 1; wave <= 11; wave++)
         {
@@ -120,6 +121,7 @@ public class BattleTests : SceneTest
         Assert.True(GameControl.IsWin);
         Assert.Equal((38, 190), (GameControl.cur_game_kill_enemy, GameControl.cur_game_exp));
         Assert.Equal("", PlayerPrefs.GetString("FAIL_TIPS"));
+        Assert.False(DamageCalculator.building_hp_increase);
     }
 
     [Fact]
