@@ -83,16 +83,23 @@ public class BattleTests : SceneTest
         Assert.Empty(s.Enemies());
         Assert.Equal(800f, s.BaseHp.hp);
         Assert.True(s.MainBase.collider.enabled && s.MainBase.transform.FindChild("SelfCarPlatform").gameObject.activeSelf);
+        GoldenMoneyPool.Instance.PlaceMoney(Vector3.zero);
+        Engine.Frame();
+        GameObject.Find("EffectPanel").GetComponentInChildren<GoldenMoney>().SendMessage("OnClick");
+        Assert.Equal("130", s.Money.text);   // a coin after the revive counts on from the money left
 
         s.Fall();
         Assert.Equal("400", s.RevivePrice.text);
         s.Revive.SendMessage("OnClick");
         Assert.True(s.Bank.activeSelf && s.BankList.activeSelf);
-        Assert.Equal("100", s.BankMoney.text);
+        Assert.Equal("130", s.BankMoney.text);
         string left = s.ReviveTime.text;
         Engine.Run(3);
         Assert.Equal(left, s.ReviveTime.text);
         Assert.True(s.FailBox.activeSelf);
+        s.BankList.transform.FindChild("Bank_back").SendMessage("OnClick");
+        Engine.Frames(2);
+        Assert.Equal(left, s.ReviveTime.text);   // the bank used up no revive time
     }
 
     [Fact]
@@ -100,6 +107,7 @@ public class BattleTests : SceneTest
     {
         BattleScene s = BattleScene.Build(2, reached: 3);
         PlayerPrefs.SetString("FAIL_TIPS", "old");
+        DamageCalculator.building_hp_increase = true;   // skill 6, the base repair
         s.Play(8);
         for (int wave = 1; wave <= 11; wave++)
         {
@@ -113,6 +121,7 @@ public class BattleTests : SceneTest
         Assert.True(GameControl.IsWin);
         Assert.Equal((38, 190), (GameControl.cur_game_kill_enemy, GameControl.cur_game_exp));
         Assert.Equal("", PlayerPrefs.GetString("FAIL_TIPS"));
+        Assert.False(DamageCalculator.building_hp_increase);
     }
 
     [Fact]
