@@ -23,7 +23,6 @@ public class GameFailBox : MonoBehaviour
     bool count_state;
 
     public static bool buy_state = false;
-    public static float buy_end_time;       //用于记录购买结束的时间
     public static float buy_detal_time;
 
     private void Start()
@@ -83,7 +82,6 @@ public class GameFailBox : MonoBehaviour
         count_state = true;
         CalTime = Time.realtimeSinceStartup;
         buy_detal_time = 0;
-        buy_end_time = 0;
         buy_state = false;
     }
 

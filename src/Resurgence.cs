@@ -86,7 +86,6 @@ public class Resurgence : MonoBehaviour
             // Hands the time spent in the bank back to the countdown, so the bank does not use up
             // revive time.
             GameFailBox.buy_detal_time += Time.realtimeSinceStartup - buy_time_begin;
-            GameFailBox.buy_end_time = Time.realtimeSinceStartup;
             GameFailBox.buy_state = false;
         }
     }
