@@ -210,7 +210,7 @@ public class Enemy : ITank {
 		}
 		m_transform.Translate(Vector3.up * speed * Time.deltaTime);
 		// 离开地图范围则回收
-		Vector3 pos = main_base.transform.InverseTransformPoint(m_transform.localPosition);
+		Vector3 pos = main_base.transform.InverseTransformPoint(m_transform.position);
 		if (pos.x < -800f || pos.x > 800f || pos.y < -800f || pos.y > 800f) {
 			factroy.Recycle(gameObject);
 		}

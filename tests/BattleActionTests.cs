@@ -207,6 +207,12 @@ public class BattleActionTests : SceneTest
         Assert.Equal(new Vector3(-226, 336, 0), s.Root.transform.localPosition);
         s.PanelGame.SendMessage("OnPress", false);
         Assert.True(cannon.can_fire);
+        s.Center.GetEnemyData("1011*1");
+        s.Play(0.5f);
+        Enemy car = s.Enemies()[0];
+        car.transform.position = s.MainBase.transform.position + new Vector3(590, -400, 0);
+        Engine.Frame();
+        Assert.Equal(new[] { car }, s.Enemies());
     }
 
     [Fact]
