@@ -55,13 +55,15 @@ public class BattleActionTests : SceneTest
     {
         BattleScene s = BattleScene.Build(9, reached: 10);
         s.Play(6);
-        s.Center.GetEnemyData("1011*3");
+        s.Center.GetEnemyData("1011*4");
         s.Play(0.5f);
         s.PanelGame.SendMessage("OnDrag", new Vector2(150, -150));
         Enemy[] cars = s.Enemies();
         Vector3 at = cars[0].transform.position;
         GameObject laser = Build(s, "541", 1, at + new Vector3(200, 200, 0)).GetComponentInChildren<LaserPlatform>().gameObject;
         GameObject beam = laser.GetComponentsInChildren<Laser>(true)[0].gameObject;
+        DamageCalculator behind = cars[3].GetComponent<DamageCalculator>();
+        behind.transform.position = at + new Vector3(400, 380, 0);
         Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         UICamera.lastHit.point = at;
         laser.SendMessage("OnPress", true);
@@ -70,7 +72,8 @@ public class BattleActionTests : SceneTest
         laser.SendMessage("OnPress", false);
         Assert.Equal((true, 0f), (beam.activeInHierarchy, laser.GetComponent<UISprite>().fillAmount));
         s.Play(0.2f);
-        Assert.All(cars, c => Assert.Equal(c.GetComponent<DamageCalculator>().max_hp - 60, c.GetComponent<DamageCalculator>().hp));
+        Assert.All(cars.Take(3), c => Assert.Equal(c.GetComponent<DamageCalculator>().max_hp - 60, c.GetComponent<DamageCalculator>().hp));
+        Assert.Equal(behind.max_hp, behind.hp);
         s.Play(1);
         Assert.False(beam.activeInHierarchy);
     }

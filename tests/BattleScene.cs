@@ -366,7 +366,9 @@ public class BattleScene
         LaserPlatform laser = Prefab("GameScene/LaserPlatform", null, typeof(UISprite), typeof(LaserPlatform)).GetComponent<LaserPlatform>();
         laser.paohead = Add<tk2dSprite>("LaserHead", laser.gameObject);
         laser.laser_sprite = Obj("Laser", Obj("LaserStart", laser.paohead.gameObject, typeof(tk2dSlicedSprite)), typeof(tk2dSlicedSprite), typeof(Laser));
-        laser.laser_sprite.AddComponent<BoxCollider>().size = new Vector3(70, 1600, 1);
+        BoxCollider beam = laser.laser_sprite.AddComponent<BoxCollider>();
+        beam.size = new Vector3(70, 800, 1);
+        beam.center = new Vector3(0, -400, 0);
         laser.laser_sprite.transform.parent.gameObject.SetActive(false);
         laser.line_obj = Obj("Line", laser.gameObject, typeof(UITexture));
     }

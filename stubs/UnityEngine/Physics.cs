@@ -36,6 +36,7 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
+        public Vector3 center = Vector3.zero;
 
         internal override Vector2[] Corners()
         {
@@ -43,7 +44,7 @@ namespace UnityEngine
             float[] sx = { -0.5f, 0.5f, 0.5f, -0.5f }, sy = { -0.5f, -0.5f, 0.5f, 0.5f };
             for (int i = 0; i < 4; i++)
             {
-                Vector3 p = transform.TransformPoint(new Vector3(size.x * sx[i], size.y * sy[i], 0));
+                Vector3 p = transform.TransformPoint(center + new Vector3(size.x * sx[i], size.y * sy[i], 0));
                 corners[i] = new Vector2(p.x, p.y);
             }
             return corners;
