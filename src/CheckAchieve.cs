@@ -23,17 +23,17 @@ public class CheckAchieve : MonoBehaviour {
 	static int [,] achieve_data = new int[kind_num,kind_num] ; 
 	static bool first_time = true;
     /// <summary>
-    /// Returns the ids of achievements newly unlocked by num. For Golden, num is a total that
-    /// replaces the stored progress. For other types it is an increment.
+    /// Returns the ids of achievements newly unlocked by num. For Golden, or when is_total is set,
+    /// num is a total that replaces the stored progress. For other types it is an increment.
     /// </summary>
-    public static List<int> CheckAchievement(AchieveType type, int num)
+    public static List<int> CheckAchievement(AchieveType type, int num, bool is_total = false)
 	{
         List<int> temp = new List<int>();
 		if (first_time) {
 			Init();	
 		}
         // Stops at the first kind with no target, so kinds must be numbered without gaps from 1.
-        for (int i = 1; i <= kind_num; i++)
+        for (int i = 1; i < kind_num; i++)
         {
             if (achieve_data[(int)type, i] != 0)
             {
@@ -48,7 +48,7 @@ public class CheckAchieve : MonoBehaviour {
                     // 403.
                     if (AchievementData.Instance.GetMark(j) == ((int)type) * 100 + i)
                     {
-                        if (type == AchieveType.Golden)
+                        if (type == AchieveType.Golden || is_total)
                         {
                             PlayInfor.Instance.setAchieveData(j, num);
                         }
@@ -185,7 +185,7 @@ public class CheckAchieve : MonoBehaviour {
         {
             Init();
         }
-        for (int i = 1; i <= kind_num; i++)
+        for (int i = 1; i < kind_num; i++)
         {
             if (achieve_data[(int)type, i] != 0)
             {
@@ -194,9 +194,9 @@ public class CheckAchieve : MonoBehaviour {
                     case AchieveType.Golden:
                         return CheckAchievement(type, PlayInfor.Instance.getGolden());                       
                     case AchieveType.KillEnemy:
-                        return CheckAchievement(type, PlayInfor.Instance.getNumOfKillEnemy()); 
+                        return CheckAchievement(type, PlayInfor.Instance.getNumOfKillEnemy(), true); 
                     case AchieveType.GameLevel:
-                        return CheckAchievement(type, PlayInfor.Instance.getGameLevel()); 
+                        return CheckAchievement(type, PlayInfor.Instance.getGameLevel(), true); 
                     default:
 						  break;
 				}

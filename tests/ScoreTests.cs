@@ -173,6 +173,27 @@ public class ScoreTests : SceneTest
     }
 
     [Fact]
+    public void ARecheckSetsTheStoredTotalsInsteadOfAddingThem()
+    {
+        PlayInfor.Instance.addNumOfKillEnemy(60);
+        CheckAchieve.CheckAchievement(CheckAchieve.AchieveType.KillEnemy, 60);   // as a battle's end counts them
+        CheckAchieve.CheckAchievement(CheckAchieve.AchieveType.KillEnemy);
+        Assert.Equal(60, PlayInfor.Instance.getAchieveData(2));
+        Assert.False(PlayInfor.Instance.getAchieve(2));   // 100 kills
+    }
+
+    [Fact]
+    public void AllFourteenKindsOfATypeAreChecked()
+    {
+        string table = "id\tgroup\tkind\tnum\taward\tname\tdescription\tpicutreName\n";
+        for (int k = 1; k <= 14; k++) table += k + "\t1\t" + k + "\t" + k + "\t10\tA" + k + "\tD\tachieve_kill\n";
+        Engine.Register("Data/AchievementFourteen", new TextAsset(table));
+        AchievementData.Instance.InitData("Data/AchievementFourteen");
+
+        Assert.Equal(Enumerable.Range(1, 14), CheckAchieve.CheckAchievement(CheckAchieve.AchieveType.KillEnemy, 14));
+    }
+
+    [Fact]
     public void AnalyticsEventsReachTheBridgeWithTheirKeyValues()
     {
         AndroidUserDefineEvent.SendEvent("Building_Build", "211", "Building_Type", "2", "Level", "1");
