@@ -30,11 +30,12 @@ public class alertBtnManager : MonoBehaviour {
 	}
 
 	void showScrollZone(){
-		// Each closing dialog decrements until one remains; the count never reaches zero here.
+		// Each closing dialog decrements; the last one brings the count back to zero.
 		if(calAlertDialog > 1) {
 			calAlertDialog--;
 			return ;
 		}
+		calAlertDialog = 0;
 		//刚开始要出现
 		if(TankStatusInfor.Instance.getTankStatus(1,2) == 0 && PlayInfor.Instance.getGameLevel() > 1){
 			buy_tip.SetActive(true);

@@ -46,6 +46,17 @@ public class CatalogueTests : SceneTest
     }
 
     [Fact]
+    public void C1_ATipClosedAtOnceLeavesTheListTouchable()
+    {
+        PlayerPrefs.SetString("FAIL_TIPS", "more cannons");
+        BuildCatalogue();
+        Engine.Frame();
+        anchor.transform.GetChild(0).FindChild("confirm").SendMessage("OnClick");
+        Engine.Run(0.4f);   // past the guide check
+        Assert.True(zone.transform.GetChild(0).collider.enabled);
+    }
+
+    [Fact]
     public void C3_GuidedFirstPurchaseOpensItem12AndBuysIt()
     {
         PlayInfor.Instance.setGameLevel(2);
@@ -166,12 +177,12 @@ public class CatalogueTests : SceneTest
         bt.real_type_bt = GameObject.Find("menuBtn2");
     }
 
-    /// <summary>The touch camera, the tips' parent "Anchor" and the two tip dialogs.</summary>
+    /// <summary>The touch camera, the tips' parent "Anchor" and the three tip dialogs.</summary>
     void TipScene()
     {
         Make<UICamera>("Camera").gameObject.AddComponent<TouchLayerControl>();
         anchor = new GameObject("Anchor");
-        foreach (string path in new[] { "Public/TipsAlertDialog", "Public/NewBuildingTipsAlertDialog" })
+        foreach (string path in new[] { "Public/TipsAlertDialog", "Public/NewBuildingTipsAlertDialog", "Public/FailTipsAlertDialog" })
         {
             var dialog = Engine.Prefab(path);
             dialog.AddComponent<AlertDialog>();
