@@ -158,7 +158,7 @@ public class TankStatusInfor : MonoBehaviour {
 				{
 					continue;
 				}
-				if(tank[i,j]==1)
+				if(tank[i,j]>=1)
 				{
 					return false;
 				}

@@ -93,6 +93,7 @@ public class TankInfoTests : SceneTest
 
         Buy();
         Assert.Equal((50, "50", 2, 122), (PlayInfor.Instance.getGolden(), Label("LblGoldNum"), TankStatusInfor.Instance.getTankStatus(1, 2), BuildingInfoData.id));
+        Assert.False(TankStatusInfor.Instance.IsAllTankNotBuy());   // the one bought type is at level 2
 
         Buy();
         Assert.True(not_enough.activeSelf);
