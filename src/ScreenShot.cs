@@ -15,7 +15,7 @@ public class ScreenShot : MonoBehaviour
         // The file name is a timestamp to the second, so two captures in the same second write to
         // the same file.
         fileName = "/" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".png";
-        pathName = Application.dataPath;
+        pathName = Application.persistentDataPath;
         fullName = pathName + fileName;
         return fullName;
     }

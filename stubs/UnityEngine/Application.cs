@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Application: level loading at the end of the frame, and Quit.
+// Stand-in for UnityEngine.Application: level loading at the end of the frame, Quit, and the data
+// folders (persistentDataPath, the writable one, is the host's PrefsFolder).
 namespace UnityEngine
 {
     public static class Application
@@ -6,6 +7,7 @@ namespace UnityEngine
         public static string loadedLevelName = "";
         public static int targetFrameRate = -1;
         public static string dataPath { get { return System.AppContext.BaseDirectory; } }
+        public static string persistentDataPath { get { return System.IO.Directory.CreateDirectory(Engine.PrefsFolder).FullName; } }
 
         public static void LoadLevel(string name) { Engine.pendingLevel = name; }
 
