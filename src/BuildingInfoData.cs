@@ -630,11 +630,11 @@ public class BuildingInfoData : MonoBehaviour {
 					tmbs[i].GetComponent<UISlider>().value=1;
 				}
 			}else if(tmbs[i].name.Equals("attack_speed_pb_bg_increase")){					
-				// A max-level cooldown of exactly 1 makes the ratio equal to the current cooldown,
-				// so the value is used directly. Otherwise max/current makes shorter cooldowns
-				// fill more, e.g. max 2 against current 4 gives 0.5.
+				// A max-level cooldown of exactly 1 makes the ratio the inverse of the current
+				// cooldown. Otherwise max/current makes shorter cooldowns fill more, e.g. max 2
+				// against current 4 gives 0.5.
 				if(TankData.Instance.GetCannonCooldownTime(maxIndex)==1){
-					tmbs[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonCooldownTime(id);
+					tmbs[i].GetComponent<UISlider>().value=1/TankData.Instance.GetCannonCooldownTime(id);
 				}else{
 					tmbs[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonCooldownTime(maxIndex)/TankData.Instance.GetCannonCooldownTime(id);
 				}
@@ -644,7 +644,7 @@ public class BuildingInfoData : MonoBehaviour {
 				// The "next" attack speed bar uses the next level's cooldown. At max level it is full.
 				if(id<maxIndex){
 					if(TankData.Instance.GetCannonCooldownTime(maxIndex)==1){
-						tmbs[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonCooldownTime(id+1);
+						tmbs[i].GetComponent<UISlider>().value=1/TankData.Instance.GetCannonCooldownTime(id+1);
 					}else{
 						tmbs[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonCooldownTime(maxIndex)/TankData.Instance.GetCannonCooldownTime(id+1);
 					}
