@@ -58,12 +58,13 @@ public class SelectBuildingTypeBtn : MonoBehaviour {
                 // panel names must stay distinct in that way.
                 if (menuTableView.transform.GetChild(i).name.Contains("TablePanel" + choosenumber)) {
                     menuTableView.transform.GetChild(i).gameObject.SetActive(true);
-                    RefreshPanel();
                 }
                 else {
                     menuTableView.transform.GetChild(i).gameObject.SetActive(false);
                 }
             }
+            // Refreshed once the other panels are hidden, so only the chosen panel's labels count.
+            RefreshPanel();
 
 			
         }
@@ -89,8 +90,8 @@ public class SelectBuildingTypeBtn : MonoBehaviour {
             }
         }
 
-		// The length counts labels across all panels, active and inactive, so the tip shows only
-		// when no panel has any labels at all.
+		// The length counts the labels of the active panel only, so the tip shows when the chosen
+		// panel has no buildings.
 		if(label_group.Length == 0)
 		{
 			this.Tips.SetActive(true) ;
