@@ -4,7 +4,7 @@ public class ShowTips : MonoBehaviour {
 
 	/// <summary>
 	/// The confirm target and callback name are set by the five-argument Show(TipsType...) overload
-	/// and consumed by the next dialog that is built.
+	/// for the dialog it builds, and cleared after it even when no dialog was built.
 	/// </summary>
 	private static GameObject  confirm_target = null; 
 	private static string   confirm_funtion_name = null;
@@ -132,5 +132,7 @@ public class ShowTips : MonoBehaviour {
 		confirm_target = target;
 		confirm_funtion_name = funtion_name;
 		Show(type,id,parent);
+		confirm_target = null;
+		confirm_funtion_name = null;
 	}
 }
