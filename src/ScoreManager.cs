@@ -84,11 +84,10 @@ public class ScoreManager : MonoBehaviour
 		GoldenValue = GameControl.cur_game_golden;
 		GoldenAward = 0;
 		int max_level = PlayInfor.Instance.getGameLevel();
-		// Replaying an already-passed level scales the XP by replay_rate.
+		// Replaying an already-passed level scales the XP by replay_rate, and the gold award below.
 		if(cur_level < max_level)
 		{
 			KillEnemyXPValue = (int)(KillEnemyXPValue * GameControl.replay_rate);
-			GoldenAward = (int)(GoldenAward * GameControl.replay_rate);
 		}
 
 		// Star counting also sets evaluate and the default GoldenAward, so it must run before the
@@ -119,7 +118,8 @@ public class ScoreManager : MonoBehaviour
 
 			
 			int star = PlayInfor.Instance.getStars(cur_level);
-			// A win that does not beat the stored star count only earns the base award of 30.
+			// A win that does not beat the stored star count only earns the base award of 30,
+			// before the replay scaling.
 			if(star_count <= star)
 			{
 				GoldenAward = STAR_AWARD[0];
@@ -140,6 +140,10 @@ public class ScoreManager : MonoBehaviour
 			GoldenAward = STAR_AWARD[0];
 			star_count = 0;
 			evaluate = "败北！";
+		}
+		if(cur_level < max_level)
+		{
+			GoldenAward = (int)(GoldenAward * GameControl.replay_rate);
 		}
 
 		FinalScoreValue = KillEnemyXPValue + LeaveMiningValue;
@@ -185,9 +189,7 @@ public class ScoreManager : MonoBehaviour
 				);
 			}
 		}
-		// This call advances the event chain; when ShowAll has already set Is_RunEvent to false,
-		// it does nothing.
-		RunEvent();
+		// The chain goes on from the experience tween's oncomplete, not from here.
 	}
 	private int cur_event_no = 0;
 	private GameObject cur_object = null;

@@ -104,8 +104,8 @@ public class ScoreTests : SceneTest
     [InlineData(true, 1, 1, 0, 0, 2, 0.1f, 50, 3, 3, 300, 501, 2, 2)]   // first win of level 1: 201 kill XP
     [InlineData(true, 3, 3, 0, 5, 1, 0.79f, 40, 1, 1, 100, 140, 4, 1)]  // 5 bought only
     [InlineData(true, 3, 3, 0, 4, 0, 0.8f, 40, 2, 2, 200, 240, 4, 1)]   // none destroyed, hp at 80%
-    [InlineData(true, 3, 5, 3, 5, 0, 0.9f, 100, 3, 3, 30, 91, 5, 1)]    // replay, no better: base award, XP x 0.61
-    [InlineData(true, 3, 5, 1, 5, 0, 0.5f, 100, 2, 2, 200, 261, 5, 1)]  // replay that beats the stored stars
+    [InlineData(true, 3, 5, 3, 5, 0, 0.9f, 100, 3, 3, 18, 79, 5, 1)]    // replay, no better: base award and XP x 0.61
+    [InlineData(true, 3, 5, 1, 5, 0, 0.5f, 100, 2, 2, 122, 183, 5, 1)]  // replay that beats the stored stars
     [InlineData(false, 3, 3, 0, 5, 0, 0.9f, 100, 0, 0, 30, 30, 3, 1)]   // loss: no stars, no kill XP, no unlock
     public void StarAwardAndXpRules(bool win, int select, int gameLevel, int stored, int buy, int destroyed, float hp, int exp,
         int stars, int savedStars, int award, int xp, int newGameLevel, int playerLevel)
