@@ -192,8 +192,9 @@ public class initAllTable : MonoBehaviour {
 				theItem.setSpTank(TankData.Instance.GetTankSpriteNameById(id));
 			}
 
-			// Payment type comes from the next level's id; level 0 reads base id plus one.
-			if(TankData.Instance.GetBuildingBuyTypeById(number*100+i*10+(l == 0 ? 1 : l)+1) == "golden"){
+			// Payment type comes from the id of the price shown: the next level's, or the base id
+			// at level 0.
+			if(TankData.Instance.GetBuildingBuyTypeById(id+l) == "golden"){
 				theItem.setSpDec2("golden");
 
 				// The tip needs strictly more currency than the next level's price shown on the card.
