@@ -30,8 +30,8 @@ public class des : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Key is the first 8 characters of encryptKey; shorter keys throw and the input comes back
-	/// unchanged.
+	/// Key is the first 8 characters of encryptKey; shorter keys throw and an empty string comes
+	/// back.
 	/// </summary>
 	public string EncryptDES(string encryptString, string encryptKey)
     {
@@ -40,18 +40,20 @@ public class des : MonoBehaviour {
             byte[] rgbKey = Encoding.UTF8.GetBytes(encryptKey.Substring(0, 8));
             byte[] rgbIV = Keys;
             byte[] inputByteArray = Encoding.UTF8.GetBytes(encryptString);
-            DESCryptoServiceProvider dCSP = new DESCryptoServiceProvider();
-            MemoryStream mStream = new MemoryStream();
-            CryptoStream cStream = new CryptoStream(mStream, dCSP.CreateEncryptor(rgbKey, rgbIV), CryptoStreamMode.Write);
-            cStream.Write(inputByteArray, 0, inputByteArray.Length);
-            cStream.FlushFinalBlock();
-            // Output is Base64 of the cipher bytes.
-            return Convert.ToBase64String(mStream.ToArray());
+            using (DESCryptoServiceProvider dCSP = new DESCryptoServiceProvider())
+            using (MemoryStream mStream = new MemoryStream())
+            using (CryptoStream cStream = new CryptoStream(mStream, dCSP.CreateEncryptor(rgbKey, rgbIV), CryptoStreamMode.Write))
+            {
+                cStream.Write(inputByteArray, 0, inputByteArray.Length);
+                cStream.FlushFinalBlock();
+                // Output is Base64 of the cipher bytes.
+                return Convert.ToBase64String(mStream.ToArray());
+            }
         }
         catch
         {
-            // Any failure returns the plain input, so callers cannot tell it failed.
-            return encryptString;
+            // Any failure returns an empty string, which no encryption gives, never the plain input.
+            return string.Empty;
         }
     }
 
@@ -65,12 +67,14 @@ public class des : MonoBehaviour {
             byte[] rgbKey = Encoding.UTF8.GetBytes(decryptKey.Substring(0, 8));
             byte[] rgbIV = Keys;
             byte[] inputByteArray = Convert.FromBase64String(decryptString);
-            DESCryptoServiceProvider DCSP = new DESCryptoServiceProvider();
-            MemoryStream mStream = new MemoryStream();
-            CryptoStream cStream = new CryptoStream(mStream, DCSP.CreateDecryptor(rgbKey, rgbIV), CryptoStreamMode.Write);
-            cStream.Write(inputByteArray, 0, inputByteArray.Length);
-            cStream.FlushFinalBlock();
-            return Encoding.UTF8.GetString(mStream.ToArray());
+            using (DESCryptoServiceProvider DCSP = new DESCryptoServiceProvider())
+            using (MemoryStream mStream = new MemoryStream())
+            using (CryptoStream cStream = new CryptoStream(mStream, DCSP.CreateDecryptor(rgbKey, rgbIV), CryptoStreamMode.Write))
+            {
+                cStream.Write(inputByteArray, 0, inputByteArray.Length);
+                cStream.FlushFinalBlock();
+                return Encoding.UTF8.GetString(mStream.ToArray());
+            }
         }
         catch
         {
