@@ -30,8 +30,8 @@ public class des : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Key is the first 8 characters of encryptKey; shorter keys throw and an empty string comes
-	/// back.
+	/// Key is the first 8 characters of encryptKey; shorter keys throw and the input comes back
+	/// unchanged.
 	/// </summary>
 	public string EncryptDES(string encryptString, string encryptKey)
     {
@@ -52,8 +52,8 @@ public class des : MonoBehaviour {
         }
         catch
         {
-            // Any failure returns an empty string, which no encryption gives, never the plain input.
-            return string.Empty;
+            // Any failure returns the plain input, so callers cannot tell it failed.
+            return encryptString;
         }
     }
 
