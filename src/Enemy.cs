@@ -331,7 +331,7 @@ public class Enemy : ITank {
 		animator.AnimationCompleted = (anim, clip) => {
 			animator.AnimationCompleted = null;
 			ShadowPool.Instance.PlaceShadow(m_transform.position, Shadow.Type.Small);
-			iTween.ValueTo(gameObject, iTween.Hash("from", 1, "to", 0, "time", 0.5f, "onupdate", "LastFrame"));
+			iTween.ValueTo(gameObject, iTween.Hash("from", 1, "to", 0, "time", 0.5f, "easetype", iTween.EaseType.linear, "onupdate", "LastFrame"));
 		};
 	}
 
@@ -340,8 +340,8 @@ public class Enemy : ITank {
 		Color color = sprite.color;
 		color.a = alpha;
 		sprite.color = color;
-		// iTween's last update delivers exactly 0, which triggers the reward; alpha is set back to
-		// 1 for reuse.
+		// The linear fade's last update delivers exactly 0, which triggers the reward; alpha is set
+		// back to 1 for reuse.
 		if (alpha == 0f) {
 			color.a = 1f;
 			sprite.color = color;

@@ -454,7 +454,7 @@ public class Tank : ITank
 			animator.AnimationCompleted = null;
 
 			ShadowPool.Instance.PlaceShadow(m_transform.position, Shadow.Type.Small);
-			iTween.ValueTo(gameObject, iTween.Hash("from", 1, "to", 0, "time", 0.5f, "onupdate", "LastFrame"));
+			iTween.ValueTo(gameObject, iTween.Hash("from", 1, "to", 0, "time", 0.5f, "easetype", iTween.EaseType.linear, "onupdate", "LastFrame"));
 		};
 	}
 

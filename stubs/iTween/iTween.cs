@@ -5,8 +5,10 @@
 // "...target" objects (else the tweened object); the callbacks are sent with SendMessage.
 // A new tween of the same kind on an object stops the old one (ValueTo excepted); Stop(go) stops all.
 // ValueTo sends onupdate the value in the type its method takes: an int (from + whole steps towards
-// to) for an int parameter, else a float; every run ends on the exact end value. Shakes swing back and forth around the
-// start value, shrinking to nothing, and end back on it.
+// to) for an int parameter, else a float. As in iTween, the last float is the ease at the end, which
+// for easeOutExpo (the default) stops 2^-10 of the way short of "to" (from 1 to 0: about 0.001);
+// every other run, and the int ValueTo, ends on the exact end value. Shakes swing back and forth
+// around the start value, shrinking to nothing, and end back on it.
 // Project additions: GetSmoothPath (a Catmull-Rom path through the points) and the int ValueTo.
 using System;
 using System.Collections;
@@ -21,6 +23,7 @@ public class iTween : MonoBehaviour
         easeInExpo,
         easeOutExpo,
         easeOutBack,
+        linear,
     }
 
     private enum Kind { Move, Scale, Rotate, ShakePosition, ShakeRotation, Value }
@@ -353,6 +356,7 @@ public class iTween : MonoBehaviour
                     ParameterInfo[] ps = m.GetParameters();
                     if (m.Name != method || ps.Length != 1) continue;
                     if (ps[0].ParameterType == typeof(int)) return (int)fromValue + (int)(v - (int)fromValue);
+                    if (v == toValue && easeType == EaseType.easeOutExpo) v = fromValue + (toValue - fromValue) * (1f - Mathf.Pow(2f, -10f));
                     if (ps[0].ParameterType == typeof(double)) return (double)v;
                     return v;
                 }
@@ -370,6 +374,8 @@ public class iTween : MonoBehaviour
         {
             case EaseType.easeInExpo:
                 return Mathf.Pow(2f, 10f * (t - 1f));
+            case EaseType.linear:
+                return t;
             case EaseType.easeOutBack:
                 const float s = 1.70158f;
                 float u = t - 1f;
