@@ -84,7 +84,7 @@ public class Bullet : MonoBehaviour {
 	void OnTriggerEnter(Collider obj)
 	{
 		//是否碰撞到敌人
-		if(BulletDetect.GetInstance().Detect(this.mytag, obj.tag) != int.MaxValue)
+		if(!is_dead && BulletDetect.GetInstance().Detect(this.mytag, obj.tag) != int.MaxValue)
 		{
 			// Recycle only starts the explosion clip; the hit object is still valid here, so
 			// damage is applied after it.
