@@ -63,6 +63,7 @@ public class EnemyAttackScope : MonoBehaviour {
 			if (target_list.Count == 0) {
 				target = null;
 				target_level = int.MaxValue;
+				tank_body.CanNotSeeTank();
 				CancelInvoke("DealTank");
 				return;
 			} else {

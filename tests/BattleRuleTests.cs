@@ -91,4 +91,39 @@ public class BattleRuleTests : SceneTest
         Assert.Equal(100f, GameObject.FindGameObjectsWithTag("Supplieses")[0].GetComponent<Supplieses>().heal_hp);
         Assert.Equal(new[] { EnemyRoad.ufo_path2[0], EnemyRoad.ufo_path3[0] }, s.PanelGame.GetComponentsInChildren<UFO>().Select(u => u.path_list[0]));
     }
+    [Fact]
+    public void ABulletHitsOnlyOneOfTwoEnemiesItMeetsAtOnce()
+    {
+        BattleScene s = BattleScene.Build(9);
+        Engine.Frame();
+        s.Center.GetEnemyData("1011*2");
+        Engine.Frame();
+        Enemy[] cars = s.Enemies();
+        foreach (Enemy car in cars)
+        {
+            car.enabled = false;
+            car.transform.position = new Vector3(0, -300, 0);
+        }
+        BulletPool.Instance.PlaceBullet(111, 10, Vector3.up, new Vector3(0, -340, 0), 100);
+        Engine.Frames(5);
+        Assert.Equal(10f, cars.Sum(c => c.GetComponent<DamageCalculator>().max_hp - c.GetComponent<DamageCalculator>().hp));
+    }
+
+    [Fact]
+    public void ABossThatStoppedToFireDrivesOnWhenItsOnlyTargetLeavesItsRange()
+    {
+        BattleScene s = BattleScene.Build(9);
+        Engine.Frame();
+        s.Center.GetEnemyData("4031*1");
+        Engine.Frame();
+        Enemy boss = s.Enemies()[0];
+        GameObject building = BattleScene.Obj("Building", s.PanelGame, typeof(SphereCollider));
+        building.tag = "NormalBase";
+        building.transform.position = boss.transform.position + boss.transform.up * 60;
+        Engine.Frames(3);
+        Assert.False(boss.is_moveforward);
+        building.transform.position += new Vector3(1000, 0, 0);
+        Engine.Frames(3);
+        Assert.True(boss.is_moveforward);
+    }
 }
