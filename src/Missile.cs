@@ -97,7 +97,7 @@ public class Missile : MonoBehaviour {
 	void OnTriggerEnter(Collider obj)
 	{
 		// 碰到屏障
-		if (obj.CompareTag("Shield"))
+		if (fire_state && obj.CompareTag("Shield"))
 		{
 			Explore();
 		}

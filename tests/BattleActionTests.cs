@@ -317,6 +317,32 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
+    public void AMissileMeetingTwoShieldsAtOnceExplodesOnceAndGoesBackToThePoolOnce()
+    {
+        BattleScene s = BattleScene.Build(9);
+        Engine.Frame();
+        s.Center.GetEnemyData("1012*2&1011*1");
+        Engine.Frame();
+        Enemy[] enemies = s.Enemies().OrderBy(e => e.id).ToArray();
+        Vector3[] at = { new Vector3(0, -270, 0), new Vector3(-20, -300, 0), new Vector3(20, -300, 0) };
+        for (int i = 0; i < 3; i++)
+        {
+            enemies[i].enabled = false;
+            enemies[i].transform.position = at[i];
+            enemies[i].transform.GetChild(1).tag = "Shield";
+        }
+        GameObject missile = MissilePool.Instance.GetMissile(511, 30);
+        missile.AddComponent<SphereCollider>().radius = 10;
+        missile.transform.localPosition = new Vector3(0, -400, 0);
+        Engine.Frame();
+        missile.GetComponent<Missile>().Luanch(Vector3.zero);
+        s.Play(1);
+        DamageCalculator car = enemies[0].GetComponent<DamageCalculator>();
+        Assert.Equal(19.5f, car.max_hp - car.hp);
+        Assert.NotSame(MissilePool.Instance.GetMissile(511, 30), MissilePool.Instance.GetMissile(511, 30));
+    }
+
+    [Fact]
     public void CannonsOfLostBuildingsAreSkippedAndACannonIsReadyAgainAfterItsCooldown()
     {
         BattleScene s = BattleScene.Build(9);
