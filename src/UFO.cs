@@ -222,6 +222,8 @@ public class UFO : MonoBehaviour
     public void StartMoveByGuidPoint()
     {
         guid_point_NO = 0;
+        guid_point_use_times = 0;
+        out_flag = false;
         MoveByGuidPoint();
     }
 }

@@ -126,4 +126,18 @@ public class BattleRuleTests : SceneTest
         Engine.Frames(3);
         Assert.True(boss.is_moveforward);
     }
+    [Fact]
+    public void AUfoBackFromItsFirstFlightFollowsItsNewPath()
+    {
+        BattleScene s = BattleScene.Build(9);
+        Engine.Frame();
+        UFOFactory factory = s.EnemyFactory.GetComponent<UFOFactory>();
+        factory.LanuchUFO(3);
+        UFO ufo = s.PanelGame.GetComponentInChildren<UFO>();
+        for (int i = 0; i < 40 && ufo.gameObject.activeSelf; i++) s.Play(1);
+        Assert.False(ufo.gameObject.activeSelf);   // flown its path and off the field
+        factory.LanuchUFO(5);
+        Engine.Frame();
+        Assert.Equal((true, EnemyRoad.ufo_path3[0]), (ufo.gameObject.activeSelf, ufo.guiding_point));
+    }
 }
