@@ -94,6 +94,7 @@ public class GoldenMoneyPool
             game_panel = GameObject.Find("EffectPanel").transform;
         }
         money_obj.transform.parent = game_panel;
+        money_obj.transform.localScale = new Vector3(1, 1, 1);
         money_obj.transform.position = pos;
         money_obj.GetComponent<GoldenMoney>().StartEffect();
     }

@@ -410,6 +410,17 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
+    public void CoinsShowAtTheirOwnSizeUnderAScaledPanel()
+    {
+        BattleScene s = BattleScene.Build(9);
+        Engine.Frame();
+        GameObject.Find("EffectPanel").transform.localScale = new Vector3(0.5f, 0.5f, 1);
+        GoldenMoneyPool.Instance.PlaceGolden(Vector3.zero);
+        GoldenMoneyPool.Instance.PlaceMoney(Vector3.zero);
+        Assert.All(GameObject.Find("EffectPanel").GetComponentsInChildren<GoldenMoney>(), c => Assert.Equal(Vector3.one, c.transform.localScale));
+    }
+
+    [Fact]
     public void KillAllShortOfMoneyStrikesOnceAfterABankPurchaseAndNotAfterALeftBank()
     {
         BattleScene s = BattleScene.Build(3, reached: 5, money: 100);
