@@ -141,8 +141,7 @@ public class Building : MonoBehaviour {
     void BuildPlatform(tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip){
         blood_obj.SetActive(true);
         building_sprite.gameObject.animation.Stop();
-        // This quaternion has all four parts zero, not the identity rotation.
-        building_sprite.gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+        building_sprite.gameObject.transform.rotation = Quaternion.identity;
         if (id >= 100 && id <= 400) {
             if (id < 200) {
                 platform = (GameObject)Instantiate(Resources.Load("GameScene/SelfTank/SelfCarPlatform"));
