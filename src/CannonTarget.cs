@@ -36,8 +36,9 @@ public class CannonTarget : MonoBehaviour {
         cannon_target_obj.transform.localPosition = pos;
         // Z scale is 0, which flattens the marker for 2D display.
         cannon_target_obj.transform.localScale = new Vector3(1, 1, 0);
-        // A second Appear within the second does not cancel the earlier Invoke, so the marker may
-        // hide before its own second is up.
+        // A second Appear within the second cancels the earlier hide, so the marker stays its own
+        // second.
+        CancelInvoke("DisAppear");
         Invoke("DisAppear", 1.0f);
     }
 
@@ -47,16 +48,14 @@ public class CannonTarget : MonoBehaviour {
         {
             return;
         }
-        // An all-zero quaternion is not a valid rotation, so the marker's reset rotation rests on
-        // how Unity treats it.
-        cannon_target_obj.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        cannon_target_obj.transform.localRotation = Quaternion.identity;
         // Hidden by moving it to 1000,1000 instead of deactivating it.
         cannon_target_obj.transform.localPosition = new Vector3(1000, 1000, 0);
         if (cannon_target_small == null)
         {
             cannon_target_small = cannon_target_obj.transform.GetChild(0).gameObject;
         }
-		cannon_target_small.transform.localRotation = new Quaternion(0, 0, 0, 0);
+		cannon_target_small.transform.localRotation = Quaternion.identity;
 
     }
 }
