@@ -45,6 +45,10 @@ public class MainBaseExplosion : MonoBehaviour
         explosion_anim1.DefaultClipId = explosion_anim1.GetClipIdByName("Tank_Explosion_Flashback");
         explosion_anim2.DefaultClipId = explosion_anim2.GetClipIdByName("Tank_Explosion_Flashback");
         explosion_anim3.DefaultClipId = explosion_anim3.GetClipIdByName("Tank_Explosion_Flashback");
+        // The looping handlers of a normal play are dropped, so the reverse clips play once.
+        explosion_anim1.AnimationCompleted = null;
+        explosion_anim2.AnimationCompleted = null;
+        explosion_anim3.AnimationCompleted = null;
         StartCoroutine(FlashbackExplosion());
     }
 
