@@ -148,6 +148,7 @@ public class TankAttackScope : MonoBehaviour
 			}
 			i ++;
 		}
+		target_level = temp_target_level;
 
 		if(target_list.Count == 0)
 		{

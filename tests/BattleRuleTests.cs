@@ -22,6 +22,41 @@ public class BattleRuleTests : SceneTest
     }
 
     [Fact]
+    public void ACarShootsTheBestTargetInRangeAlsoAfterItsFirstTargetIsGone()
+    {
+        BattleScene s = BattleScene.Build(2);
+        Engine.Frame();
+        GameObject car = (GameObject)Object.Instantiate(Resources.Load("GameScene/SelfTank/SelfCar"));
+        car.transform.parent = s.SelfPanel.transform;
+        car.transform.localPosition = new Vector3(0, -200, 0);
+        car.GetComponent<Tank>().Init();
+        car.GetComponent<Tank>().SetData(111);
+        DamageCalculator Target(string tag, float x)
+        {
+            GameObject go = BattleScene.Obj(tag, s.EnemyPanel, typeof(SphereCollider));
+            go.tag = tag;
+            go.GetComponent<SphereCollider>().radius = 20;
+            go.transform.localPosition = new Vector3(x, -100, 0);
+            BattleScene.Obj("Body", go);
+            BattleScene.Obj("Shield", go);
+            DamageCalculator dc = go.AddComponent<DamageCalculator>();
+            dc.hp = dc.max_hp = 1000;
+            return dc;
+        }
+        DamageCalculator first = Target("EnemyCar", 0), plane = Target("EnemyPlane", -60);
+        s.Play(1.5f);
+        Assert.True(first.hp < 1000 && plane.hp == 1000, "the car, the best target, is shot first");
+        first.gameObject.SetActive(false);
+        s.Play(1.5f);
+        Assert.True(plane.hp < 1000, "then the plane, the only one left");
+        DamageCalculator tank = Target("EnemyTank", 60);
+        s.Play(1);
+        float left = plane.hp;
+        s.Play(2);
+        Assert.True(tank.hp < 1000 && plane.hp == left, "a tank that comes in range ranks above the plane");
+    }
+
+    [Fact]
     public void BulletsHitTheOtherSideByTheirShootersTagButNeverUfos()
     {
         var cases = new (int, string, int)[] {
