@@ -78,6 +78,7 @@ public class SelfMine : ITank
     {
         is_first_run = true;
         is_dead = false;
+        status = SelfMineStatus.Start;
         id = id_temp;
         // Ids in groups of 100: id 305 falls in class 3 and gets the speed bonus when skill[3] is
         // set.

@@ -124,6 +124,35 @@ public class BattleBuildTests : SceneTest
         Assert.Equal((800f, 250f), (s.BaseHp.hp, Hp(built)));
     }
 
+    [Fact]
+    public void AMinerLostWhileTowingACrateIsRebuiltAndTowsTheCrateHome()
+    {
+        BattleScene s = BattleScene.Build(3, reached: 4);
+        Engine.Frame();
+        s.EnemyFactory.GetComponent<MineManager>().Create(6051, 2);
+        Engine.Frame();
+        GameObject crate = GameObject.FindGameObjectsWithTag("Supplieses")[0];
+        Vector3 at = crate.transform.localPosition;
+        for (int i = 0; i < 40 && crate.transform.localPosition == at; i++)
+        {
+            s.Kill();
+            s.Play(0.5f);
+        }
+        SelfMine miner = s.SelfPanel.GetComponentInChildren<SelfMine>();
+        miner.GetComponent<DamageCalculator>().CalculateHp(10000, 1011);
+        s.Play(1);
+        for (int i = 0; i < 40 && !miner.gameObject.activeSelf; i++) s.Play(0.5f);
+        s.Play(2);
+        at = crate.transform.localPosition;
+        Assert.True(Vector3.Distance(miner.transform.localPosition, at) < at.magnitude, "the rebuilt miner heads for the crate");
+        for (int i = 0; i < 20 && crate != null; i++)
+        {
+            s.Kill();
+            s.Play(1);
+        }
+        Assert.True(crate == null, "the rebuilt miner takes the crate up again");
+    }
+
     [Theory]
     [InlineData(2, false)]
     [InlineData(3, true)]
