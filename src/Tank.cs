@@ -412,6 +412,7 @@ public class Tank : ITank
 	public virtual void TargetLeaveAttackScope()
 	{
 		guiding_point = getNearestPoint(gameObject.transform.localPosition, hold_path_list);
+		StopCoroutine("MoveByGuidPoint");
 		StartCoroutine("MoveByGuidPoint");
 	}
 

@@ -74,6 +74,8 @@ public class BattleBuildTests : SceneTest
             Assert.InRange(car.transform.localPosition.x, -40, 40);
             Assert.InRange(car.transform.localPosition.y, -40, 200);
         }
+        cars[1].TargetLeaveAttackScope();
+        Assert.Equal(1, Engine.Running(cars[1], "MoveByGuidPoint"));   // rejoins its route, with no second mover
         UILabel count = platform.transform.GetChild(0).GetComponent<UILabel>();
         cars[0].GetComponent<DamageCalculator>().CalculateHp(1000, 1011);
         s.Play(1);
