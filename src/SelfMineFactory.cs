@@ -408,6 +408,9 @@ public class SelfMineFactory : ITankFactory {
 			GameObject tank = tank_list[i];
 			Destroy (tank);
 		}
+		tank_list.Clear ();
+		recycle_tank.Clear ();
+		cur_tank_count = 0;
 	}
 
 	public void DestroyAllTank()

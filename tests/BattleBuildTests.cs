@@ -167,6 +167,20 @@ public class BattleBuildTests : SceneTest
     }
 
     [Fact]
+    public void AMinerPlatformWhoseMinersDisappearedBuildsNewOnesForTheNextDrag()
+    {
+        BattleScene s = BattleScene.Build(3, reached: 4);
+        s.Play(16);
+        GameObject platform = Child(s, "MinePlatform");
+        platform.GetComponent<SelfMineFactory>().DisappearAllTank();
+        Engine.Frame();
+        Assert.Empty(s.SelfPanel.GetComponentsInChildren<SelfMine>());
+        Drag(platform, -130, -200);
+        s.Play(3);
+        Assert.NotEmpty(s.SelfPanel.GetComponentsInChildren<SelfMine>());
+    }
+
+    [Fact]
     public void ABuildingGetsThePlatformOfItsIdRangeAndAReplacedOneTakesItsStoreAlong()
     {
         BattleScene s = BattleScene.Build(5, reached: 6);
