@@ -418,8 +418,8 @@ public class SelfMineFactory : ITankFactory {
 		LinearDrawOnMinePlatform draw_path = transform.GetComponent<LinearDrawOnMinePlatform> ();
 		draw_path.clearThePath ();
 
-		// Active tanks explode and come back through Recycle. Inactive ones, which may already be
-		// in the queue, are destroyed.
+		// Active tanks explode and come back through Recycle. Inactive ones, which are in the
+		// queue, are destroyed and dropped from the list and the queue.
 		for(int i = 0; i < tank_list.Count; i ++)
 		{
 			GameObject tank = tank_list[i];
@@ -433,6 +433,8 @@ public class SelfMineFactory : ITankFactory {
 				Destroy (tank);
 			}
 		}
+		tank_list.RemoveAll (tank => !tank.activeSelf);
+		recycle_tank.Clear ();
 	}
 
 	private Vector3 GetPanelPosition()
