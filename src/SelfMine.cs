@@ -495,7 +495,7 @@ public class SelfMine : ITank
             Vector3 dir = guiding_point - m_Transform.localPosition;
             dir.z = 0;
             dir = dir.normalized;
-            float angle = angle_360(m_Transform.up, dir);
+            float angle = Vector3.Angle(m_Transform.up, dir);
             // Stricter than the UFO's 10 degrees so the tank lines up to within 3 degrees of its
             // point.
             if (angle > 3)

@@ -223,7 +223,7 @@ public class Tank : ITank
 			Vector3 need_rotate_angle = guiding_point - m_transform.localPosition;
 			need_rotate_angle.z = 0;
 			need_rotate_angle = need_rotate_angle.normalized;
-			float temp_rotate_angel = angle_360 (m_transform.up, need_rotate_angle);
+			float temp_rotate_angel = Vector3.Angle (m_transform.up, need_rotate_angle);
 
 			if(temp_rotate_angel > 10)
 			{

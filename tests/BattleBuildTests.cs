@@ -74,8 +74,6 @@ public class BattleBuildTests : SceneTest
             Assert.InRange(car.transform.localPosition.x, -40, 40);
             Assert.InRange(car.transform.localPosition.y, -40, 200);
         }
-        cars[1].TargetLeaveAttackScope();
-        Assert.Equal(1, Engine.Running(cars[1], "MoveByGuidPoint"));   // rejoins its route, with no second mover
         UILabel count = platform.transform.GetChild(0).GetComponent<UILabel>();
         cars[0].GetComponent<DamageCalculator>().CalculateHp(1000, 1011);
         s.Play(1);
@@ -91,6 +89,18 @@ public class BattleBuildTests : SceneTest
     }
 
     [Fact]
+    public void ACarWhoseTargetLeavesRangeRejoinsItsRouteWithOneMover()
+    {
+        BattleScene s = BattleScene.Build(2, reached: 3);
+        Engine.Frame();
+        Drag(Child(s, "SelfCarPlatform"), 0, 160);
+        s.Play(2);
+        Tank car = s.SelfPanel.GetComponentInChildren<Tank>();
+        car.TargetLeaveAttackScope();
+        Assert.Equal(1, Engine.Running(car, "MoveByGuidPoint"));
+    }
+
+    [Fact]
     public void G5_MinerBringsOreFromTheNearestMineToTheCapAndADragRetargetsIt()
     {
         BattleScene s = BattleScene.Build(3, reached: 4);
@@ -99,7 +109,7 @@ public class BattleBuildTests : SceneTest
         Assert.Equal((55f, 60f), (Hp(mines[0]), Hp(mines[1])));
         Assert.True(int.Parse(s.CurMining.text) >= 28 + 5, "20 at start, one each 3 s, and a load of 5");
         Drag(Child(s, "MinePlatform"), -130, -200);
-        s.Play(15);
+        s.Play(14);
         Assert.Equal((55f, 55f), (Hp(mines[0]), Hp(mines[1])));
         s.Play(30);
         Assert.Equal(("60", "/60"), (s.CurMining.text, s.MaxMining.text));
