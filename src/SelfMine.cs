@@ -332,7 +332,7 @@ public class SelfMine : ITank
         status = SelfMineStatus.DragTurning;
 
 
-        Vector3 dir = supplieses.transform.localPosition - mainbase.transform.localPosition;
+        Vector3 dir = mainbase.transform.localPosition - supplieses.transform.localPosition;
         dir.z = 0;
         dir = dir.normalized;
 
