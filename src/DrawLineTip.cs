@@ -68,8 +68,8 @@ public class DrawLineTip : MonoBehaviour {
 				path.Clear();
 				path.AddRange(smooth_temp_path);
 				List<Vector3> smooth_path=new List<Vector3>();
-				for(int i=0;i<temp_path.Count;i++){
-					smooth_path.Add(temp_path[i]);
+				for(int i=0;i<path.Count;i++){
+					smooth_path.Add(path[i]);
 				}
 				tank_factory.LanuchTank(smooth_path);
 				// After a launch the recording list is set back to the smoothed path so both lists
