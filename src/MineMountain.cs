@@ -44,8 +44,8 @@ public class MineMountain : ResourceBase
         if (null == sprite)
         {
             sprite = this.GetComponent<tk2dSprite>();
-            sprite.SetSprite(haveName);
         }
+        sprite.SetSprite(haveName);
 
         blood.value = 1;
     }
