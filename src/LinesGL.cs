@@ -119,14 +119,14 @@ public class LinesGL : MonoBehaviour
                 if (null != cur_line_manager)
                 {
                     cur_line_manager.DrawNewLine();
-                    // Past 140 points drawing stops and a release is forced on the line owner.
-                    if (cur_path.Count > 140)
-                    {
-                        can_draw = false;
-                        this.cur_path_index = -1;
-                        if (null != cur_line_manager)
-                            cur_line_manager.OnPress(false);
-                    }
+                }
+                // Past 140 points drawing stops and a release is forced on the line owner, if any.
+                if (cur_path.Count > 140)
+                {
+                    can_draw = false;
+                    this.cur_path_index = -1;
+                    if (null != cur_line_manager)
+                        cur_line_manager.OnPress(false);
                 }
             }
         }
