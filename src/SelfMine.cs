@@ -78,6 +78,7 @@ public class SelfMine : ITank
     {
         is_first_run = true;
         is_dead = false;
+        status = SelfMineStatus.Start;
         id = id_temp;
         // Ids in groups of 100: id 305 falls in class 3 and gets the speed bonus when skill[3] is
         // set.
@@ -331,7 +332,7 @@ public class SelfMine : ITank
         status = SelfMineStatus.DragTurning;
 
 
-        Vector3 dir = supplieses.transform.localPosition - mainbase.transform.localPosition;
+        Vector3 dir = mainbase.transform.localPosition - supplieses.transform.localPosition;
         dir.z = 0;
         dir = dir.normalized;
 
@@ -494,7 +495,7 @@ public class SelfMine : ITank
             Vector3 dir = guiding_point - m_Transform.localPosition;
             dir.z = 0;
             dir = dir.normalized;
-            float angle = angle_360(m_Transform.up, dir);
+            float angle = Vector3.Angle(m_Transform.up, dir);
             // Stricter than the UFO's 10 degrees so the tank lines up to within 3 degrees of its
             // point.
             if (angle > 3)

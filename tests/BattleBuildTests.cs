@@ -89,6 +89,18 @@ public class BattleBuildTests : SceneTest
     }
 
     [Fact]
+    public void ACarWhoseTargetLeavesRangeRejoinsItsRouteWithOneMover()
+    {
+        BattleScene s = BattleScene.Build(2, reached: 3);
+        Engine.Frame();
+        Drag(Child(s, "SelfCarPlatform"), 0, 160);
+        s.Play(2);
+        Tank car = s.SelfPanel.GetComponentInChildren<Tank>();
+        car.TargetLeaveAttackScope();
+        Assert.Equal(1, Engine.Running(car, "MoveByGuidPoint"));
+    }
+
+    [Fact]
     public void G5_MinerBringsOreFromTheNearestMineToTheCapAndADragRetargetsIt()
     {
         BattleScene s = BattleScene.Build(3, reached: 4);
@@ -97,7 +109,7 @@ public class BattleBuildTests : SceneTest
         Assert.Equal((55f, 60f), (Hp(mines[0]), Hp(mines[1])));
         Assert.True(int.Parse(s.CurMining.text) >= 28 + 5, "20 at start, one each 3 s, and a load of 5");
         Drag(Child(s, "MinePlatform"), -130, -200);
-        s.Play(15);
+        s.Play(14);
         Assert.Equal((55f, 55f), (Hp(mines[0]), Hp(mines[1])));
         s.Play(30);
         Assert.Equal(("60", "/60"), (s.CurMining.text, s.MaxMining.text));
@@ -124,6 +136,35 @@ public class BattleBuildTests : SceneTest
         Assert.Equal((800f, 250f), (s.BaseHp.hp, Hp(built)));
     }
 
+    [Fact]
+    public void AMinerLostWhileTowingACrateIsRebuiltAndTowsTheCrateHome()
+    {
+        BattleScene s = BattleScene.Build(3, reached: 4);
+        Engine.Frame();
+        s.EnemyFactory.GetComponent<MineManager>().Create(6051, 2);
+        Engine.Frame();
+        GameObject crate = GameObject.FindGameObjectsWithTag("Supplieses")[0];
+        Vector3 at = crate.transform.localPosition;
+        for (int i = 0; i < 40 && crate.transform.localPosition == at; i++)
+        {
+            s.Kill();
+            s.Play(0.5f);
+        }
+        SelfMine miner = s.SelfPanel.GetComponentInChildren<SelfMine>();
+        miner.GetComponent<DamageCalculator>().CalculateHp(10000, 1011);
+        s.Play(1);
+        for (int i = 0; i < 40 && !miner.gameObject.activeSelf; i++) s.Play(0.5f);
+        s.Play(2);
+        at = crate.transform.localPosition;
+        Assert.True(Vector3.Distance(miner.transform.localPosition, at) < at.magnitude, "the rebuilt miner heads for the crate");
+        for (int i = 0; i < 20 && crate != null; i++)
+        {
+            s.Kill();
+            s.Play(1);
+        }
+        Assert.True(crate == null, "the rebuilt miner takes the crate up again");
+    }
+
     [Theory]
     [InlineData(2, false)]
     [InlineData(3, true)]
@@ -133,6 +174,20 @@ public class BattleBuildTests : SceneTest
         s.Play(16);
         Assert.Equal(works, Child(s, "MinePlatform").activeSelf);
         Assert.Equal(works ? 1 : 0, s.SelfPanel.GetComponentsInChildren<SelfMine>().Length);
+    }
+
+    [Fact]
+    public void AMinerPlatformWhoseMinersDisappearedBuildsNewOnesForTheNextDrag()
+    {
+        BattleScene s = BattleScene.Build(3, reached: 4);
+        s.Play(16);
+        GameObject platform = Child(s, "MinePlatform");
+        platform.GetComponent<SelfMineFactory>().DisappearAllTank();
+        Engine.Frame();
+        Assert.Empty(s.SelfPanel.GetComponentsInChildren<SelfMine>());
+        Drag(platform, -130, -200);
+        s.Play(3);
+        Assert.NotEmpty(s.SelfPanel.GetComponentsInChildren<SelfMine>());
     }
 
     [Fact]
