@@ -109,12 +109,12 @@ public class LinearDrawLine : MonoBehaviour
                 List<Vector3> smooth_path = iTween.GetSmoothPath(path);
                 path.Clear();
                 path.AddRange(smooth_path);
-                // Tanks get a copy of the raw points, because temp_path is refilled with the
-                // smoothed path right after.
+                // Tanks get a copy of the smoothed points, because path is kept as the last
+                // accepted route.
                 List<Vector3> t_path = new List<Vector3>();
-                for (int i = 0; i < temp_path.Count; i++)
+                for (int i = 0; i < path.Count; i++)
                 {
-                    t_path.Add(temp_path[i]);
+                    t_path.Add(path[i]);
                 }
                 tank_factory.LanuchTank(t_path);
                 temp_path.Clear();
