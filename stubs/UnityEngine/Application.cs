@@ -1,12 +1,11 @@
-// Stand-in for UnityEngine.Application: level loading at the end of the frame, Quit, and the data
-// folders (persistentDataPath, the writable one, is the host's PrefsFolder).
+// Stand-in for UnityEngine.Application: level loading at the end of the frame, Quit, and the
+// writable data folder (persistentDataPath, the host's PrefsFolder).
 namespace UnityEngine
 {
     public static class Application
     {
         public static string loadedLevelName = "";
         public static int targetFrameRate = -1;
-        public static string dataPath { get { return System.AppContext.BaseDirectory; } }
         public static string persistentDataPath { get { return System.IO.Directory.CreateDirectory(Engine.PrefsFolder).FullName; } }
 
         public static void LoadLevel(string name) { Engine.pendingLevel = name; }
