@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>GameScene jobs G7 to G15 and X3: the player's own strikes, pickups, speed, pause, scroll,
+/// <summary>GameScene jobs: the player's own strikes, pickups, speed, pause, scroll,
 /// story dialogs and tutorials, from the scripts NGUI and the engine call.</summary>
 public class BattleActionTests : SceneTest
 {
@@ -24,7 +24,7 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
-    public void G7_TapFiresTheFirstReadyCannonWhoseMissileHitsTheEnemyThere()
+    public void TapFiresTheFirstReadyCannonWhoseMissileHitsTheEnemyThere()
     {
         BattleScene s = BattleScene.Build(9, reached: 10);
         s.Play(6);
@@ -51,7 +51,7 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
-    public void G8_DragAimsTheLaserAndReleaseFiresThroughTheEnemiesInTheBeam()
+    public void DragAimsTheLaserAndReleaseFiresThroughTheEnemiesInTheBeam()
     {
         BattleScene s = BattleScene.Build(9, reached: 10);
         s.Play(6);
@@ -79,7 +79,7 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
-    public void G9_AKilledEnemyDropsCoinsThatAddGoldAndMoneyWhenTapped()
+    public void AKilledEnemyDropsCoinsThatAddGoldAndMoneyWhenTapped()
     {
         BattleScene s = BattleScene.Build(9, money: 300);
         s.Play(6);
@@ -98,7 +98,7 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
-    public void G10_KillAllPays200TimesItsCountDestroysAllEnemiesAndItsPriceFollowsRevives()
+    public void KillAllPays200TimesItsCountDestroysAllEnemiesAndItsPriceFollowsRevives()
     {
         BattleScene s = BattleScene.Build(3, reached: 5, money: 700);
         s.Play(8);
@@ -121,7 +121,7 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
-    public void G11_SpeedButtonDoublesTheGameAndBack()
+    public void SpeedButtonDoublesTheGameAndBack()
     {
         BattleScene s = BattleScene.Build(3, reached: 5);
         s.Play(6);
@@ -134,7 +134,7 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
-    public void G12_PauseMenuShowsTheCountersAndItsButtonsResumeConfirmAndToggleSound()
+    public void PauseMenuShowsTheCountersAndItsButtonsResumeConfirmAndToggleSound()
     {
         BattleScene s = BattleScene.Build(3, reached: 5, money: 300);
         s.Play(6);
@@ -178,7 +178,7 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
-    public void X3_BackKeyOpensAndClosesThePauseMenuUnlessATutorialHoldsIt()
+    public void BackKeyOpensAndClosesThePauseMenuUnlessATutorialHoldsIt()
     {
         BattleScene s = BattleScene.Build(3, reached: 5);
         s.Play(6);
@@ -193,7 +193,7 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
-    public void G13_DragScrollsTheFieldWithinItsBoundsAndFiresNoCannon()
+    public void DragScrollsTheFieldWithinItsBoundsAndFiresNoCannon()
     {
         BattleScene s = BattleScene.Build(9);
         s.Play(6);
@@ -219,7 +219,7 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
-    public void G14_AWavesStoryDialogShowsItsLinesInTurnThenGivesTheSpeedBack()
+    public void AWavesStoryDialogShowsItsLinesInTurnThenGivesTheSpeedBack()
     {
         BattleScene s = BattleScene.Build(2, reached: 3);
         s.Play(6);
@@ -235,7 +235,7 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
-    public void G15_FirstLevelTutorialDrawsTheFirstRouteThenTeachesTheLaserAndTheLastWaveStrike()
+    public void FirstLevelTutorialDrawsTheFirstRouteThenTeachesTheLaserAndTheLastWaveStrike()
     {
         BattleScene s = BattleScene.Build(1);
         s.Play(8);
@@ -270,7 +270,7 @@ public class BattleActionTests : SceneTest
     }
 
     [Fact]
-    public void G15_BuildTutorialLeadsFromTheTipThroughTabItemAndSlotToTheBuilding()
+    public void BuildTutorialLeadsFromTheTipThroughTabItemAndSlotToTheBuilding()
     {
         BattleScene s = BattleScene.Build(2);
         BtnControl build = s.BuildMenu(new Vector3(-150, 150, 0));

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>GameScene jobs G3 to G6 (build, route tanks, mining, crates), from the scripts the engine and NGUI call.</summary>
+/// <summary>GameScene jobs (build, route tanks, mining, crates), from the scripts the engine and NGUI call.</summary>
 public class BattleBuildTests : SceneTest
 {
     /// <summary>A finger pressed on a platform, moved by this offset over 20 frames, then lifted.</summary>
@@ -27,7 +27,7 @@ public class BattleBuildTests : SceneTest
     static float Hp(GameObject go) { return go.GetComponent<DamageCalculator>().hp; }
 
     [Fact]
-    public void G3_BuildMenuListsOwnedTypesRefusesDearOnesAndBuildsTheChosenOneWithItsPlatform()
+    public void BuildMenuListsOwnedTypesRefusesDearOnesAndBuildsTheChosenOneWithItsPlatform()
     {
         BattleScene s = BattleScene.Build(5, reached: 6);
         TankStatusInfor.Instance.setTankStatus(1, 2, 1);
@@ -55,9 +55,9 @@ public class BattleBuildTests : SceneTest
     }
 
     [Fact]
-    public void G4_CarsLeaveAlongTheDrawnRouteOneLoopEachAreRebuiltAndFight()
+    public void CarsLeaveAlongTheDrawnRouteOneLoopEachAreRebuiltAndFight()
     {
-        ITank.skill[1] = true;   // K1: the cars' skill
+        ITank.skill[1] = true;   // the cars' skill
         BattleScene s = BattleScene.Build(2, reached: 3);
         Engine.Frame();
         GameObject platform = Child(s, "SelfCarPlatform");
@@ -101,7 +101,7 @@ public class BattleBuildTests : SceneTest
     }
 
     [Fact]
-    public void G5_MinerBringsOreFromTheNearestMineToTheCapAndADragRetargetsIt()
+    public void MinerBringsOreFromTheNearestMineToTheCapAndADragRetargetsIt()
     {
         BattleScene s = BattleScene.Build(3, reached: 4);
         s.Play(25.5f);
@@ -116,7 +116,7 @@ public class BattleBuildTests : SceneTest
     }
 
     [Fact]
-    public void G6_MinerTowsACrateHomeAndEveryBuildingHeals()
+    public void MinerTowsACrateHomeAndEveryBuildingHeals()
     {
         BattleScene s = BattleScene.Build(3, reached: 4);
         Engine.Frame();

@@ -304,7 +304,7 @@ public class BattleScene
         RegisterWeapons();
     }
 
-    /// <summary>The platforms a building gets (G3): vehicle platforms, the mining platform; and the mark at a route's end.</summary>
+    /// <summary>The platforms a building gets: vehicle platforms, the mining platform; and the mark at a route's end.</summary>
     static void RegisterPlatforms()
     {
         foreach (string kind in new[] { "SelfCar", "SelfTank", "SelfPlane" })
@@ -313,7 +313,7 @@ public class BattleScene
         Prefab("GameScene/LineLastPoint", null, typeof(tk2dSprite));
     }
 
-    /// <summary>The build menu (G3) with BtnControl on Btn_build: the list panel copies its tab and item templates
+    /// <summary>The build menu with BtnControl on Btn_build: the list panel copies its tab and item templates
     /// (kept under a hidden object); CreateMenu holds the slots "Building1", ... at these places.</summary>
     public BtnControl BuildMenu(params Vector3[] slots)
     {

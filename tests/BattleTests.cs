@@ -3,13 +3,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>GameScene jobs G1, G2, G16, G17 and G18, from the scripts the engine and NGUI call.</summary>
+/// <summary>GameScene jobs: level start, waves, revive, win and loss, bank, from the scripts the engine and NGUI call.</summary>
 public class BattleTests : SceneTest
 {
     static string Sprite(string name) { return GameObject.Find(name).GetComponent<tk2dSprite>().CurrentSprite.name; }
 
     [Fact]
-    public void G1_LevelStartsWithTitleLabelsReplayRateThenWaves()
+    public void LevelStartsWithTitleLabelsReplayRateThenWaves()
     {
         BattleScene s = BattleScene.Build(3, reached: 5, money: 300);
         GameControl.cur_game_kill_enemy = GameControl.cur_game_money = 7;
@@ -35,7 +35,7 @@ public class BattleTests : SceneTest
     }
 
     [Fact]
-    public void G2_WavesComeEvery15sAlongTheirRoadsAndWearDownTheBase()
+    public void WavesComeEvery15sAlongTheirRoadsAndWearDownTheBase()
     {
         // Level 9: waves "5042*2&1011*4", "2021*4&1011*2", "7061*1&3031*4" from start points 6, 7, 1;
         // mines at 2|3, the UFO at 3.
@@ -65,7 +65,7 @@ public class BattleTests : SceneTest
     }
 
     [Fact]
-    public void G16_FallenBaseRevivesFor200ThenOpensTheBankWhenMoneyIsShort()
+    public void FallenBaseRevivesFor200ThenOpensTheBankWhenMoneyIsShort()
     {
         BattleScene s = BattleScene.Build(2, money: 300);
         s.Play(9);
@@ -103,7 +103,7 @@ public class BattleTests : SceneTest
     }
 
     [Fact]
-    public void G17_ClearingTheLastWaveWinsAndLoadsScoreScene()
+    public void ClearingTheLastWaveWinsAndLoadsScoreScene()
     {
         BattleScene s = BattleScene.Build(2, reached: 3);
         PlayerPrefs.SetString("FAIL_TIPS", "old");
@@ -125,7 +125,7 @@ public class BattleTests : SceneTest
     }
 
     [Fact]
-    public void G17_CountdownEndsInLossWithTheLoseStoryAndFailTips()
+    public void CountdownEndsInLossWithTheLoseStoryAndFailTips()
     {
         BattleScene s = BattleScene.Build(2);
         s.Play(10);
@@ -144,7 +144,7 @@ public class BattleTests : SceneTest
     }
 
     [Fact]
-    public void G18_BankListsPacksFailedPaymentCreditsNothingPaidPackIsDoubledOnlyFirstTime()
+    public void BankListsPacksFailedPaymentCreditsNothingPaidPackIsDoubledOnlyFirstTime()
     {
         BattleScene s = BattleScene.Build(2, money: 0);
         Engine.Frame();

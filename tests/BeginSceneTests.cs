@@ -23,7 +23,7 @@ public class BeginSceneTests : SceneTest
     }
 
     [Fact]
-    public void B1_TitleButtonsSwitchSoundAndMusicAndOpenAndCloseTheWindows()
+    public void TitleButtonsSwitchSoundAndMusicAndOpenAndCloseTheWindows()
     {
         Tap("SettingBtn");
         Assert.Equal("sound", Sprite("SoundBtn"));
@@ -54,7 +54,7 @@ public class BeginSceneTests : SceneTest
     }
 
     [Fact]
-    public void B2_BackShowsTheExitWindowCancelHidesItConfirmQuitsAfterGameEnd()
+    public void BackShowsTheExitWindowCancelHidesItConfirmQuitsAfterGameEnd()
     {
         BeginScene.Key("BACK");
         Assert.True(Shown("ExitGameWindow"));
@@ -75,7 +75,7 @@ public class BeginSceneTests : SceneTest
     }
 
     [Fact]
-    public void B3_FreshInstallClaimsDayOneOnceADayThenTheNextDayTheNextDaysReward()
+    public void FreshInstallClaimsDayOneOnceADayThenTheNextDayTheNextDaysReward()
     {
         int money = PlayInfor.Instance.getMoney();
         Tap("SignExit");
@@ -109,7 +109,7 @@ public class BeginSceneTests : SceneTest
     }
 
     [Fact]
-    public void B5_ShareSdkAnswersReachShareThroughTheCallbackObject()
+    public void ShareSdkAnswersReachShareThroughTheCallbackObject()
     {
         TextWriter console = Console.Out;
         var output = new StringWriter();

@@ -3,15 +3,15 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The building catalogue: the six panels, their tips and menu (C1), the guided first purchase that
-/// opens a building's page (C3 with C2), and the older NGUI table.
+/// The building catalogue: the six panels, their tips and menu, the guided first purchase that
+/// opens a building's page, and the older NGUI table.
 /// </summary>
 public class CatalogueTests : SceneTest
 {
     GameObject zone, anchor, buy_tip;
 
     [Fact]
-    public void C1_PanelsFromTankDataWithTipsAndMenuButtons()
+    public void PanelsFromTankDataWithTipsAndMenuButtons()
     {
         PlayInfor.Instance.setGameLevel(2);   // opens the first car factory, 121
         PlayInfor.Instance.setGolden(501);    // more than 500, the main base's next price
@@ -46,7 +46,7 @@ public class CatalogueTests : SceneTest
     }
 
     [Fact]
-    public void C1_ATipClosedAtOnceLeavesTheListTouchable()
+    public void ATipClosedAtOnceLeavesTheListTouchable()
     {
         PlayerPrefs.SetString("FAIL_TIPS", "more cannons");
         BuildCatalogue();
@@ -57,7 +57,7 @@ public class CatalogueTests : SceneTest
     }
 
     [Fact]
-    public void C3_GuidedFirstPurchaseOpensItem12AndBuysIt()
+    public void GuidedFirstPurchaseOpensItem12AndBuysIt()
     {
         PlayInfor.Instance.setGameLevel(2);
         BuildCatalogue();   // 500 gold is not more than the main base's next price: no upgrade tip

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The helper scripts (X5).</summary>
+/// <summary>The helper scripts.</summary>
 public class HelperScriptTests : SceneTest
 {
     [Fact]

@@ -2,12 +2,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// LevelScene: choosing a level on the world map (L1), the player bar and the map drag (L2).
+/// LevelScene: choosing a level on the world map, the player bar and the map drag.
 /// </summary>
 public class LevelSceneTests : SceneTest
 {
     [Fact]
-    public void L1_ArrowsAndLevelButtonsChooseTheLevelAndFocusTheMap()
+    public void ArrowsAndLevelButtonsChooseTheLevelAndFocusTheMap()
     {
         PlayInfor.Instance.setGameLevel(31);   // a save unlocked past the last level
         PlayInfor.Instance.setSelectLevel(28);
@@ -53,7 +53,7 @@ public class LevelSceneTests : SceneTest
     }
 
     [Fact]
-    public void L2_PlayerBarShowsTheSaveTheMapScrollsAndGetMoreOpensTheShop()
+    public void PlayerBarShowsTheSaveTheMapScrollsAndGetMoreOpensTheShop()
     {
         PlayInfor.Instance.setGolden(1234);
         PlayInfor.Instance.setMoney(56);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The save data (X1), the scene history (X2), the expiry check (B4) and DesCode's rules.</summary>
+/// <summary>The save data, the scene history, the expiry check and DesCode's rules.</summary>
 public class SaveDataTests : SceneTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>ScoreScene (S1, S2) and the analytics bridge (X4).</summary>
+/// <summary>ScoreScene and the analytics bridge.</summary>
 public class ScoreTests : SceneTest
 {
     Skip skip;

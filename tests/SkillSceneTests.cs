@@ -2,12 +2,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The skill choice (K1): skill buttons fill three slots and the choice sets the battle's skill values.
+/// The skill choice: skill buttons fill three slots and the choice sets the battle's skill values.
 /// </summary>
 public class SkillSceneTests : SceneTest
 {
     [Fact]
-    public void K1_UpToThreeSkillsArePickedAndReachTheBattle()
+    public void UpToThreeSkillsArePickedAndReachTheBattle()
     {
         for (int i = 1; i <= 3; i++)
         {

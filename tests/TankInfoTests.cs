@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>TankInfoScene: buying and upgrading a building type (T1) and its stats page (T2).</summary>
+/// <summary>TankInfoScene: buying and upgrading a building type and its stats page.</summary>
 public class TankInfoTests : SceneTest
 {
     BuildingInfoData page;
