@@ -400,7 +400,7 @@ public class PlayInfor : MonoBehaviour
         if (myExp < a1)
         {
             myLevel = 1;
-            myExpPercent = (float)myExp / a1;
+            myExpPercent = myExp / a1;
         }
         else
         {
@@ -408,7 +408,7 @@ public class PlayInfor : MonoBehaviour
             // thresholds moves the bar smoothly.
             gNum = Mathf.Log(((myExp / a1) + 1), q);
             myLevel = (int)gNum;
-            myExpPercent = gNum - (float)myLevel;
+            myExpPercent = gNum - myLevel;
         }
         myLevel = DesCode.IntToMomey(myLevel);
         myExpPercent = DesCode.FloatToMoney(myExpPercent);
