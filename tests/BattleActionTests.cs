@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>GameScene jobs: the player's own strikes, pickups, speed, pause, scroll,
+/// <summary>GameScene: the player's own strikes, pickups, speed, pause, scroll,
 /// story dialogs and tutorials, from the scripts NGUI and the engine call.</summary>
 public class BattleActionTests : SceneTest
 {
@@ -292,7 +292,7 @@ public class BattleActionTests : SceneTest
         Assert.Equal(1, GameControl.cur_game_buy_building);
     }
 
-    // The rules the jobs rest on.
+    // The rules these rest on.
 
     [Fact]
     public void MissileHurtsFullyAtItsCentre30PercentAtItsEdgeNotBeyondAndSparesShieldedEvenIds()

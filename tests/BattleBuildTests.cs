@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>GameScene jobs (build, route tanks, mining, crates), from the scripts the engine and NGUI call.</summary>
+/// <summary>GameScene: build, route tanks, mining and crates, from the scripts the engine and NGUI call.</summary>
 public class BattleBuildTests : SceneTest
 {
     /// <summary>A finger pressed on a platform, moved by this offset over 20 frames, then lifted.</summary>

@@ -9,7 +9,7 @@ using UnityEngine;
 public class BattleScene
 {
     public GameObject Camera, Root, PanelGame, MainBase, EnemyPanel, SelfPanel, EnemyFactory, Marks, Ui, Loading;
-    public GameObject Curtain, Dialog, FailBox, Revive, Bank, BankList, WinTips, KillAll, BuildFx;
+    public GameObject Curtain, Dialog, FailBox, Revive, Bank, BankList, WinTips, KillAll, BuildBtn;
     public UILabel Money, Golden, CurMining, MaxMining, Wave, LevelTitle, LevelName, Tip, BankMoney, ReviveTime, RevivePrice;
     public UISlider Progress;
     public UISprite SpeedUp;
@@ -152,7 +152,7 @@ public class BattleScene
         Center.story_dialog = Dialog;
         Center.enemy_panel = EnemyPanel.transform;
         Center.kill_all_obj = KillAll = Obj("Btn_kill", Ui);
-        Center.build_obj = BuildFx = Obj("Btn_build", Ui);
+        Center.build_obj = BuildBtn = Obj("Btn_build", Ui);
         VisualEnemy visual = Loading.AddComponent<VisualEnemy>();
         visual.enemy_panel = EnemyPanel.transform;
         visual.main_base = MainBase.transform;
@@ -346,7 +346,7 @@ public class BattleScene
             slot.build_select_tip_go = tip;
         }
         menu.gameObject.SetActive(false);
-        BtnControl build = BuildFx.AddComponent<BtnControl>();
+        BtnControl build = BuildBtn.AddComponent<BtnControl>();
         build.building_panel = panel;
         build.building_panel_list = list;
         build.create_untouch_obj_list = new GameObject[0];

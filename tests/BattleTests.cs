@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>GameScene jobs: level start, waves, revive, win and loss, bank, from the scripts the engine and NGUI call.</summary>
+/// <summary>GameScene: level start, waves, revive, win and loss, bank, from the scripts the engine and NGUI call.</summary>
 public class BattleTests : SceneTest
 {
     static string Sprite(string name) { return GameObject.Find(name).GetComponent<tk2dSprite>().CurrentSprite.name; }

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The title screen's jobs, on the scene the player builds.</summary>
+/// <summary>The title screen, on the scene the player builds.</summary>
 public class BeginSceneTests : SceneTest
 {
     public BeginSceneTests()

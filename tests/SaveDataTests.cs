@@ -88,7 +88,7 @@ public class SaveDataTests : SceneTest
             Restart();
             ui = StartUpdateCheck(out box);
             Assert.True(box.activeSelf);
-            Assert.Equal(1 << 12, (int)ui.eventReceiverMask);
+            Assert.Equal(1 << BeginScene.DialogLayer, (int)ui.eventReceiverMask);
         }
 
         // On the title, the box takes every tap: the sign window does not close, back's exit window

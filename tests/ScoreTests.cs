@@ -160,7 +160,7 @@ public class ScoreTests : SceneTest
         Assert.Equal("累计消灭50个敌人", first.FindChild("achieve_desc").GetComponent<UILabel>().text);
         Assert.Equal("获得20金币奖励 ！", first.FindChild("achieve_award").GetComponent<UILabel>().text);
         Assert.Equal("achieve_kill", first.FindChild("achieve_sprite").GetComponent<UISprite>().spriteName);
-        Assert.Equal(1 << 12, (int)ui.eventReceiverMask);
+        Assert.Equal(1 << BeginScene.DialogLayer, (int)ui.eventReceiverMask);
         Assert.Equal(500 + 300 + 4 * 20, PlayInfor.Instance.getGolden());
 
         Restart();

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-/// <summary>The table rules the jobs rest on: cells, missing ids, the levels' waves, DialogItem.</summary>
+/// <summary>The table rules the game rests on: cells, missing ids, the levels' waves, DialogItem.</summary>
 public class TableTests : SceneTest
 {
     [Fact]

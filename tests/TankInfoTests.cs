@@ -89,7 +89,7 @@ public class TankInfoTests : SceneTest
         Assert.Equal((350, "350", 1), (PlayInfor.Instance.getGolden(), Label("LblGoldNum"), TankStatusInfor.Instance.getTankStatus(1, 2)));
         Assert.True(new_building.activeSelf);
         Assert.Equal(TankData.Instance.GetBuildingNameById(121), Label("building_name"));
-        Assert.Equal(1 << 12, (int)ui.eventReceiverMask);
+        Assert.Equal(1 << BeginScene.DialogLayer, (int)ui.eventReceiverMask);
 
         Buy();
         Assert.Equal((50, "50", 2, 122), (PlayInfor.Instance.getGolden(), Label("LblGoldNum"), TankStatusInfor.Instance.getTankStatus(1, 2), BuildingInfoData.id));
