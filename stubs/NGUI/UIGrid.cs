@@ -25,8 +25,7 @@ public class UIGrid : MonoBehaviour
         {
             Transform child = t.GetChild(i);
             if (!child.gameObject.activeSelf) continue;
-            float z = child.localPosition.z;
-            child.localPosition = new Vector3(cellWidth * x, 0f, z);
+            child.localPosition = new Vector3(cellWidth * x, 0f, child.localPosition.z);
             x++;
         }
     }

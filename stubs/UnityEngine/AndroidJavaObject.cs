@@ -13,11 +13,8 @@ namespace UnityEngine
 {
     public class AndroidJavaObject
     {
-        private readonly string className;
-
         internal AndroidJavaObject(string className)
         {
-            this.className = className;
         }
 
         public T GetStatic<T>(string fieldName)

@@ -401,8 +401,7 @@ public class iTween : MonoBehaviour
 
     private static float DeltaAngle(float from, float to)
     {
-        float d = ((to - from) % 360f + 540f) % 360f - 180f;
-        return d;
+        return ((to - from) % 360f + 540f) % 360f - 180f;
     }
 
     private static float PathLength(Vector3[] pts)
