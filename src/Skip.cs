@@ -3,7 +3,7 @@ using System.Collections;
 public class Skip : MonoBehaviour
 {
 	public ScoreManager manager;
-	private bool has_click = false;
+	private bool can_click = false;
 	void Start()
 	{
 		StartCoroutine(SetDelay());
@@ -13,16 +13,16 @@ public class Skip : MonoBehaviour
 	/// </summary>
 	void OnClick()
 	{
-		if(!has_click)
+		if(!can_click)
 		{
 			return;
 		}
-		has_click = false;
+		can_click = false;
 		manager.ShowAll();
 	}
 	IEnumerator SetDelay()
 	{
 		yield return new WaitForSeconds(1.5f);
-		has_click = true;
+		can_click = true;
 	}
 }
