@@ -21,8 +21,8 @@ public class BulletDetect{
 
     private const int F = int.MaxValue;
     private int[,] BulletRelate;
-    private HashSet<string> s = new HashSet<string>();
-    private HashSet<string> missile_s = new HashSet<string>();
+    private HashSet<string> known_tags = new HashSet<string>();
+    private HashSet<string> missile_tags = new HashSet<string>();
     private Hashtable TagNum = new Hashtable();
 
     private BulletDetect()
@@ -44,7 +44,7 @@ public class BulletDetect{
     //判断tag是否为导弹
     public int MissileDetect(string tag)
     {
-        if (missile_s.Contains(tag))
+        if (missile_tags.Contains(tag))
         {
             return 1;
         }
@@ -61,7 +61,7 @@ public class BulletDetect{
         }
 
         // Unknown tags are treated as no hit rather than throwing on the TagNum lookup.
-        if (!s.Contains(mytag) || !s.Contains(othertag))
+        if (!known_tags.Contains(mytag) || !known_tags.Contains(othertag))
         {
             return int.MaxValue;
         }
@@ -79,7 +79,7 @@ public class BulletDetect{
         string[] init_string = {"SelfCar", "SelfTank", "SelfPlane", "SelfMine", "MineMountain", "Supplieses", "MainBase", "NormalBase", "EnemyCar", "EnemyTank", "EnemyPlane", "EnemyBoss"};
         for (int i = 0; i < init_string.Length; i++)
         {
-            s.Add(init_string[i]);
+            known_tags.Add(init_string[i]);
             TagNum.Add(init_string[i], i);
         }
 
@@ -103,7 +103,7 @@ public class BulletDetect{
         string[] str_missile = { "EnemyCar", "EnemyTank", "EnemyPlane", "EnemyBoss", "UFO" };
         for (int i = 0; i < str_missile.Length; i++)
         {
-            missile_s.Add(str_missile[i]);
+            missile_tags.Add(str_missile[i]);
         }
     }
 }
