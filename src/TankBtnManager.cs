@@ -28,10 +28,10 @@ public class TankBtnManager : MonoBehaviour {
 		// six children overflow the array.
 		if(!init_scroll_zone){
 			init_scroll_zone = true;
-			int Num = 1;
+			int panel_index = 1;
 			foreach(Transform child in ScrollZone.transform){
-				panel_obj[Num] = child.gameObject;
-				Num++;
+				panel_obj[panel_index] = child.gameObject;
+				panel_index++;
 			}
 		}
 		if(name == "updateTank"){
@@ -61,11 +61,9 @@ public class TankBtnManager : MonoBehaviour {
 			if(j == i){
 				// Active button i uses sprite tc(2i), inactive j uses tc(2j-1), e.g. button 3 is
 				// tc6 or tc5.
-				int spName = i*2;
-				menu_btn_sprite[j-1].spriteName = "tc"+spName;
+				menu_btn_sprite[j-1].spriteName = "tc"+(i*2);
 			}else{
-				int spName = (j-1)*2+1;
-				menu_btn_sprite[j-1].spriteName = "tc"+spName;
+				menu_btn_sprite[j-1].spriteName = "tc"+((j-1)*2+1);
 			}
 		}
 	}
