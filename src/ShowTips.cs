@@ -93,8 +93,6 @@ public class ShowTips : MonoBehaviour {
 		}
 		dialog.transform.FindChild("confirm").GetComponent<AlertDialogBtn>().target = target;
 		dialog.transform.FindChild("confirm").GetComponent<AlertDialogBtn>().funtion_name = funt_name;
-		target = null;
-		funt_name = null;
 	}
 
 	/// <summary>
