@@ -14,8 +14,7 @@ public class PositionInverse : MonoBehaviour {
         }
         if (null != game_panel)
         {
-            Vector3 rPos = game_panel.transform.InverseTransformPoint(pos);
-            return rPos;
+            return game_panel.transform.InverseTransformPoint(pos);
         }
         else
         {
