@@ -20,8 +20,7 @@ public class SelectBuildingTypeBtn : MonoBehaviour {
     void Start() {
         if (gameObject.name.Contains("menuBtn")) {
             for (int i = 1; i <= 6; i++) {
-                string temp_name = "menuBtn" + i;
-                menu_btn_sprite[i - 1] = GameObject.Find(temp_name).GetComponent<UISprite>();
+                menu_btn_sprite[i - 1] = GameObject.Find("menuBtn" + i).GetComponent<UISprite>();
             }
         }
     }
