@@ -72,10 +72,8 @@ public class Building : MonoBehaviour {
     /// platform, up to 500 a mining platform, above 500 a turret and above 540 a laser.
     /// </summary>
     public void SetData(string id_temp, int order_temp) {
-        // int.Parse throws on a non-numeric id before the TryParse below runs.
         id = int.Parse(id_temp);
         order = order_temp;
-        int.TryParse(id_temp, out id);//获取当前造的是何物
         max_hp = TankData.Instance.GetBuildingHpById(id);//当前建筑物或坦克的最大血量
         can_create_attack_tank = TankData.Instance.GetCanCreateAttackTankById(id);//是否能够创造攻击坦克
         can_create_mining_tank = TankData.Instance.GetCanCreateMiningTankById(id);//是否能够创造采矿坦克
