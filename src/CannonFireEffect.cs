@@ -6,10 +6,6 @@ public class CannonFireEffect : MonoBehaviour {
 
     private tk2dSprite fire_sprite;
 
-    public CannonFireEffect()
-    { 
-    }
-
     public void StartEffect()
     {
         // Fetched on every start because the same object is reused by the pool.
