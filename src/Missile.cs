@@ -12,7 +12,7 @@ public class Missile : MonoBehaviour {
 	
 	private Vector3 target_pos = Vector3.zero;
 	
-	private float speed = 000f ;
+	private float speed = 0f;
 	
 	private float damage = 0;
 
