@@ -33,7 +33,7 @@ public class DialogInfor : IData
 	public String getDialog(int level,int lid,int happen)
 	{
 		// The key is the digits joined, e.g. level 2, lid 1, happen 3 gives 213.
-		string index = string.Empty + level + string.Empty + lid + string.Empty + happen;
+		string index = string.Empty + level + lid + happen;
 
 		return instance.GetProperty("Content", int.Parse(index));
 
@@ -52,7 +52,7 @@ public class DialogInfor : IData
 
 	public String getPictureName(int level,int lid,int happen)
 	{
-		string index = string.Empty + level + string.Empty + lid + string.Empty + happen;
+		string index = string.Empty + level + lid + happen;
 
 		return instance.GetProperty("picutreName", int.Parse(index));
 	}
