@@ -72,7 +72,7 @@ public class Building : MonoBehaviour {
     /// platform, up to 500 a mining platform, above 500 a turret and above 540 a laser.
     /// </summary>
     public void SetData(string id_temp, int order_temp) {
-        id = int.Parse(id_temp);
+        id = int.Parse(id_temp);//获取当前造的是何物
         order = order_temp;
         max_hp = TankData.Instance.GetBuildingHpById(id);//当前建筑物或坦克的最大血量
         can_create_attack_tank = TankData.Instance.GetCanCreateAttackTankById(id);//是否能够创造攻击坦克
