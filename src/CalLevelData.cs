@@ -49,7 +49,7 @@ public class CalLevelData : MonoBehaviour {
 	public void CalLevelEXP(){
 		for(int level=1; level<=30; level++)
 		{
-			int goldCount = 0;
+			int expCount = 0;
 			for(int i=1; i<=25; i++)
 			{
 				string config = LevelData.Instance.GetProperty("wave"+i, level);
@@ -62,12 +62,12 @@ public class CalLevelData : MonoBehaviour {
 				{
 					string[] enemyinfos = waveinfos[j].Split('*');
 					int enemyId = int.Parse(enemyinfos[0]);
-					int golden = int.Parse(EnemyData.Instance.GetProperty("experience", enemyId));
+					int experience = int.Parse(EnemyData.Instance.GetProperty("experience", enemyId));
 					int count = int.Parse(enemyinfos[1]);
-					goldCount += golden*count;
+					expCount += experience*count;
 				}
 			}
-			print ("level " + level + "  Exp: " +goldCount);
+			print ("level " + level + "  Exp: " +expCount);
 		}
 		
 	}
