@@ -220,10 +220,10 @@ public class Tank : ITank
 
 			// After a turn ends, the heading is checked again and another turn starts if it is
 			// more than 10 degrees off.
-			Vector3 need_rotate_angle = guiding_point - m_transform.localPosition;
-			need_rotate_angle.z = 0;
-			need_rotate_angle = need_rotate_angle.normalized;
-			float temp_rotate_angel = Vector3.Angle (m_transform.up, need_rotate_angle);
+			Vector3 dir = guiding_point - m_transform.localPosition;
+			dir.z = 0;
+			dir = dir.normalized;
+			float temp_rotate_angel = Vector3.Angle (m_transform.up, dir);
 
 			if(temp_rotate_angel > 10)
 			{
@@ -331,7 +331,7 @@ public class Tank : ITank
 
 		Vector3 facing = GetDirection (target.transform.localPosition);
 		float angle = Vector3.Angle (m_transform.up, facing);
-		if(Mathf.Abs(angle) > 60)   //60
+		if(Mathf.Abs(angle) > 60)
 		{
 			return true;
 		}
@@ -373,7 +373,7 @@ public class Tank : ITank
 		RotateTo(guiding_point);
 		StartMoveForward ();
 
-		if(Mathf.Abs(angle) > 60)   //60
+		if(Mathf.Abs(angle) > 60)
 		{
 			return true;
 		}
@@ -398,8 +398,7 @@ public class Tank : ITank
 	/// <param name="enemy_obj">Enemy_obj.</param>
 	public virtual bool Attack(GameObject enemy_obj)
 	{
-		bool is_dis_ok = Fire (enemy_obj);
-		return is_dis_ok;
+		return Fire (enemy_obj);
 	}
 
 	/// <summary>
