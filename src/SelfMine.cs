@@ -93,12 +93,12 @@ public class SelfMine : ITank
         rotate_speed = stand_rotate_speed * (speed / stand_speed);
         hp = TankData.Instance.GetMiningTankHP(id);
         mining_vol = TankData.Instance.GetTankMineVolById(id);
-        string str;
+        string sprite_name;
         if (id < 200)
-            str = "SelfMine1";
+            sprite_name = "SelfMine1";
         else
-            str = TankData.Instance.GetTankSpritePhotoById(id);
-        self_sprite.SetSprite(str);
+            sprite_name = TankData.Instance.GetTankSpritePhotoById(id);
+        self_sprite.SetSprite(sprite_name);
         if (damage_calculator == null)
             damage_calculator = GetComponent<DamageCalculator>();
         damage_calculator.hp = hp;
@@ -260,7 +260,7 @@ public class SelfMine : ITank
             PlaySound.Instance.StartSound("game_resourcecollect_01");
             // Each full second gives one 0.8 second step; the second step and after scale the ore
             // sprite up.
-            int scale_multiple = (int)(delay_time / 1f);
+            int scale_multiple = (int)delay_time;
             for (int i = 0; i < scale_multiple; i++)
             {
                 if (i == 0)
@@ -543,13 +543,13 @@ public class SelfMine : ITank
             BackHome();
             return;
         }
-        float one = Vector3.Distance(transform.localPosition, cur_target.transform.localPosition);
+        float dist_to_target = Vector3.Distance(transform.localPosition, cur_target.transform.localPosition);
         // Mixes the target's local position with the factory's local position, which are the same
         // space only if both share a parent.
-        float two = Vector3.Distance(cur_target.transform.localPosition, factroy.gameObject.transform.localPosition);
+        float target_to_factory = Vector3.Distance(cur_target.transform.localPosition, factroy.gameObject.transform.localPosition);
         // A tank more than 150 units farther from the target than the target is from the factory
         // is called back to its platform.
-        if (one > two + 150)
+        if (dist_to_target > target_to_factory + 150)
         {
             status = SelfMineStatus.BackMining;
             Vector3 factory_pos = GetPanelPoint(factroy.gameObject.transform.position);
