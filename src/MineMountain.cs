@@ -28,7 +28,7 @@ public class MineMountain : ResourceBase
         // 0 gives -1.
         mine_size = id % 10 - 1;
 
-        string haveName = EnemyData.Instance.GetSpriteNameById(id);
+        string sprite_name = EnemyData.Instance.GetSpriteNameById(id);
 
         if (null == damage_cal)
         {
@@ -45,7 +45,7 @@ public class MineMountain : ResourceBase
         {
             sprite = this.GetComponent<tk2dSprite>();
         }
-        sprite.SetSprite(haveName);
+        sprite.SetSprite(sprite_name);
 
         blood.value = 1;
     }
