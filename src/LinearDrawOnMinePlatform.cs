@@ -70,8 +70,7 @@ public class LinearDrawOnMinePlatform : MonoBehaviour
                 // On success the path becomes a straight line from the miner to the target;
                 // otherwise it stays empty.
                 path.Add(firstP);      //添加第一条线坐标
-                Vector3 t = GetPanelPoint(robj.transform.position);
-                path.Add(t);
+                path.Add(GetPanelPoint(robj.transform.position));
             }
             
         }
@@ -89,9 +88,9 @@ public class LinearDrawOnMinePlatform : MonoBehaviour
     public GameObject getTheNearest(Vector3 last)//返回最近的矿或者道具
     {
         int i = 0;              //检索矿的下表
-        int j = 0;
+        int nearest_index = 0;
         float distance = int.MaxValue;
-        bool tool = false;
+        bool nearest_is_tool = false;
         GameObject[] mines = GameObject.FindGameObjectsWithTag("MineMountain");
         GameObject[] tools = GameObject.FindGameObjectsWithTag("Supplieses");
         if (mines.Length == 0 && tools.Length==0)
@@ -104,7 +103,7 @@ public class LinearDrawOnMinePlatform : MonoBehaviour
             if (d < distance)
             {
                 distance = d;
-                j = i;
+                nearest_index = i;
             }
         }
         for (i = 0; i < tools.Length; i++)
@@ -114,15 +113,15 @@ public class LinearDrawOnMinePlatform : MonoBehaviour
             if (d < distance)
             {
                 distance = d;
-                j = i;
-                tool = true;
+                nearest_index = i;
+                nearest_is_tool = true;
             }
         }
-        if (tool == true)
+        if (nearest_is_tool == true)
         {
-            return tools[j];
+            return tools[nearest_index];
         }
-        return mines[j];
+        return mines[nearest_index];
     }
 
     private Vector3 GetPanelPoint(Vector3 position)
