@@ -29,10 +29,9 @@ public class menuBtnManager : MonoBehaviour {
 		scrollManager sm = real_scroller.GetComponent<scrollManager>();
 		// The scroller stays locked after any drag, so a scroll release does not open an item.
 		if(sm.isLock) return;
-		tk2dUIScrollableArea myScroller = real_scroller.GetComponent<tk2dUIScrollableArea>();
 		if(name.Contains("item")){
-			tk2dTextMesh[] thetm = GetComponentsInChildren<tk2dTextMesh>();
-			string level_lab = thetm[1].text;
+			tk2dTextMesh[] text_meshes = GetComponentsInChildren<tk2dTextMesh>();
+			string level_lab = text_meshes[1].text;
 			int level = 0;
 			// A blank or zero level opens level 1 and marks the tank as not owned.
 			if(level_lab.Length == 0 || int.Parse(level_lab) == 0){
