@@ -15,9 +15,9 @@ public class PlaySound : MonoBehaviour
         {
             if (instance == null)
             {
-                GameObject temp = new GameObject("PlaySound");
-                DontDestroyOnLoad(temp);
-                instance = temp.AddComponent<PlaySound>();
+                GameObject obj = new GameObject("PlaySound");
+                DontDestroyOnLoad(obj);
+                instance = obj.AddComponent<PlaySound>();
             }
             return instance;
         }
