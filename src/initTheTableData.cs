@@ -3,7 +3,6 @@ using System.Collections;
 
 public class initTheTableData: MonoBehaviour
 {
-	private string[][] Array;
 	private int[] num_kind = new int[] { 6, 5, 5, 5, 4 }; //每个tablePanel对应有几个tank
 	static bool upgrade_tips = true;
 
@@ -48,9 +47,8 @@ public class initTheTableData: MonoBehaviour
 	//3、为tankPanel添加获取相应的建筑物信息
 	void setDataForTableView(int number, GameObject gameObj, bool is_first_panel)
 	{	//设置各个建筑物的属性描述
-		int i = 0;
 		// num_kind is indexed by number-1, so number must be 1 to 5.
-		for (i = 1; i <= num_kind[number - 1]; i++) {
+		for (int i = 1; i <= num_kind[number - 1]; i++) {
 			// Id format is number*100 + i*10 + 1. For example, kind 3, item 2 gives 321.
 			int building_id = number * 100 + i * 10 + 1;
 			// Outside the first panel, only id 111 (kind 1, item 1) falls below 120 and is
@@ -62,7 +60,6 @@ public class initTheTableData: MonoBehaviour
 			int levelOfGame = PlayInfor.Instance.getGameLevel();
 			int levelOfLock = TankData.Instance.GetBuildingLockLevelById(building_id); //根据资源名获取锁定需要的level和spriteName
 			int levelOfOpen = TankData.Instance.GetBuildingMinOpenLevelById(building_id);//根据资源名获取打开需要的玩家level和game level
-			building_id = number * 100 + i * 10 + 1;
 			GameObject newGameObject = (GameObject)Instantiate(Resources.Load("Tankchoose/BuildingItem"));
 			newGameObject.name = "item" + number + "" + i;
 			UILabel[] lableArray = newGameObject.GetComponentsInChildren<UILabel>();
