@@ -117,7 +117,7 @@ public class Resurgence : MonoBehaviour
         ResumeDisappearObj();
 
         AndroidUserDefineEvent.SendEvent("Player_Reborn", "", new string[]{
-                                                                "花费游戏币数",   "" + (GameControl.kill_all_time * 200).ToString() + "个游戏币",
+                                                                "花费游戏币数",   (GameControl.kill_all_time * 200).ToString() + "个游戏币",
                                                                 "第几关第几波",  ""
                     +PlayInfor.Instance.getSelectLevel()
             +"_"+GameControl.cur_game_wave
