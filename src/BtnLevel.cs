@@ -9,7 +9,6 @@ public class BtnLevel : MonoBehaviour
     MapManager mapMamager;
     UISprite BtnLevelBack_sprite;
     UISprite BtnLevelNext_sprite;
-    static Dictionary<string, int> df;
 
     void Start()
     {
