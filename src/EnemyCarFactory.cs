@@ -4,15 +4,12 @@ using UnityEngine;
 /// Enemy Car 工厂类
 /// </summary>
 public class EnemyCarFactory : EnemyFactory {
-	// private
 	private bool isInit;
 	private EnemyCar tank_script;
 	private int index;
 
-	// tank_obj_temp
 	private GameObject tank_obj_temp;
 
-	// orig_scale
 	private Vector3 orig_scale = new Vector3(1f,1f,1f);
 
 	void Start () {
