@@ -131,40 +131,40 @@ public class EnemyControlCenter : MonoBehaviour {
 
     //初始化enemy的工厂
     private void InitEnemyFactory() {
-        GameObject enemy_panel = GameObject.Find("EnemyFactory");
+        GameObject factory_root = GameObject.Find("EnemyFactory");
         
         // Each factory is registered under its class name; CreateEnemyInCache looks it up by that
         // exact string, so the keys must match.
-        EnemyFactory neb = enemy_panel.GetComponent<EnemyCarFactory>();
-        neb.SetFactory(1011, 3);
-        ht_e_factory.Add("EnemyCarFactory", neb);
+        EnemyFactory car_factory = factory_root.GetComponent<EnemyCarFactory>();
+        car_factory.SetFactory(1011, 3);
+        ht_e_factory.Add("EnemyCarFactory", car_factory);
 
-        EnemyFactory nbb = enemy_panel.GetComponent<EnemyTankFactory>();
-        nbb.SetFactory(2021, 3);
-        ht_e_factory.Add("EnemyTankFactory", nbb);
+        EnemyFactory tank_factory = factory_root.GetComponent<EnemyTankFactory>();
+        tank_factory.SetFactory(2021, 3);
+        ht_e_factory.Add("EnemyTankFactory", tank_factory);
 
-        EnemyFactory nhb = enemy_panel.GetComponent<EnemyPlaneFactory>();
-        nhb.SetFactory(3031, 3);
-        ht_e_factory.Add("EnemyPlaneFactory", nhb);
+        EnemyFactory plane_factory = factory_root.GetComponent<EnemyPlaneFactory>();
+        plane_factory.SetFactory(3031, 3);
+        ht_e_factory.Add("EnemyPlaneFactory", plane_factory);
 
-        EnemyFactory nzb = enemy_panel.GetComponent<EnemyBossFactory>();
-        nzb.SetFactory(4031, 3);
-        ht_e_factory.Add("EnemyBossFactory", nzb);
+        EnemyFactory boss_factory = factory_root.GetComponent<EnemyBossFactory>();
+        boss_factory.SetFactory(4031, 3);
+        ht_e_factory.Add("EnemyBossFactory", boss_factory);
 
-        mine_f = enemy_panel.GetComponent<MineManager>();
+        mine_f = factory_root.GetComponent<MineManager>();
         mine_f.SetFactory(5041);
 
-        ufo_f = enemy_panel.GetComponent<UFOFactory>();
+        ufo_f = factory_root.GetComponent<UFOFactory>();
         ufo_f.SetFactory(7061);
     }
 
     /// <summary>
     /// Returns null for an unknown key; PushTank calls on the result without a check.
     /// </summary>
-    private EnemyFactory GetEnemyFactory(string id)
+    private EnemyFactory GetEnemyFactory(string factory_name)
     {
-        if (ht_e_factory.ContainsKey(id))
-            return (EnemyFactory)ht_e_factory[id];
+        if (ht_e_factory.ContainsKey(factory_name))
+            return (EnemyFactory)ht_e_factory[factory_name];
         return null;
     }
 
@@ -199,8 +199,7 @@ public class EnemyControlCenter : MonoBehaviour {
     private IEnumerator WaitToEndGame()
     {
         TouchLayerControl.SetGameTouchWithDialog(true);
-        GameObject game_root = GameObject.Find("ROOT");
-        TweenPosition.Begin(game_root, 0.5f, Vector3.zero);
+        TweenPosition.Begin(GameObject.Find("ROOT"), 0.5f, Vector3.zero);
         yield return new WaitForSeconds(0.5f);
 
         game_win_tips.SetActive(true);
@@ -380,15 +379,15 @@ public class EnemyControlCenter : MonoBehaviour {
 
     //批量刷怪
     private void PushTank(int id, int num, string type) {
-        EnemyFactory tf = GetEnemyFactory(type);
-        tf.SetFactory(id);
+        EnemyFactory factory = GetEnemyFactory(type);
+        factory.SetFactory(id);
         if (boss_index > 8)
             boss_index = 1;
         if (type == "EnemyBossFactory") {
             // Bosses cycle start points by 2 modulo 8: from 1 they go 3, 5, 7, 1; from an even
             // value they can reach 0.
             for (int i = 0; i < num; i++) {
-                tf.LanuchEnemy(boss_index);
+                factory.LanuchEnemy(boss_index);
                 boss_index += 2;
                 boss_index %= 8;
             }
@@ -397,7 +396,7 @@ public class EnemyControlCenter : MonoBehaviour {
             // wave's single position.
             if (curlevel == 1 && cur_wave == 10) {
                 for (int i = 0; i < num; i++) {
-                    tf.LanuchEnemy(enemy_index);
+                    factory.LanuchEnemy(enemy_index);
                     if (enemy_index >= 8) enemy_index = 1;
                     else enemy_index++;
                 }
@@ -405,10 +404,10 @@ public class EnemyControlCenter : MonoBehaviour {
                 for (int i = 0; i < num; i++) {
                     // Level 1 wave 1 forces the full fixed route for the tutorial.
                     if (curlevel == 1 && cur_wave == 1) {
-                        tf.LanuchEnemy(int.Parse(pos_arr[cur_wave - 1]), true);
+                        factory.LanuchEnemy(int.Parse(pos_arr[cur_wave - 1]), true);
                     }
                     else
-                        tf.LanuchEnemy(int.Parse(pos_arr[cur_wave - 1]));
+                        factory.LanuchEnemy(int.Parse(pos_arr[cur_wave - 1]));
                 }
             }
         }
