@@ -19,9 +19,9 @@ public class EnemyAttackScope : MonoBehaviour {
 	// 目标的优先级 临时变量
 	private int attack_level;
 	// 目标的优先级 临时变量
-	private int attack_level_temp;
-	private int NO;
-	private int d;
+	private int best_level;
+	private int best_index;
+	private int level;
 	private GameObject target_obj_temp;
 
 
@@ -102,7 +102,7 @@ public class EnemyAttackScope : MonoBehaviour {
 
 	// 重新设置目标
 	private void SetTargetInList() {
-		attack_level_temp = int.MaxValue;
+		best_level = int.MaxValue;
 		target = null;
 		//get the target with max level
 		int i = 0;
@@ -113,16 +113,16 @@ public class EnemyAttackScope : MonoBehaviour {
 				target_list.Remove(target_obj_temp);
 				continue;
 			}
-			d = TankDetect.GetInstance().Dectect(mytag, target_obj_temp.tag);
-			if (d < attack_level_temp) {
-				attack_level_temp = d;
-				NO = i;
+			level = TankDetect.GetInstance().Dectect(mytag, target_obj_temp.tag);
+			if (level < best_level) {
+				best_level = level;
+				best_index = i;
 			}
 			i++;
 		}
-		// NO is only read when a live item remains, and that item set NO during this pass.
+		// best_index is only read when a live item remains, and that item set best_index during this pass.
 		if (target_list.Count > 0) {
-			target = target_list[NO];
+			target = target_list[best_index];
 		}
 	}
 }
