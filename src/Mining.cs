@@ -15,7 +15,7 @@ public class Mining : MonoBehaviour
     private UILabel cur_mining_lb;
     private UILabel max_mining_lb;
     StringBuilder string_temp = new StringBuilder();
-    float increase_mining_speed = 3;
+    float increase_mining_interval = 3;
     /// <summary>
     /// Stored only in the encoded form; every read and write goes through the two conversions, so
     /// never touch the backing field directly.
@@ -42,14 +42,14 @@ public class Mining : MonoBehaviour
         // amount.
         base_id = 110 + TankStatusInfor.Instance.getTankStatus(1, 1);
 
-        cur_mining = (TankData.Instance.GetInitMiningById(base_id));
+        cur_mining = TankData.Instance.GetInitMiningById(base_id);
 
         cur_mining_lb = this.gameObject.GetComponent<UILabel>();
 
         RefreshMining();
 
         // First tick after 2 seconds, then one unit every 3 seconds until the cap is reached.
-        InvokeRepeating("IncreasingMining", 2, increase_mining_speed);
+        InvokeRepeating("IncreasingMining", 2, increase_mining_interval);
         is_mining_full = false;
     }
 
