@@ -19,7 +19,7 @@ public class LinesGL : MonoBehaviour
     public Material LineNormal;
     public Material[] SelectMaterial;
     public Material[] UsingMaterial;
-    GameObject g;              //道路的父类。
+    GameObject game_panel;              //道路的父类。
     MoveManager move_maneger;
     LinearDrawLine cur_line_manager;
     Vector2 delta;
@@ -63,8 +63,8 @@ public class LinesGL : MonoBehaviour
     void Start()
     {
         cur_material = LineSelect;
-        g = GameObject.Find("PanelGame");
-        move_maneger = g.GetComponent<MoveManager>();
+        game_panel = GameObject.Find("PanelGame");
+        move_maneger = game_panel.GetComponent<MoveManager>();
         // Single touch keeps mouse button 0 tied to one finger.
         Input.multiTouchEnabled=false;
     }
@@ -76,31 +76,26 @@ public class LinesGL : MonoBehaviour
         {
             Vector3 newP = GetNewPoint();
 
-            Vector3 pp = g.transform.TransformPoint(newP);
-            Vector3 p2 = transform.InverseTransformPoint(pp);
+            Vector3 local_point = transform.InverseTransformPoint(game_panel.transform.TransformPoint(newP));
             delta.x = 0;
             delta.y = 0;
             // Near the screen edges (x beyond ±140, y below -250 or above 200) the map scrolls 5
             // units per frame, once the path has more than one point.
-            if (p2.x > 140f)
+            if (local_point.x > 140f)
             {
                 delta.x -= 5;
-                delta.y = delta.y;
             }
-            else if (p2.x < -140f)
+            else if (local_point.x < -140f)
             {
                 delta.x = 5;
-                delta.y = delta.y;
             }
 
-            if (p2.y < -250f)
+            if (local_point.y < -250f)
             {
-                delta.x = delta.x;
                 delta.y += 5;
             }
-            else if (p2.y > 200f)
+            else if (local_point.y > 200f)
             {
-                delta.x = delta.x;
                 delta.y = -5;
             }
 
@@ -146,7 +141,7 @@ public class LinesGL : MonoBehaviour
     {
         // The z of -camera.z puts the screen point on the z = 0 plane for a camera on the negative
         // z axis.
-        return g.transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.transform.position.z * (-1))));
+        return game_panel.transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.transform.position.z * (-1))));
     }
 
     public static void ShowLine(bool show_line)
@@ -169,7 +164,7 @@ public class LinesGL : MonoBehaviour
             cur_material = GetMaterail(temp_type, true);
 
             GL.PushMatrix();
-            GL.MultMatrix(g.transform.localToWorldMatrix);
+            GL.MultMatrix(game_panel.transform.localToWorldMatrix);
             cur_material.SetPass(0);
             GL.Begin(GL.LINES);
 
@@ -194,7 +189,7 @@ public class LinesGL : MonoBehaviour
             cur_material = GetMaterail(temp_type, false);
 
             GL.PushMatrix();
-            GL.MultMatrix(g.transform.localToWorldMatrix);
+            GL.MultMatrix(game_panel.transform.localToWorldMatrix);
             cur_material.SetPass(0);
             GL.Begin(GL.LINES);
             for (int j = 0; j < path_lists[i].Count - 1; j++)
