@@ -28,7 +28,7 @@ public class CheckAchieve : MonoBehaviour {
     /// </summary>
     public static List<int> CheckAchievement(AchieveType type, int num, bool is_total = false)
 	{
-        List<int> temp = new List<int>();
+        List<int> unlocked_ids = new List<int>();
 		if (first_time) {
 			Init();	
 		}
@@ -60,7 +60,7 @@ public class CheckAchieve : MonoBehaviour {
                         if (achieve_data[(int)type,i]<= PlayInfor.Instance.getAchieveData(j))
                         {
                             PlayInfor.Instance.addAchieve(j);
-                            temp.Add(j);
+                            unlocked_ids.Add(j);
                         }
                     }
                 }
@@ -72,7 +72,7 @@ public class CheckAchieve : MonoBehaviour {
         }
         // Progress is saved once per call, even when nothing changed.
         PlayInfor.Instance.saveAchieveData();
-        return temp;
+        return unlocked_ids;
 	}
 
     /// <summary>
@@ -85,17 +85,17 @@ public class CheckAchieve : MonoBehaviour {
             return;
         }
 
-        List<int> temp = new List<int>();
+        List<int> unlocked_ids = new List<int>();
         foreach (DictionaryEntry item in ht)
         {
-            temp.AddRange(CheckAchievement((AchieveType)item.Key, (int)item.Value));
+            unlocked_ids.AddRange(CheckAchievement((AchieveType)item.Key, (int)item.Value));
         }
 
         // Reversed, so the dialogs are created from the last unlocked id to the first, as in the
         // overload below.
-        temp.Reverse();
+        unlocked_ids.Reverse();
 
-        int count = temp.Count;
+        int count = unlocked_ids.Count;
 
         if (count <= 0)
         {
@@ -105,26 +105,26 @@ public class CheckAchieve : MonoBehaviour {
         for (int i = 0; i < count; i++)
         {
             // A 0 id ends the loop, so no later id gets a dialog or gold.
-            if (temp[i] == 0)
+            if (unlocked_ids[i] == 0)
                 return;
 
-            GameObject objactive = (GameObject)GameObject.Instantiate(Resources.Load("Public/AchieveAlertDialog"));
+            GameObject dialog = (GameObject)GameObject.Instantiate(Resources.Load("Public/AchieveAlertDialog"));
 
-            objactive.transform.parent = parent.transform;
-            objactive.transform.localPosition = new Vector3(0,0,0);
-            objactive.transform.localScale = new Vector3(1, 1, 1);
+            dialog.transform.parent = parent.transform;
+            dialog.transform.localPosition = new Vector3(0,0,0);
+            dialog.transform.localScale = new Vector3(1, 1, 1);
 
-            objactive.transform.FindChild("achieve_name").GetComponent<UILabel>().text = AchievementData.Instance.GetNameById(temp[i]);
-            objactive.transform.FindChild("achieve_desc").GetComponent<UILabel>().text = AchievementData.Instance.GetDescriptionById(temp[i]);
-            objactive.transform.FindChild("achieve_award").GetComponent<UILabel>().text = "获得" + AchievementData.Instance.GetAward(temp[i]) + "金币奖励 ！";
-            objactive.transform.FindChild("achieve_sprite").GetComponent<UISprite>().spriteName = AchievementData.Instance.GetPicutreNameById(temp[i]);
-            objactive.transform.FindChild("achieve_sprite").GetComponent<UISprite>().MakePixelPerfect();
+            dialog.transform.FindChild("achieve_name").GetComponent<UILabel>().text = AchievementData.Instance.GetNameById(unlocked_ids[i]);
+            dialog.transform.FindChild("achieve_desc").GetComponent<UILabel>().text = AchievementData.Instance.GetDescriptionById(unlocked_ids[i]);
+            dialog.transform.FindChild("achieve_award").GetComponent<UILabel>().text = "获得" + AchievementData.Instance.GetAward(unlocked_ids[i]) + "金币奖励 ！";
+            dialog.transform.FindChild("achieve_sprite").GetComponent<UISprite>().spriteName = AchievementData.Instance.GetPicutreNameById(unlocked_ids[i]);
+            dialog.transform.FindChild("achieve_sprite").GetComponent<UISprite>().MakePixelPerfect();
 
-            objactive.GetComponent<AlertDialog>().ControlLayerEvent(true);
+            dialog.GetComponent<AlertDialog>().ControlLayerEvent(true);
 
             // Gold is credited for each dialog, and the gold label is refreshed if the scene has
             // one.
-            PlayInfor.Instance.addGolden(AchievementData.Instance.GetAward(temp[i]));
+            PlayInfor.Instance.addGolden(AchievementData.Instance.GetAward(unlocked_ids[i]));
             GameObject lbl = GameObject.Find("LblGoldNum");
             if (null != lbl)
             {
@@ -141,35 +141,35 @@ public class CheckAchieve : MonoBehaviour {
             return;
         }
 
-        int[] temp = CheckAchievement(type, num).ToArray();
+        int[] unlocked_ids = CheckAchievement(type, num).ToArray();
 
-        if (temp == null || temp.Length <= 0)
+        if (unlocked_ids == null || unlocked_ids.Length <= 0)
         {
             return;
         }
 
-        for (int i = temp.Length - 1; i >= 0; i--)
+        for (int i = unlocked_ids.Length - 1; i >= 0; i--)
         {
-            if (temp[i] == 0)
+            if (unlocked_ids[i] == 0)
                 continue;
 
-            GameObject objactive = (GameObject)GameObject.Instantiate(Resources.Load("Public/AchieveAlertDialog"));
+            GameObject dialog = (GameObject)GameObject.Instantiate(Resources.Load("Public/AchieveAlertDialog"));
 
 
-            objactive.transform.parent = parent.transform;
-            objactive.transform.localPosition = new Vector3(0, 0, 0);
-            objactive.transform.localScale = new Vector3(1, 1, 1);
+            dialog.transform.parent = parent.transform;
+            dialog.transform.localPosition = new Vector3(0, 0, 0);
+            dialog.transform.localScale = new Vector3(1, 1, 1);
 
-            objactive.transform.FindChild("achieve_name").GetComponent<UILabel>().text = AchievementData.Instance.GetNameById(temp[i]);
-            objactive.transform.FindChild("achieve_desc").GetComponent<UILabel>().text = AchievementData.Instance.GetDescriptionById(temp[i]);
-            objactive.transform.FindChild("achieve_award").GetComponent<UILabel>().text = "获得" + AchievementData.Instance.GetAward(temp[i]) + "金币奖励 ！";
-            objactive.transform.FindChild("achieve_sprite").GetComponent<UISprite>().spriteName = AchievementData.Instance.GetPicutreNameById(temp[i]);
-            objactive.transform.FindChild("achieve_sprite").GetComponent<UISprite>().MakePixelPerfect();
+            dialog.transform.FindChild("achieve_name").GetComponent<UILabel>().text = AchievementData.Instance.GetNameById(unlocked_ids[i]);
+            dialog.transform.FindChild("achieve_desc").GetComponent<UILabel>().text = AchievementData.Instance.GetDescriptionById(unlocked_ids[i]);
+            dialog.transform.FindChild("achieve_award").GetComponent<UILabel>().text = "获得" + AchievementData.Instance.GetAward(unlocked_ids[i]) + "金币奖励 ！";
+            dialog.transform.FindChild("achieve_sprite").GetComponent<UISprite>().spriteName = AchievementData.Instance.GetPicutreNameById(unlocked_ids[i]);
+            dialog.transform.FindChild("achieve_sprite").GetComponent<UISprite>().MakePixelPerfect();
 
-            objactive.GetComponent<AlertDialog>().ControlLayerEvent(true);
+            dialog.GetComponent<AlertDialog>().ControlLayerEvent(true);
 
             // This overload does not update the gold label.
-            PlayInfor.Instance.addGolden(AchievementData.Instance.GetAward(temp[i]));
+            PlayInfor.Instance.addGolden(AchievementData.Instance.GetAward(unlocked_ids[i]));
 
 
         }
