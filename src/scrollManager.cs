@@ -49,12 +49,12 @@ public class scrollManager : MonoBehaviour {
 			hasMoved = true;
 		}
 		foreach(Transform child in panel.transform){
-			GameObject child_child = child.gameObject;
+			GameObject child_obj = child.gameObject;
 			// Items near the visible top lose their collider, 145 below the panel offset.
 			if(Mathf.Abs(child.localPosition.y) < panel.transform.localPosition.y+145){
-				child_child.GetComponent<BoxCollider>().enabled = false;
+				child_obj.GetComponent<BoxCollider>().enabled = false;
 			}else{
-				child_child.GetComponent<BoxCollider>().enabled = true;
+				child_obj.GetComponent<BoxCollider>().enabled = true;
 			}
 		}
 
