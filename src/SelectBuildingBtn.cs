@@ -14,9 +14,8 @@ public class SelectBuildingBtn : MonoBehaviour {
         if (mining == null)
             mining = GameObject.Find("Lb_Cur_Mining").GetComponent<Mining>();
 
-        int costnum = 0;
         // Cost is read back from the label text, so the label must hold a plain integer.
-        costnum = int.Parse(this.mineCost.GetComponent<UILabel>().text);
+        int costnum = int.Parse(this.mineCost.GetComponent<UILabel>().text);
 
         // Too expensive: play the error sound and keep the list open.
         if (costnum > mining.GetMining())
