@@ -118,8 +118,7 @@ public class Cannon : MonoBehaviour{
     }
 
     float angle_360(Vector3 from_, Vector3 to_){
-        Vector3 vec3 = Vector3.Cross(from_, to_);
-        if(vec3.z > 0){
+        if(Vector3.Cross(from_, to_).z > 0){
             // The sign of the cross product's z gives the turn direction, so the result ranges
             // from 0 to 360 degrees.
             return Vector3.Angle(from_, to_);
