@@ -29,10 +29,6 @@ public class Bullet : MonoBehaviour {
     private string mytag;
 	private int attack_id;
 
-	public Bullet()
-	{
-	}
-
 	public void SetManager(BulletPool manager)
 	{
 		this.bullet_manager = manager;
