@@ -73,7 +73,7 @@ public class GameFailBox : MonoBehaviour
 
         PlaySound.Instance.ShowUI(true);
         m_transform.localPosition = new Vector3(0, 0, 0);
-        // Revive price doubles its base with each revival in the run: 200 × kill_all_time, so 200,
+        // Revive price grows by its base with each revival in the run: 200 × kill_all_time, so 200,
         // 400, 600 and so on.
         money_label.text = (200 * GameControl.kill_all_time).ToString();
 
