@@ -22,15 +22,6 @@ public class BuildingInfoData : MonoBehaviour {
 	public GameObject update_panel;
 	public GameObject not_enough_money_dialog;
 
-	#region test param
-
-	static Dictionary<string,int> bg ;
-	static Dictionary<string,int> jd ;
-	static Dictionary<string,int> by ;
-	static Dictionary<string,int> tmz ;
-
-	#endregion param
-
 
 	// Use this for initialization
 	void Start () {		
@@ -46,7 +37,7 @@ public class BuildingInfoData : MonoBehaviour {
 	/// Upgrade this building.
 	/// </summary>
 	public void Upgrade(){
-		int buyPrice;
+		int funds;
 		int cost;
 		// The currency type is always read from the next level (id+1), even on a first purchase.
 		string costType=TankData.Instance.GetBuildingBuyTypeById(id+1);
@@ -61,8 +52,8 @@ public class BuildingInfoData : MonoBehaviour {
 		// Both branches only compare funds here; nothing is charged until the level change below
 		// has been decided.
 		if(costType=="golden"){
-			buyPrice=PlayInfor.Instance.getGolden();
-			if(buyPrice<cost){
+			funds=PlayInfor.Instance.getGolden();
+			if(funds<cost){
 				// Moves the upgrade panel out of view (y = -500) so the shortage dialog is not
 				// covered, then stops without changing id or funds.
 				update_panel.transform.localPosition=new Vector3(0,-500,0);
@@ -71,8 +62,8 @@ public class BuildingInfoData : MonoBehaviour {
 				return ;
 			}
 		}else{
-			buyPrice=PlayInfor.Instance.getMoney();
-			if(buyPrice<cost){
+			funds=PlayInfor.Instance.getMoney();
+			if(funds<cost){
 				update_panel.transform.localPosition=new Vector3(0,-500,0);
 				not_enough_money_dialog.SetActive(true);
 				not_enough_money_dialog.GetComponent<AlertDialog>().ControlLayerEvent(true);				
@@ -168,167 +159,162 @@ public class BuildingInfoData : MonoBehaviour {
 	/// Main building data.
 	/// </summary>
 	void MainBuildingData(){		
-		Transform[] tmbs=mainbuidling_panel.GetComponentsInChildren<Transform>();
+		Transform[] children=mainbuidling_panel.GetComponentsInChildren<Transform>();
 
 		int maxLevel=TankData.Instance.GetBuildingMaxLevelById(id);
 
 		// The main building's top id is fixed at 110 + max level, e.g. 115 when the max is 5.
 		int maxIndex=(110+maxLevel);
 
-		// GetComponentsInChildren includes the panel itself and inactive children only if they are
-		// active. Each name branch assumes the matching component (UISprite, UILabel or UISlider)
-		// exists on that child.
-		for(int i=0;i<tmbs.Length;i++){
+		// GetComponentsInChildren includes the panel itself and only active children. Each name branch
+		// assumes the matching component (UISprite, UILabel or UISlider) exists on that child.
+		for(int i=0;i<children.Length;i++){
 			#region main bulding
 
-			if(tmbs[i].name.Equals("building_sprite")){
-				tmbs[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetBuildingSpriteNameById(id);
-				tmbs[i].GetComponent<UISprite>().MakePixelPerfect();
-			}else if(tmbs[i].name.Equals("upgrade")){
+			if(children[i].name.Equals("building_sprite")){
+				children[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetBuildingSpriteNameById(id);
+				children[i].GetComponent<UISprite>().MakePixelPerfect();
+			}else if(children[i].name.Equals("upgrade")){
 				if(id==maxIndex){
-					tmbs[i].GetComponent<UISprite>().spriteName="arrow_up_white";
+					children[i].GetComponent<UISprite>().spriteName="arrow_up_white";
 				}else{
-					tmbs[i].GetComponent<UISprite>().spriteName="arrow_up_yellow";
+					children[i].GetComponent<UISprite>().spriteName="arrow_up_yellow";
 				}
-			}else if(tmbs[i].name.Equals("attacker_sprite")){
+			}else if(children[i].name.Equals("attacker_sprite")){
 				// Always shows the sprites of tank 121 and mine car 411 rather than sprites
 				// derived from id.
-				tmbs[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetTankSpriteNameById((121));
-				tmbs[i].GetComponent<UISprite>().MakePixelPerfect();
-			}else if(tmbs[i].name.Equals("minecar")){
-				tmbs[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetTankSpriteNameById((411));
-				tmbs[i].GetComponent<UISprite>().MakePixelPerfect();
-			}else if(tmbs[i].name.Equals("cur_level")){							
+				children[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetTankSpriteNameById(121);
+				children[i].GetComponent<UISprite>().MakePixelPerfect();
+			}else if(children[i].name.Equals("minecar")){
+				children[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetTankSpriteNameById(411);
+				children[i].GetComponent<UISprite>().MakePixelPerfect();
+			}else if(children[i].name.Equals("cur_level")){							
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UILabel>().text=((id%10)).ToString();
+					children[i].GetComponent<UILabel>().text=(id%10).ToString();
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}
 
-			}else if(tmbs[i].name.Equals("arrow_right")){
+			}else if(children[i].name.Equals("arrow_right")){
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISprite>().enabled=true;
+					children[i].GetComponent<UISprite>().enabled=true;
 				}else{
-					tmbs[i].GetComponent<UISprite>().enabled=false;
+					children[i].GetComponent<UISprite>().enabled=false;
 				}
-			}else if(tmbs[i].name.Equals("next_level")){
+			}else if(children[i].name.Equals("next_level")){
 				if(id<maxIndex){
 					// Shows the next level number, e.g. id 113 shows "4". At max level the same
 					// level is shown in white instead.
-					tmbs[i].GetComponent<UILabel>().text= (id%10+1)+string.Empty;
+					children[i].GetComponent<UILabel>().text= (id%10+1)+string.Empty;
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=(id%10)+string.Empty;
-					tmbs[i].GetComponent<UILabel>().color=Color.white;
-					tmbs[i].GetComponent<UILabel>().effectColor=Color.white;
+					children[i].GetComponent<UILabel>().text=(id%10)+string.Empty;
+					children[i].GetComponent<UILabel>().color=Color.white;
+					children[i].GetComponent<UILabel>().effectColor=Color.white;
 				}
 			#endregion main bulding 	
-			}else if(tmbs[i].name.Equals("max_level")){			
-				tmbs[i].GetComponent<UILabel>().text=" / "+TankData.Instance.GetBuildingMaxLevelById(id);
+			}else if(children[i].name.Equals("max_level")){			
+				children[i].GetComponent<UILabel>().text=" / "+TankData.Instance.GetBuildingMaxLevelById(id);
 			#region dierce attacker 
-			}else if(tmbs[i].name.Equals("hp_pb_bg_increase")){			
+			}else if(children[i].name.Equals("hp_pb_bg_increase")){			
 				// Bars show a value as a fraction of the max-level value, e.g. 300 HP against 600
 				// at max gives 0.5.
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id)/(float)TankData.Instance.GetBuildingHpById(maxIndex);				
-			}else if(tmbs[i].name.Equals("next_hp_pb_bg_increase")){					
+				children[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id)/(float)TankData.Instance.GetBuildingHpById(maxIndex);				
+			}else if(children[i].name.Equals("next_hp_pb_bg_increase")){					
 				if(id<maxIndex ){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id+1)/(float)TankData.Instance.GetBuildingHpById(maxIndex);
+					children[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id+1)/(float)TankData.Instance.GetBuildingHpById(maxIndex);
 				}else{
 					// At max level the "next" bars are full.
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}				
-			}else if(tmbs[i].name.Equals("init_mine_num")){				
-				tmbs[i].GetComponent<UILabel>().text=TankData.Instance.GetInitMiningById(id).ToString();				
-			}else if(tmbs[i].name.Equals("next_init_mine_num")){				
+			}else if(children[i].name.Equals("init_mine_num")){				
+				children[i].GetComponent<UILabel>().text=TankData.Instance.GetInitMiningById(id).ToString();				
+			}else if(children[i].name.Equals("next_init_mine_num")){				
 				// The "+ n" delta appears only when the next level is strictly higher, e.g. 3 → 5
 				// shows "+ 2". Otherwise the label is blank.
 				if(id<maxIndex && TankData.Instance.GetInitMiningById(id+1)>TankData.Instance.GetInitMiningById(id)){
-					tmbs[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetInitMiningById(id+1)-TankData.Instance.GetInitMiningById(id));
+					children[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetInitMiningById(id+1)-TankData.Instance.GetInitMiningById(id));
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}
-			}else if(tmbs[i].name.Equals("max_mine_num")){				
-				tmbs[i].GetComponent<UILabel>().text=TankData.Instance.GetMaxMiningById(id).ToString();				
-			}else if(tmbs[i].name.Equals("next_max_mine_num")){				
+			}else if(children[i].name.Equals("max_mine_num")){				
+				children[i].GetComponent<UILabel>().text=TankData.Instance.GetMaxMiningById(id).ToString();				
+			}else if(children[i].name.Equals("next_max_mine_num")){				
 				if(id<maxIndex && TankData.Instance.GetMaxMiningById(id+1)>TankData.Instance.GetMaxMiningById(id)){					
-					tmbs[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetMaxMiningById(id+1)-TankData.Instance.GetMaxMiningById(id));
+					children[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetMaxMiningById(id+1)-TankData.Instance.GetMaxMiningById(id));
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}
-			}else if(tmbs[i].name.Equals("attacker_num")){				
-				tmbs[i].GetComponent<UILabel>().text=TankData.Instance.GetAttackTankNumById(id).ToString();	
-			}else if(tmbs[i].name.Equals("next_attacker_num")){				
+			}else if(children[i].name.Equals("attacker_num")){				
+				children[i].GetComponent<UILabel>().text=TankData.Instance.GetAttackTankNumById(id).ToString();	
+			}else if(children[i].name.Equals("next_attacker_num")){				
 				if(id<maxIndex&& TankData.Instance.GetAttackTankNumById(id+1)>TankData.Instance.GetAttackTankNumById(id)){
-					tmbs[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetAttackTankNumById(id+1)-TankData.Instance.GetAttackTankNumById(id));
+					children[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetAttackTankNumById(id+1)-TankData.Instance.GetAttackTankNumById(id));
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}	
-			}else if(tmbs[i].name.Equals("damage_pb_bg_increase")){					
+			}else if(children[i].name.Equals("damage_pb_bg_increase")){					
 				
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetTankAttackById(id)/(float)TankData.Instance.GetTankAttackById(maxIndex);
-			}else if(tmbs[i].name.Equals("next_damage_pb_bg_increase")){
+				children[i].GetComponent<UISlider>().value=TankData.Instance.GetTankAttackById(id)/TankData.Instance.GetTankAttackById(maxIndex);
+			}else if(children[i].name.Equals("next_damage_pb_bg_increase")){
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetTankAttackById(id+1)/(float)TankData.Instance.GetTankAttackById(maxIndex);
+					children[i].GetComponent<UISlider>().value=TankData.Instance.GetTankAttackById(id+1)/TankData.Instance.GetTankAttackById(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}
-			}else if(tmbs[i].name.Equals("damage_speed_pb_bg_increase")){
+			}else if(children[i].name.Equals("damage_speed_pb_bg_increase")){
 				// Attack speed bars are always full on this panel, whatever the level.
-				tmbs[i].GetComponent<UISlider>().value=1;
-			}else if(tmbs[i].name.Equals("next_damage_speed_pb_bg_increase")){
+				children[i].GetComponent<UISlider>().value=1;
+			}else if(children[i].name.Equals("next_damage_speed_pb_bg_increase")){
+				children[i].GetComponent<UISlider>().value=1;
+			}else if(children[i].name.Equals("speed_pb_bg_increase")){					
+				children[i].GetComponent<UISlider>().value=TankData.Instance.GetTankSpeedById(id)/TankData.Instance.GetTankSpeedById(maxIndex);
+			}else if(children[i].name.Equals("next_speed_pb_bg_increase")){					
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=TankData.Instance.GetTankSpeedById(id+1)/TankData.Instance.GetTankSpeedById(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}
-			}else if(tmbs[i].name.Equals("speed_pb_bg_increase")){					
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetTankSpeedById(id)/(float)TankData.Instance.GetTankSpeedById(maxIndex);
-			}else if(tmbs[i].name.Equals("next_speed_pb_bg_increase")){					
+			}else if(children[i].name.Equals("damage_range_pb_bg_increase")){					
+				children[i].GetComponent<UISlider>().value=TankData.Instance.GetTankAttackRang(id)/TankData.Instance.GetTankAttackRang(maxIndex);
+			}else if(children[i].name.Equals("next_damage_range_pb_bg_increase")){					
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetTankSpeedById(id+1)/(float)TankData.Instance.GetTankSpeedById(maxIndex);
+					children[i].GetComponent<UISlider>().value=TankData.Instance.GetTankAttackRang(id+1)/TankData.Instance.GetTankAttackRang(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
-				}
-			}else if(tmbs[i].name.Equals("damage_range_pb_bg_increase")){					
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetTankAttackRang(id)/(float)TankData.Instance.GetTankAttackRang(maxIndex);
-			}else if(tmbs[i].name.Equals("next_damage_range_pb_bg_increase")){					
-				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetTankAttackRang(id+1)/(float)TankData.Instance.GetTankAttackRang(maxIndex);
-				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}
 			#endregion dierce attacker attrier 
 			#region mine car attribute
-			}else if(tmbs[i].name.Equals("minecar_num")){					
-				tmbs[i].GetComponent<UILabel>().text=(TankData.Instance.GetMiningTankNumById(id))+string.Empty;
-			}else if(tmbs[i].name.Equals("next_minecar_num")){					
+			}else if(children[i].name.Equals("minecar_num")){					
+				children[i].GetComponent<UILabel>().text=(TankData.Instance.GetMiningTankNumById(id))+string.Empty;
+			}else if(children[i].name.Equals("next_minecar_num")){					
 				if(id<maxIndex && TankData.Instance.GetMiningTankNumById(id+1)>TankData.Instance.GetMiningTankNumById(id)){
-					tmbs[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetMiningTankNumById(id+1)-TankData.Instance.GetMiningTankNumById(id));
+					children[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetMiningTankNumById(id+1)-TankData.Instance.GetMiningTankNumById(id));
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}
-			}else if(tmbs[i].name.Equals("carrymine_num")){					
-				tmbs[i].GetComponent<UILabel>().text=(TankData.Instance.GetTankMineVolById(id))+string.Empty;
-			}else if(tmbs[i].name.Equals("next_carrymine_num")){					
+			}else if(children[i].name.Equals("carrymine_num")){					
+				children[i].GetComponent<UILabel>().text=(TankData.Instance.GetTankMineVolById(id))+string.Empty;
+			}else if(children[i].name.Equals("next_carrymine_num")){					
 				if(id<maxIndex && TankData.Instance.GetTankMineVolById(id+1)>TankData.Instance.GetTankMineVolById(id)){
-					tmbs[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetTankMineVolById(id+1)-TankData.Instance.GetTankMineVolById(id));
+					children[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetTankMineVolById(id+1)-TankData.Instance.GetTankMineVolById(id));
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}
-			}else if(tmbs[i].name.Equals("minecar_hp_pb_bg_increase")){					
-				tmbs[i].GetComponent<UISlider>().value=((float)TankData.Instance.GetMiningTankHP(id))/((float)TankData.Instance.GetMiningTankHP(maxIndex));
-			}else if(tmbs[i].name.Equals("next_minecar_hp_pb_bg_increase")){					
+			}else if(children[i].name.Equals("minecar_hp_pb_bg_increase")){					
+				children[i].GetComponent<UISlider>().value=TankData.Instance.GetMiningTankHP(id)/TankData.Instance.GetMiningTankHP(maxIndex);
+			}else if(children[i].name.Equals("next_minecar_hp_pb_bg_increase")){					
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetMiningTankHP(id+1)/(float)TankData.Instance.GetMiningTankHP(maxIndex);
+					children[i].GetComponent<UISlider>().value=TankData.Instance.GetMiningTankHP(id+1)/TankData.Instance.GetMiningTankHP(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}
-			}else if(tmbs[i].name.Equals("minecar_speed_pb_bg_increase")){					
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetMiningTankSpeed(id)/(float)TankData.Instance.GetMiningTankSpeed(maxIndex);
-			}else if(tmbs[i].name.Equals("next_minecar_speed_pb_bg_increase")){				
+			}else if(children[i].name.Equals("minecar_speed_pb_bg_increase")){					
+				children[i].GetComponent<UISlider>().value=TankData.Instance.GetMiningTankSpeed(id)/TankData.Instance.GetMiningTankSpeed(maxIndex);
+			}else if(children[i].name.Equals("next_minecar_speed_pb_bg_increase")){				
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetMiningTankSpeed(id+1)/(float)TankData.Instance.GetMiningTankSpeed(maxIndex);
+					children[i].GetComponent<UISlider>().value=TankData.Instance.GetMiningTankSpeed(id+1)/TankData.Instance.GetMiningTankSpeed(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}
 			}
 			#endregion mine car attribute
@@ -343,107 +329,103 @@ public class BuildingInfoData : MonoBehaviour {
 	/// group.
 	/// </summary>
 	void AttackBuildingData(){	
-		Transform[] tmbs=attackbuidling_panel.GetComponentsInChildren<Transform>();
+		Transform[] children=attackbuidling_panel.GetComponentsInChildren<Transform>();
 
 		int maxLevel=TankData.Instance.GetBuildingMaxLevelById(id);
 		// Keeps the tens group and replaces the level digit, e.g. id 233 with max level 5 gives
 		// 235.
 		int maxIndex=(id/10)*10+maxLevel;
 
-		for(int i=0;i<tmbs.Length;i++){
+		for(int i=0;i<children.Length;i++){
 			#region main bulding
 
-			if(tmbs[i].name.Equals("building_sprite")){
-				tmbs[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetBuildingSpriteNameById(id);
-				tmbs[i].GetComponent<UISprite>().MakePixelPerfect();
-			}else if(tmbs[i].name.Equals("upgrade")){
+			if(children[i].name.Equals("building_sprite")){
+				children[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetBuildingSpriteNameById(id);
+				children[i].GetComponent<UISprite>().MakePixelPerfect();
+			}else if(children[i].name.Equals("upgrade")){
 				if(id==maxIndex){
-					tmbs[i].GetComponent<UISprite>().spriteName="arrow_up_white";
+					children[i].GetComponent<UISprite>().spriteName="arrow_up_white";
 				}else{
-					tmbs[i].GetComponent<UISprite>().spriteName="arrow_up_yellow";
+					children[i].GetComponent<UISprite>().spriteName="arrow_up_yellow";
 				}
-			}else if(tmbs[i].name.Equals("attacker_sprite")){
-				tmbs[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetTankSpriteNameById(id);
-				tmbs[i].GetComponent<UISprite>().MakePixelPerfect();
-			}else if(tmbs[i].name.Equals("attack_perform")){			
+			}else if(children[i].name.Equals("attacker_sprite")){
+				children[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetTankSpriteNameById(id);
+				children[i].GetComponent<UISprite>().MakePixelPerfect();
+			}else if(children[i].name.Equals("attack_perform")){			
 				// The bar sprite is chosen by the hundreds digit, e.g. id 231 uses "tankBar2".
 				int performId=id/100;
-				tmbs[i].GetComponent<UISprite>().spriteName="tankBar"+performId;
-			}else if(tmbs[i].name.Equals("cur_level")){							
+				children[i].GetComponent<UISprite>().spriteName="tankBar"+performId;
+			}else if(children[i].name.Equals("cur_level")){							
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UILabel>().text=((id%10)).ToString();
+					children[i].GetComponent<UILabel>().text=(id%10).ToString();
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}				
-			}else if(tmbs[i].name.Equals("next_level")){
+			}else if(children[i].name.Equals("next_level")){
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UILabel>().text= (id%10+1)+string.Empty;
+					children[i].GetComponent<UILabel>().text= (id%10+1)+string.Empty;
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=(id%10)+string.Empty;
-					tmbs[i].GetComponent<UILabel>().color=Color.white;
-					tmbs[i].GetComponent<UILabel>().effectColor=Color.white;
+					children[i].GetComponent<UILabel>().text=(id%10)+string.Empty;
+					children[i].GetComponent<UILabel>().color=Color.white;
+					children[i].GetComponent<UILabel>().effectColor=Color.white;
 				}
-			}else if(tmbs[i].name.Equals("arrow_right")){
+			}else if(children[i].name.Equals("arrow_right")){
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISprite>().enabled=true;
+					children[i].GetComponent<UISprite>().enabled=true;
 				}else{
-					tmbs[i].GetComponent<UISprite>().enabled=false;
+					children[i].GetComponent<UISprite>().enabled=false;
 				}
 			#endregion main bulding 	
-			}else if(tmbs[i].name.Equals("max_level")){			
-				tmbs[i].GetComponent<UILabel>().text=" / "+TankData.Instance.GetBuildingMaxLevelById(id);
+			}else if(children[i].name.Equals("max_level")){			
+				children[i].GetComponent<UILabel>().text=" / "+TankData.Instance.GetBuildingMaxLevelById(id);
 			#region dierce attacker 
-			}else if(tmbs[i].name.Equals("hp_pb_bg_increase")){			
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id)/(float)TankData.Instance.GetBuildingHpById(maxIndex);				
-			}else if(tmbs[i].name.Equals("next_hp_pb_bg_increase")){					
+			}else if(children[i].name.Equals("hp_pb_bg_increase")){			
+				children[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id)/(float)TankData.Instance.GetBuildingHpById(maxIndex);				
+			}else if(children[i].name.Equals("next_hp_pb_bg_increase")){					
 				if(id<maxIndex ){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id+1)/(float)TankData.Instance.GetBuildingHpById(maxIndex);
+					children[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id+1)/(float)TankData.Instance.GetBuildingHpById(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}				
-			}else if(tmbs[i].name.Equals("cost_mine_num")){				
+			}else if(children[i].name.Equals("cost_mine_num")){				
 				// Shows this level's building cost as a plain number.
-				tmbs[i].GetComponent<UILabel>().text=TankData.Instance.GetBuildingCostById(id).ToString();				
-			}else if(tmbs[i].name.Equals("attacker_num")){				
-				tmbs[i].GetComponent<UILabel>().text=TankData.Instance.GetAttackTankNumById(id).ToString();	
-			}else if(tmbs[i].name.Equals("next_attacker_num")){				
+				children[i].GetComponent<UILabel>().text=TankData.Instance.GetBuildingCostById(id).ToString();				
+			}else if(children[i].name.Equals("attacker_num")){				
+				children[i].GetComponent<UILabel>().text=TankData.Instance.GetAttackTankNumById(id).ToString();	
+			}else if(children[i].name.Equals("next_attacker_num")){				
 				if(id<maxIndex&& TankData.Instance.GetAttackTankNumById(id+1)>TankData.Instance.GetAttackTankNumById(id)){
-					tmbs[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetAttackTankNumById(id+1)-TankData.Instance.GetAttackTankNumById(id));
+					children[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetAttackTankNumById(id+1)-TankData.Instance.GetAttackTankNumById(id));
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}	
-			}else if(tmbs[i].name.Equals("damage_pb_bg_increase")){					
+			}else if(children[i].name.Equals("damage_pb_bg_increase")){					
 				
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetTankAttackById(id)/(float)TankData.Instance.GetTankAttackById(maxIndex);
-			}else if(tmbs[i].name.Equals("next_damage_pb_bg_increase")){
+				children[i].GetComponent<UISlider>().value=TankData.Instance.GetTankAttackById(id)/TankData.Instance.GetTankAttackById(maxIndex);
+			}else if(children[i].name.Equals("next_damage_pb_bg_increase")){
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetTankAttackById(id+1)/(float)TankData.Instance.GetTankAttackById(maxIndex);
+					children[i].GetComponent<UISlider>().value=TankData.Instance.GetTankAttackById(id+1)/TankData.Instance.GetTankAttackById(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}
-			}else if(tmbs[i].name.Equals("damage_speed_pb_bg_increase")){
-				tmbs[i].GetComponent<UISlider>().value=1;
-			}else if(tmbs[i].name.Equals("next_damage_speed_pb_bg_increase")){
+			}else if(children[i].name.Equals("damage_speed_pb_bg_increase")){
+				children[i].GetComponent<UISlider>().value=1;
+			}else if(children[i].name.Equals("next_damage_speed_pb_bg_increase")){
+				children[i].GetComponent<UISlider>().value=1;
+			}else if(children[i].name.Equals("speed_pb_bg_increase")){					
+				children[i].GetComponent<UISlider>().value=TankData.Instance.GetTankSpeedById(id)/TankData.Instance.GetTankSpeedById(maxIndex);
+			}else if(children[i].name.Equals("next_speed_pb_bg_increase")){					
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=TankData.Instance.GetTankSpeedById(id+1)/TankData.Instance.GetTankSpeedById(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}
-			}else if(tmbs[i].name.Equals("speed_pb_bg_increase")){					
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetTankSpeedById(id)/(float)TankData.Instance.GetTankSpeedById(maxIndex);
-			}else if(tmbs[i].name.Equals("next_speed_pb_bg_increase")){					
+			}else if(children[i].name.Equals("damage_range_pb_bg_increase")){					
+				children[i].GetComponent<UISlider>().value=TankData.Instance.GetTankAttackRang(id)/TankData.Instance.GetTankAttackRang(maxIndex);
+			}else if(children[i].name.Equals("next_damage_range_pb_bg_increase")){					
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetTankSpeedById(id+1)/(float)TankData.Instance.GetTankSpeedById(maxIndex);
+					children[i].GetComponent<UISlider>().value=TankData.Instance.GetTankAttackRang(id+1)/TankData.Instance.GetTankAttackRang(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
-				}
-			}else if(tmbs[i].name.Equals("damage_range_pb_bg_increase")){					
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetTankAttackRang(id)/(float)TankData.Instance.GetTankAttackRang(maxIndex);
-			}else if(tmbs[i].name.Equals("next_damage_range_pb_bg_increase")){					
-				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetTankAttackRang(id+1)/(float)TankData.Instance.GetTankAttackRang(maxIndex);
-				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}
 			#endregion dierce attacker attrier 
 			}
@@ -456,100 +438,100 @@ public class BuildingInfoData : MonoBehaviour {
 	/// panel.
 	/// </summary>
 	void MineBuildingData(){
-		Transform[] tmbs=minebuidling_panel.GetComponentsInChildren<Transform>();
+		Transform[] children=minebuidling_panel.GetComponentsInChildren<Transform>();
 
 		int maxLevel=TankData.Instance.GetBuildingMaxLevelById(id);
 		int maxIndex=(id/10)*10+maxLevel;
 
-		for(int i=0;i<tmbs.Length;i++){
+		for(int i=0;i<children.Length;i++){
 			#region mine bulding
 
-			if(tmbs[i].name.Equals("building_sprite")){
-				tmbs[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetBuildingSpriteNameById(id);
-				tmbs[i].GetComponent<UISprite>().MakePixelPerfect();
-			}else if(tmbs[i].name.Equals("upgrade")){
+			if(children[i].name.Equals("building_sprite")){
+				children[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetBuildingSpriteNameById(id);
+				children[i].GetComponent<UISprite>().MakePixelPerfect();
+			}else if(children[i].name.Equals("upgrade")){
 				if(id==maxIndex){
-					tmbs[i].GetComponent<UISprite>().spriteName="arrow_up_white";
+					children[i].GetComponent<UISprite>().spriteName="arrow_up_white";
 				}else{
-					tmbs[i].GetComponent<UISprite>().spriteName="arrow_up_yellow";
+					children[i].GetComponent<UISprite>().spriteName="arrow_up_yellow";
 				}
-			}else if(tmbs[i].name.Equals("minecar")){
+			}else if(children[i].name.Equals("minecar")){
 				// Uses this building's own id for the mine car sprite.
-				tmbs[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetTankSpriteNameById(id);
-				tmbs[i].GetComponent<UISprite>().MakePixelPerfect();
-			}else if(tmbs[i].name.Equals("cur_level")){							
+				children[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetTankSpriteNameById(id);
+				children[i].GetComponent<UISprite>().MakePixelPerfect();
+			}else if(children[i].name.Equals("cur_level")){							
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UILabel>().text=((id%10)).ToString();
+					children[i].GetComponent<UILabel>().text=(id%10).ToString();
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}
-			}else if(tmbs[i].name.Equals("next_level")){
+			}else if(children[i].name.Equals("next_level")){
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UILabel>().text= (id%10+1)+string.Empty;
+					children[i].GetComponent<UILabel>().text= (id%10+1)+string.Empty;
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=(id%10)+string.Empty;
-					tmbs[i].GetComponent<UILabel>().color=Color.white;
-					tmbs[i].GetComponent<UILabel>().effectColor=Color.white;
+					children[i].GetComponent<UILabel>().text=(id%10)+string.Empty;
+					children[i].GetComponent<UILabel>().color=Color.white;
+					children[i].GetComponent<UILabel>().effectColor=Color.white;
 				}
-			}else if(tmbs[i].name.Equals("arrow_right")){
+			}else if(children[i].name.Equals("arrow_right")){
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISprite>().enabled=true;
+					children[i].GetComponent<UISprite>().enabled=true;
 				}else{
-					tmbs[i].GetComponent<UISprite>().enabled=false;
+					children[i].GetComponent<UISprite>().enabled=false;
 				}
 				#endregion mine bulding 	
-			}else if(tmbs[i].name.Equals("max_level")){			
-				tmbs[i].GetComponent<UILabel>().text=" / "+TankData.Instance.GetBuildingMaxLevelById(id);
+			}else if(children[i].name.Equals("max_level")){			
+				children[i].GetComponent<UILabel>().text=" / "+TankData.Instance.GetBuildingMaxLevelById(id);
 				#region mine  
-			}else if(tmbs[i].name.Equals("hp_pb_bg_increase")){			
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id)/(float)TankData.Instance.GetBuildingHpById(maxIndex);				
-			}else if(tmbs[i].name.Equals("next_hp_pb_bg_increase")){					
+			}else if(children[i].name.Equals("hp_pb_bg_increase")){			
+				children[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id)/(float)TankData.Instance.GetBuildingHpById(maxIndex);				
+			}else if(children[i].name.Equals("next_hp_pb_bg_increase")){					
 				if(id<maxIndex ){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id+1)/(float)TankData.Instance.GetBuildingHpById(maxIndex);
+					children[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id+1)/(float)TankData.Instance.GetBuildingHpById(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}				
-			}else if(tmbs[i].name.Equals("cost_mine_num")){				
-				tmbs[i].GetComponent<UILabel>().text=TankData.Instance.GetBuildingCostById(id).ToString();				
-			}else if(tmbs[i].name.Equals("max_mine_num")){				
-				tmbs[i].GetComponent<UILabel>().text=TankData.Instance.GetMaxMiningById(id).ToString();				
-			}else if(tmbs[i].name.Equals("next_max_mine_num")){				
+			}else if(children[i].name.Equals("cost_mine_num")){				
+				children[i].GetComponent<UILabel>().text=TankData.Instance.GetBuildingCostById(id).ToString();				
+			}else if(children[i].name.Equals("max_mine_num")){				
+				children[i].GetComponent<UILabel>().text=TankData.Instance.GetMaxMiningById(id).ToString();				
+			}else if(children[i].name.Equals("next_max_mine_num")){				
 				if(id<maxIndex && TankData.Instance.GetMaxMiningById(id+1)>TankData.Instance.GetMaxMiningById(id)){					
-					tmbs[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetMaxMiningById(id+1)-TankData.Instance.GetMaxMiningById(id));
+					children[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetMaxMiningById(id+1)-TankData.Instance.GetMaxMiningById(id));
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}
-			}else if(tmbs[i].name.Equals("minecar_num")){				
-				tmbs[i].GetComponent<UILabel>().text=(TankData.Instance.GetMiningTankNumById(id))+string.Empty;
-			}else if(tmbs[i].name.Equals("next_minecar_num")){				
+			}else if(children[i].name.Equals("minecar_num")){				
+				children[i].GetComponent<UILabel>().text=(TankData.Instance.GetMiningTankNumById(id))+string.Empty;
+			}else if(children[i].name.Equals("next_minecar_num")){				
 				if(id<maxIndex && TankData.Instance.GetMiningTankNumById(id+1)>TankData.Instance.GetMiningTankNumById(id)){
-					tmbs[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetMiningTankNumById(id+1)-TankData.Instance.GetMiningTankNumById(id));
+					children[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetMiningTankNumById(id+1)-TankData.Instance.GetMiningTankNumById(id));
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}
-			}else if(tmbs[i].name.Equals("carrymine_num")){					
-				tmbs[i].GetComponent<UILabel>().text=(TankData.Instance.GetTankMineVolById(id))+string.Empty;
-			}else if(tmbs[i].name.Equals("next_carrymine_num")){					
+			}else if(children[i].name.Equals("carrymine_num")){					
+				children[i].GetComponent<UILabel>().text=(TankData.Instance.GetTankMineVolById(id))+string.Empty;
+			}else if(children[i].name.Equals("next_carrymine_num")){					
 				if(id<maxIndex && TankData.Instance.GetTankMineVolById(id+1)>TankData.Instance.GetTankMineVolById(id)){
-					tmbs[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetTankMineVolById(id+1)-TankData.Instance.GetTankMineVolById(id));
+					children[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetTankMineVolById(id+1)-TankData.Instance.GetTankMineVolById(id));
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}
-			}else if(tmbs[i].name.Equals("minecar_hp_pb_bg_increase")){					
-				tmbs[i].GetComponent<UISlider>().value=((float)TankData.Instance.GetMiningTankHP(id))/((float)TankData.Instance.GetMiningTankHP(maxIndex));
-			}else if(tmbs[i].name.Equals("next_minecar_hp_pb_bg_increase")){					
+			}else if(children[i].name.Equals("minecar_hp_pb_bg_increase")){					
+				children[i].GetComponent<UISlider>().value=TankData.Instance.GetMiningTankHP(id)/TankData.Instance.GetMiningTankHP(maxIndex);
+			}else if(children[i].name.Equals("next_minecar_hp_pb_bg_increase")){					
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetMiningTankHP(id+1)/(float)TankData.Instance.GetMiningTankHP(maxIndex);
+					children[i].GetComponent<UISlider>().value=TankData.Instance.GetMiningTankHP(id+1)/TankData.Instance.GetMiningTankHP(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}
-			}else if(tmbs[i].name.Equals("minecar_speed_pb_bg_increase")){					
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetMiningTankSpeed(id)/(float)TankData.Instance.GetMiningTankSpeed(maxIndex);
-			}else if(tmbs[i].name.Equals("next_minecar_speed_pb_bg_increase")){				
+			}else if(children[i].name.Equals("minecar_speed_pb_bg_increase")){					
+				children[i].GetComponent<UISlider>().value=TankData.Instance.GetMiningTankSpeed(id)/TankData.Instance.GetMiningTankSpeed(maxIndex);
+			}else if(children[i].name.Equals("next_minecar_speed_pb_bg_increase")){				
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetMiningTankSpeed(id+1)/(float)TankData.Instance.GetMiningTankSpeed(maxIndex);
+					children[i].GetComponent<UISlider>().value=TankData.Instance.GetMiningTankSpeed(id+1)/TankData.Instance.GetMiningTankSpeed(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}
 				#endregion mine car 
 			}
@@ -562,94 +544,94 @@ public class BuildingInfoData : MonoBehaviour {
 	/// speed.
 	/// </summary>
 	void CanonBuildingData(){
-		Transform[] tmbs=canonbuidling_panel.GetComponentsInChildren<Transform>();
+		Transform[] children=canonbuidling_panel.GetComponentsInChildren<Transform>();
 
 		int maxLevel=TankData.Instance.GetBuildingMaxLevelById(id);
 		int maxIndex=(id/10)*10+maxLevel;
 
-		for(int i=0;i<tmbs.Length;i++){
+		for(int i=0;i<children.Length;i++){
 			#region canon bulding
 
-			if(tmbs[i].name.Equals("building_sprite")){
-				tmbs[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetBuildingSpriteNameById(id);
-				tmbs[i].GetComponent<UISprite>().MakePixelPerfect();
-			}else if(tmbs[i].name.Equals("upgrade")){
+			if(children[i].name.Equals("building_sprite")){
+				children[i].GetComponent<UISprite>().spriteName=TankData.Instance.GetBuildingSpriteNameById(id);
+				children[i].GetComponent<UISprite>().MakePixelPerfect();
+			}else if(children[i].name.Equals("upgrade")){
 				if(id==maxIndex){
-					tmbs[i].GetComponent<UISprite>().spriteName="arrow_up_white";
+					children[i].GetComponent<UISprite>().spriteName="arrow_up_white";
 				}else{
-					tmbs[i].GetComponent<UISprite>().spriteName="arrow_up_yellow";
+					children[i].GetComponent<UISprite>().spriteName="arrow_up_yellow";
 				}			
-			}else if(tmbs[i].name.Equals("cur_level")){							
+			}else if(children[i].name.Equals("cur_level")){							
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UILabel>().text=((id%10)).ToString();
+					children[i].GetComponent<UILabel>().text=(id%10).ToString();
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}
-			}else if(tmbs[i].name.Equals("next_level")){
+			}else if(children[i].name.Equals("next_level")){
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UILabel>().text= (id%10+1)+string.Empty;
+					children[i].GetComponent<UILabel>().text= (id%10+1)+string.Empty;
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=(id%10)+string.Empty;
-					tmbs[i].GetComponent<UILabel>().color=Color.white;
-					tmbs[i].GetComponent<UILabel>().effectColor=Color.white;
+					children[i].GetComponent<UILabel>().text=(id%10)+string.Empty;
+					children[i].GetComponent<UILabel>().color=Color.white;
+					children[i].GetComponent<UILabel>().effectColor=Color.white;
 				}
-			}else if(tmbs[i].name.Equals("arrow_right")){
+			}else if(children[i].name.Equals("arrow_right")){
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISprite>().enabled=true;
+					children[i].GetComponent<UISprite>().enabled=true;
 				}else{
-					tmbs[i].GetComponent<UISprite>().enabled=false;
+					children[i].GetComponent<UISprite>().enabled=false;
 				}
 			#endregion canon bulding 	
-			}else if(tmbs[i].name.Equals("max_level")){			
-				tmbs[i].GetComponent<UILabel>().text=" / "+TankData.Instance.GetBuildingMaxLevelById(id);
+			}else if(children[i].name.Equals("max_level")){			
+				children[i].GetComponent<UILabel>().text=" / "+TankData.Instance.GetBuildingMaxLevelById(id);
 			#region canon  
-			}else if(tmbs[i].name.Equals("hp_pb_bg_increase")){			
-				tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id)/(float)TankData.Instance.GetBuildingHpById(maxIndex);				
-			}else if(tmbs[i].name.Equals("next_hp_pb_bg_increase")){					
+			}else if(children[i].name.Equals("hp_pb_bg_increase")){			
+				children[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id)/(float)TankData.Instance.GetBuildingHpById(maxIndex);				
+			}else if(children[i].name.Equals("next_hp_pb_bg_increase")){					
 				if(id<maxIndex ){
-					tmbs[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id+1)/(float)TankData.Instance.GetBuildingHpById(maxIndex);
+					children[i].GetComponent<UISlider>().value=(float)TankData.Instance.GetBuildingHpById(id+1)/(float)TankData.Instance.GetBuildingHpById(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}				
-			}else if(tmbs[i].name.Equals("cost_mine_num")){				
-				tmbs[i].GetComponent<UILabel>().text=TankData.Instance.GetBuildingCostById(id).ToString();				
-			}else if(tmbs[i].name.Equals("canon_num")){				
-				tmbs[i].GetComponent<UILabel>().text=TankData.Instance.GetCanonNum(id).ToString();				
-			}else if(tmbs[i].name.Equals("next_canon_num")){						
+			}else if(children[i].name.Equals("cost_mine_num")){				
+				children[i].GetComponent<UILabel>().text=TankData.Instance.GetBuildingCostById(id).ToString();				
+			}else if(children[i].name.Equals("canon_num")){				
+				children[i].GetComponent<UILabel>().text=TankData.Instance.GetCanonNum(id).ToString();				
+			}else if(children[i].name.Equals("next_canon_num")){						
 				if(id<maxIndex && TankData.Instance.GetCanonNum(id+1)>TankData.Instance.GetCanonNum(id)){
-					tmbs[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetCanonNum(id+1)-TankData.Instance.GetCanonNum(id));
+					children[i].GetComponent<UILabel>().text="+ "+(TankData.Instance.GetCanonNum(id+1)-TankData.Instance.GetCanonNum(id));
 				}else{
-					tmbs[i].GetComponent<UILabel>().text=string.Empty;
+					children[i].GetComponent<UILabel>().text=string.Empty;
 				}
-			}else if(tmbs[i].name.Equals("damage_pb_bg_increase")){
-				tmbs[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonDamage(id)/TankData.Instance.GetCannonDamage(maxIndex);
-			}else if(tmbs[i].name.Equals("next_damage_pb_bg_increase")){
+			}else if(children[i].name.Equals("damage_pb_bg_increase")){
+				children[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonDamage(id)/TankData.Instance.GetCannonDamage(maxIndex);
+			}else if(children[i].name.Equals("next_damage_pb_bg_increase")){
 				if(id<maxIndex){
-					tmbs[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonDamage(id+1)/TankData.Instance.GetCannonDamage(maxIndex);
+					children[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonDamage(id+1)/TankData.Instance.GetCannonDamage(maxIndex);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}
-			}else if(tmbs[i].name.Equals("attack_speed_pb_bg_increase")){					
+			}else if(children[i].name.Equals("attack_speed_pb_bg_increase")){					
 				// A max-level cooldown of exactly 1 makes the ratio the inverse of the current
 				// cooldown. Otherwise max/current makes shorter cooldowns fill more, e.g. max 2
 				// against current 4 gives 0.5.
 				if(TankData.Instance.GetCannonCooldownTime(maxIndex)==1){
-					tmbs[i].GetComponent<UISlider>().value=1/TankData.Instance.GetCannonCooldownTime(id);
+					children[i].GetComponent<UISlider>().value=1/TankData.Instance.GetCannonCooldownTime(id);
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonCooldownTime(maxIndex)/TankData.Instance.GetCannonCooldownTime(id);
+					children[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonCooldownTime(maxIndex)/TankData.Instance.GetCannonCooldownTime(id);
 				}
 				
-			}else if(tmbs[i].name.Equals("next_attack_speed_pb_bg_increase")){					
+			}else if(children[i].name.Equals("next_attack_speed_pb_bg_increase")){					
 
 				// The "next" attack speed bar uses the next level's cooldown. At max level it is full.
 				if(id<maxIndex){
 					if(TankData.Instance.GetCannonCooldownTime(maxIndex)==1){
-						tmbs[i].GetComponent<UISlider>().value=1/TankData.Instance.GetCannonCooldownTime(id+1);
+						children[i].GetComponent<UISlider>().value=1/TankData.Instance.GetCannonCooldownTime(id+1);
 					}else{
-						tmbs[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonCooldownTime(maxIndex)/TankData.Instance.GetCannonCooldownTime(id+1);
+						children[i].GetComponent<UISlider>().value=TankData.Instance.GetCannonCooldownTime(maxIndex)/TankData.Instance.GetCannonCooldownTime(id+1);
 					}
 				}else{
-					tmbs[i].GetComponent<UISlider>().value=1;
+					children[i].GetComponent<UISlider>().value=1;
 				}
 
 				#endregion dierce attacker attrier 
