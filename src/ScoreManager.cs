@@ -132,7 +132,6 @@ public class ScoreManager : MonoBehaviour
 
 			
 			PlaySound.Instance.StartSound("fail",false,0.3f);
-			Icon.spriteName = "win_icon";
 			Icon.spriteName = "fail_icon";
 			TitleIsWin.GetComponent<UISprite>().spriteName="fail";
 			KillEnemyXPValue = 0;
@@ -375,16 +374,16 @@ public class ScoreManager : MonoBehaviour
 		cur_num_no++;
 
 	}
-    private int numberChangeTime = 0;
+    private int numberChangeCount = 0;
 	private void NumberChange(int number)
 	{
         
 		GetLabel(cur_label).text = number.ToString();
-        numberChangeTime+=1;
+        numberChangeCount+=1;
         // The counting sound plays on every fourth update rather than on every frame.
-        if (numberChangeTime % 4 == 0)
+        if (numberChangeCount % 4 == 0)
         {
-            numberChangeTime = 0;
+            numberChangeCount = 0;
             PlaySound.Instance.StartSound("Alloy_Count", false, 0.7f);
         
         }
@@ -413,17 +412,17 @@ public class ScoreManager : MonoBehaviour
 	}
 
 	private float new_XP_percent = 0.0f;
-    private int XPChangeTime = 0;
+    private int XPChangeCount = 0;
 	private void ExperienceEffect()
 	{
 		float old_XP_percent = PlayInfor.Instance.getExpPercent();
 		int old_level = PlayInfor.Instance.getLevel();
 		SavaExp();
 		new_XP_percent = PlayInfor.Instance.getExpPercent();
-		int cur_level = PlayInfor.Instance.getLevel();
+		int new_level = PlayInfor.Instance.getLevel();
 		// A level-up adds 1 so the slider fills past full. For example, going from 0.8 to 0.3
 		// tweens from 0.8 to 1.3, wraps once and lasts 0.5 s.
-		if(cur_level > old_level)
+		if(new_level > old_level)
 		{
 			new_XP_percent+=1;
 		}
@@ -445,11 +444,11 @@ public class ScoreManager : MonoBehaviour
 		int level = (int)number;
 		float slider = number - level;
 		XPSlider.value = slider;
-        XPChangeTime++;
+        XPChangeCount++;
 
-        if(XPChangeTime > 5)
+        if(XPChangeCount > 5)
         {
-            XPChangeTime = 0;
+            XPChangeCount = 0;
             PlaySound.Instance.StartSound("Alloy_Count",false,1.0f);
         }
 		
