@@ -16,7 +16,7 @@ public class LaserPlatform : MonoBehaviour {
     /// <summary>
     /// True means ready; the cannon starts ready.
     /// </summary>
-    private bool is_cooldown = true;
+    private bool is_ready = true;
     private Vector3 up_side = new Vector3(0, 1, 0);
     private Vector3 diretion = Vector3.zero;
     private MoveManager move_manager;
@@ -24,10 +24,6 @@ public class LaserPlatform : MonoBehaviour {
     private GameObject Camera_Obj;
     private float line_angle;
 
-
-    public LaserPlatform()
-    {
-    }
 
     //初始化
     void Start()
@@ -43,14 +39,14 @@ public class LaserPlatform : MonoBehaviour {
 
     void Update()
     {
-        if (!is_cooldown)
+        if (!is_ready)
         {
             // Fill goes from 0 to 1 over cooldown_time seconds; at 5 s and 60 fps about 0.0033 per
             // frame.
             laser_platform_sprite.fillAmount += Time.deltaTime / cooldown_time;
             if (laser_platform_sprite.fillAmount >= 1)
             {
-                is_cooldown = true;
+                is_ready = true;
             }
         }
     }
@@ -59,7 +55,7 @@ public class LaserPlatform : MonoBehaviour {
     /// </summary>
     private void OnPress(bool isDown)
     {
-        if (!is_cooldown)
+        if (!is_ready)
         {
             return;
         }
@@ -75,7 +71,7 @@ public class LaserPlatform : MonoBehaviour {
                return;
             }
             laser.LunchLaser(panel_game.InverseTransformPoint(UICamera.lastHit.point), this, damage, id);
-            is_cooldown = false;
+            is_ready = false;
             laser_platform_sprite.fillAmount = 0;
             // In level 1 the first shot also hides the tutorial tip.
             if (PlayInfor.Instance.getSelectLevel() == 1)
@@ -101,7 +97,7 @@ public class LaserPlatform : MonoBehaviour {
     private void OnDrag(Vector2 pos)
     {
         // Aiming is blocked during cooldown, which also stops the screen from scrolling.
-        if (!is_cooldown)
+        if (!is_ready)
         {
             return;
         }
@@ -111,36 +107,36 @@ public class LaserPlatform : MonoBehaviour {
         }
         Vector3 mousePos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.transform.position.z * (-1)));
        // 执行屏幕移动的相关代码
-        Vector3 pos1 = Camera_Obj.transform.InverseTransformPoint(mousePos);
+        Vector3 mouse_local_pos = Camera_Obj.transform.InverseTransformPoint(mousePos);
         // Dragging past about 140 horizontally or 250 vertically from the camera centre scrolls
         // the map by 10 the other way; only one axis moves per frame.
-        if (pos1.x > 140)
+        if (mouse_local_pos.x > 140)
         {
-            Vector2 temppos;
-            temppos.x = -10;
-            temppos.y = 0;
-             move_manager.OnDrag(temppos);
+            Vector2 scroll_delta;
+            scroll_delta.x = -10;
+            scroll_delta.y = 0;
+             move_manager.OnDrag(scroll_delta);
         }
-        else if (pos1.x < -140)
+        else if (mouse_local_pos.x < -140)
         {
-            Vector2 temppos;
-            temppos.x = 10;
-            temppos.y = 0;
-             move_manager.OnDrag(temppos);
+            Vector2 scroll_delta;
+            scroll_delta.x = 10;
+            scroll_delta.y = 0;
+             move_manager.OnDrag(scroll_delta);
         }
-        else if (pos1.y < -250)
+        else if (mouse_local_pos.y < -250)
         {
-            Vector2 temppos;
-            temppos.x = 0;
-            temppos.y = 10;
-            move_manager.OnDrag(temppos);
+            Vector2 scroll_delta;
+            scroll_delta.x = 0;
+            scroll_delta.y = 10;
+            move_manager.OnDrag(scroll_delta);
         }
-        else if (pos1.y > 250)
+        else if (mouse_local_pos.y > 250)
         {
-            Vector2 temppos;
-            temppos.x = 0;
-            temppos.y = -10;
-            move_manager.OnDrag(temppos);
+            Vector2 scroll_delta;
+            scroll_delta.x = 0;
+            scroll_delta.y = -10;
+            move_manager.OnDrag(scroll_delta);
         }
         laser_head.up = -SetHeadTo(panel_game.InverseTransformPoint(UICamera.lastHit.point));
 
