@@ -33,8 +33,8 @@ public class MoveManager : MonoBehaviour
             if (CannonManager.GetInstance().HaveCannon())
             {
                 // Converts the press point into this object's local space before firing there.
-                Vector3 tankPos = transform.InverseTransformPoint(mLastPos);
-                CannonManager.GetInstance().Fire(tankPos);
+                Vector3 target_pos = transform.InverseTransformPoint(mLastPos);
+                CannonManager.GetInstance().Fire(target_pos);
             }
         }
     }
