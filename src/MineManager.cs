@@ -13,10 +13,6 @@ public class MineManager : MonoBehaviour
         public GameObject mine;
     }
     private GameObject panel;
-    /// <summary>
-    /// Holds -1 and 1.
-    /// </summary>
-    private int[] yy = new int[2] { -1, 1 };
     public GameObject mine_pos;
     private List<MinePoint> mine_points = new List<MinePoint>();
     void Start()
@@ -29,10 +25,10 @@ public class MineManager : MonoBehaviour
         // EnemyRoad instead.
         for (int i = 0; i < mine_pos.transform.childCount; i++)
         {
-            MinePoint temp = new MinePoint();
-            temp.point = mine_pos.transform.GetChild(i).localPosition;
-            temp.mine = null;
-            mine_points.Add(temp);
+            MinePoint mine_point = new MinePoint();
+            mine_point.point = mine_pos.transform.GetChild(i).localPosition;
+            mine_point.mine = null;
+            mine_points.Add(mine_point);
         }
     }
 
@@ -77,14 +73,14 @@ public class MineManager : MonoBehaviour
 
     public void CreateTool(int pos_index)
     {
-        var mine = (GameObject)Instantiate(toolObj);
-        mine.transform.parent = panel.transform;
+        var tool = (GameObject)Instantiate(toolObj);
+        tool.transform.parent = panel.transform;
 
-        mine.transform.localPosition = EnemyRoad.tool_pos[pos_index-1];
+        tool.transform.localPosition = EnemyRoad.tool_pos[pos_index-1];
 
-        mine.transform.localScale = new Vector3(0, 0, 0);
-        TweenScale.Begin(mine, 1.0f, new Vector3(1f, 1f, 1f));
-        Supplieses temp_data = mine.GetComponent<Supplieses>();
+        tool.transform.localScale = new Vector3(0, 0, 0);
+        TweenScale.Begin(tool, 1.0f, new Vector3(1f, 1f, 1f));
+        Supplieses temp_data = tool.GetComponent<Supplieses>();
         temp_data.SetData(id);
     }
 }
