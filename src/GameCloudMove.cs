@@ -12,7 +12,7 @@ public class GameCloudMove : MonoBehaviour
 		"cloud1", "cloud2", "cloud3", "cloud4"
 	};
 	
-	int init_sprite;
+	int sprite_index;
 	int init_index;
 	int delay_time;
 	
@@ -67,8 +67,8 @@ public class GameCloudMove : MonoBehaviour
 	{
 		yield return new WaitForSeconds (t);
 		
-		init_sprite = Random.Range(0, 4);
-		this.cloud_sprite.SetSprite(sprites[init_sprite]);
+		sprite_index = Random.Range(0, 4);
+		this.cloud_sprite.SetSprite(sprites[sprite_index]);
 		
 		this.m_transform.localPosition = init_position[init_index-1];
 		
