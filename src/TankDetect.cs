@@ -101,22 +101,22 @@ public class TankDetect {
          * add one in EnemyAttackRelate . 
          * */
 
-        string[] st1 = { "SelfCar", "SelfTank", "SelfPlane","SelfMine", "MineMountain" ,"Supplieses","MainBase" ,"NormalBase"};
-        string[] st2 = { "EnemyCar", "EnemyTank", "EnemyPlane", "EnemyBoss", "UFO" };
+        string[] self_tags = { "SelfCar", "SelfTank", "SelfPlane","SelfMine", "MineMountain" ,"Supplieses","MainBase" ,"NormalBase"};
+        string[] enemy_tags = { "EnemyCar", "EnemyTank", "EnemyPlane", "EnemyBoss", "UFO" };
 
-        for (int i = 0; i < st1.Length; i++)
+        for (int i = 0; i < self_tags.Length; i++)
         {
-            SelfSet.Add(st1[i]);
+            SelfSet.Add(self_tags[i]);
             // Self and enemy tag names must stay distinct, or Hashtable.Add throws on the
             // duplicate key.
-            TagNum.Add(st1[i], i);
+            TagNum.Add(self_tags[i], i);
         }
 
-        for (int i = 0; i < st2.Length; i++)
+        for (int i = 0; i < enemy_tags.Length; i++)
         {
-            EnemySet.Add(st2[i]);
+            EnemySet.Add(enemy_tags[i]);
             // Enemy index i must stay below the column count (5) of both tables.
-            TagNum.Add(st2[i], i);
+            TagNum.Add(enemy_tags[i], i);
         }
 
         /* first attack second */
