@@ -49,8 +49,7 @@ public class ResourceBase : MonoBehaviour
             LinearDrawOnMinePlatform light_line = baseList[i].GetComponent<LinearDrawOnMinePlatform>();
 
             light_line.clearThePath();
-            Vector3 mainbase = light_line.firstP;
-            light_line.AddPointInPath(mainbase);
+            light_line.AddPointInPath(light_line.firstP);
             light_line.AddPointInPath(transform.localPosition);
 
         }
@@ -71,10 +70,10 @@ public class ResourceBase : MonoBehaviour
             LinearDrawOnMinePlatform light_line = baseList[i].GetComponent<LinearDrawOnMinePlatform>();
             light_line.clearThePath();
             factory.CallBackAllTank();
-            bool has_mine_but_too_far = factory.FindAndGotoNewMine();
+            bool found_new_mine = factory.FindAndGotoNewMine();
             // When no other mine is found the base is marked as having none and its tanks are
             // recalled again.
-            if (false == has_mine_but_too_far)
+            if (false == found_new_mine)
             {
                 factory.mine_status = SelfMineFactory.MineStatus.NoMine;
                 factory.CallBackAllTank();
