@@ -62,7 +62,7 @@ public class Supplieses : ResourceBase
         id = tool_id;
         hp = EnemyData.Instance.GetBloodById(id);
         heal_hp = EnemyData.Instance.GetHealById(id);
-        string haveName = EnemyData.Instance.GetSpriteNameById(id);
+        string sprite_name = EnemyData.Instance.GetSpriteNameById(id);
         is_moving = false;
         if (null == damage_cal)
         {
@@ -73,8 +73,6 @@ public class Supplieses : ResourceBase
         damage_cal.hp = hp;
         damage_cal.max_hp = hp;
         damage_cal.self_id = id;
-        // The bar is cleared and then set again.
-        damage_cal.blood = null;
         damage_cal.protect_percent = 1;
         damage_cal.blood = blood;
 
@@ -82,7 +80,7 @@ public class Supplieses : ResourceBase
         {
             sprite = this.GetComponent<tk2dSprite>();
         }
-        sprite.SetSprite(haveName);
+        sprite.SetSprite(sprite_name);
     }
 
     /// <summary>
