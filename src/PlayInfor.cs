@@ -396,7 +396,7 @@ public class PlayInfor : MonoBehaviour
         myExpPercent = DesCode.FloatToView(myExpPercent);
         myLevel = DesCode.IntToView(myLevel);
 
-        float gNum;
+        float level_value;
         if (myExp < a1)
         {
             myLevel = 1;
@@ -406,9 +406,9 @@ public class PlayInfor : MonoBehaviour
         {
             // myExp / a1 is float division because a1 is a float, so experience between the
             // thresholds moves the bar smoothly.
-            gNum = Mathf.Log(((myExp / a1) + 1), q);
-            myLevel = (int)gNum;
-            myExpPercent = gNum - myLevel;
+            level_value = Mathf.Log(((myExp / a1) + 1), q);
+            myLevel = (int)level_value;
+            myExpPercent = level_value - myLevel;
         }
         myLevel = DesCode.IntToMomey(myLevel);
         myExpPercent = DesCode.FloatToMoney(myExpPercent);
@@ -704,9 +704,8 @@ public class PlayInfor : MonoBehaviour
         {
             stars[i] = DesCode.GetDesInt(starsStr + i);
         }
-        // This local q hides the growth-rate field q used by calExp, but only within this method.
-        int q = DesCode.GetInt(playArrowEffectStr);
-        if (q == 0)
+        int arrow_effect_flag = DesCode.GetInt(playArrowEffectStr);
+        if (arrow_effect_flag == 0)
         {
             playArrowEffect = false;
         }
