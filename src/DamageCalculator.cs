@@ -186,7 +186,6 @@ public class DamageCalculator : MonoBehaviour {
 		//***Hide Enemy's shield if Enemy is damaged***
 		if(object_type == ObjectType.Enemy && shield_obj.activeSelf){
 			float percent=hp / max_hp;
-			Vector3 temp=scale + new Vector3(0.05f,0.05f,0);
 			// Below 40% hp the shield is hidden and stays hidden, because the outer check skips
 			// inactive shields.
 			if(percent < 0.4){
