@@ -327,8 +327,7 @@ public class BtnControl : MonoBehaviour
 	
 	void AllTankSpeedUp()
 	{
-		int i = 0 ;
-		for(i = 0 ; i < ITankFactory.AllTankList.Count ; i++)
+		for(int i = 0 ; i < ITankFactory.AllTankList.Count ; i++)
 		{
 			GameObject tank = ITankFactory.AllTankList[i];
 			if (null != tank)
@@ -347,8 +346,7 @@ public class BtnControl : MonoBehaviour
 	
 	void AllTankSpeedDown()
 	{
-		int i = 0 ;
-		for(i = 0 ; i < ITankFactory.AllTankList.Count ; i++)
+		for(int i = 0 ; i < ITankFactory.AllTankList.Count ; i++)
 		{
 			GameObject tank = ITankFactory.AllTankList[i];
 			if (null != tank)
