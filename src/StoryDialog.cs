@@ -15,12 +15,12 @@ public class StoryDialog : MonoBehaviour {
 	private UILabel help_text;
 	public GameObject[] disappear_obj;
 	DialogItem dialog_item;
-	private int item_count;
+	private int item_index;
 	private int item_length;
 	private int cur_level;
 	private float orig_timescale;
 	private bool[] active_state;
-	bool flag = true;
+	bool is_first_close = true;
 	public void ShowStoryDialog(int thislevel, int thiswave){
 		cur_level = thislevel;
 		// Content ID packs level and wave, e.g. level 3 wave 2 gives 302; waves must stay below
@@ -44,7 +44,7 @@ public class StoryDialog : MonoBehaviour {
 	
 	
 	private void ShowFirstDialog(){
-		item_count = 0;
+		item_index = 0;
 		item_length = dialog_item.Count;
 		SetDisappearObj();
 		
@@ -60,22 +60,22 @@ public class StoryDialog : MonoBehaviour {
 			help_text = image_dialog.FindChild("text").GetComponent<UILabel>();
 		}
 		
-		if(dialog_item.getTypeById(item_count).CompareTo("msg") == 0){
-			actor_left.spriteName = dialog_item.getImageById(item_count);
+		if(dialog_item.getTypeById(item_index).CompareTo("msg") == 0){
+			actor_left.spriteName = dialog_item.getImageById(item_index);
 			actor_left.MakePixelPerfect();
-			text_left.text = dialog_item.getContentById(item_count);
+			text_left.text = dialog_item.getContentById(item_index);
 			actor_left_dialog.gameObject.SetActive(true);
 		}
-		else if(dialog_item.getTypeById(item_count).CompareTo("guide_image") == 0){
-			guide_image.spriteName = dialog_item.getImageById(item_count);
+		else if(dialog_item.getTypeById(item_index).CompareTo("guide_image") == 0){
+			guide_image.spriteName = dialog_item.getImageById(item_index);
 			guide_image.MakePixelPerfect();
-			guide_text.text = dialog_item.getContentById(item_count);
+			guide_text.text = dialog_item.getContentById(item_index);
 			guide_image_dialog.gameObject.SetActive(true);
 		}		
-		else if(dialog_item.getTypeById(item_count).CompareTo("help_image") == 0){
-			help_image.spriteName = dialog_item.getImageById(item_count);
+		else if(dialog_item.getTypeById(item_index).CompareTo("help_image") == 0){
+			help_image.spriteName = dialog_item.getImageById(item_index);
 			help_image.MakePixelPerfect();
-			help_text.text = dialog_item.getContentById(item_count);
+			help_text.text = dialog_item.getContentById(item_index);
 			image_dialog.gameObject.SetActive(true);
 		}	
 	}
@@ -89,36 +89,36 @@ public class StoryDialog : MonoBehaviour {
 		image_dialog.gameObject.SetActive(false);
 		
 		PlaySound.Instance.StartSound("click", false, 1f);
-		item_count++;
-		if(item_count >= item_length){
+		item_index++;
+		if(item_index >= item_length){
 			ResumeObj();
 			return;
 		}
-		if(dialog_item.getTypeById(item_count).CompareTo("msg") == 0){
+		if(dialog_item.getTypeById(item_index).CompareTo("msg") == 0){
 		
 			// Speaker side follows the message's position, not its content: even indices show on
 			// the left, odd on the right, so item 0 is always left.
-			if(item_count%2 == 0){
-				actor_left.spriteName = dialog_item.getImageById(item_count);
+			if(item_index%2 == 0){
+				actor_left.spriteName = dialog_item.getImageById(item_index);
 				actor_left.MakePixelPerfect();
-				text_left.text = dialog_item.getContentById(item_count);
+				text_left.text = dialog_item.getContentById(item_index);
 				actor_left_dialog.gameObject.SetActive(true);
 			}else{
-				actor_right.spriteName = dialog_item.getImageById(item_count);
+				actor_right.spriteName = dialog_item.getImageById(item_index);
 				actor_right.MakePixelPerfect();
-				text_right.text = dialog_item.getContentById(item_count);
+				text_right.text = dialog_item.getContentById(item_index);
 				actor_right_diaog.gameObject.SetActive(true);
 			}
-		}else if(dialog_item.getTypeById(item_count).CompareTo("guide_image") == 0){
-			guide_image.spriteName = dialog_item.getImageById(item_count);
+		}else if(dialog_item.getTypeById(item_index).CompareTo("guide_image") == 0){
+			guide_image.spriteName = dialog_item.getImageById(item_index);
 			guide_image.MakePixelPerfect();
-			guide_text.text = dialog_item.getContentById(item_count);
+			guide_text.text = dialog_item.getContentById(item_index);
 			guide_image_dialog.gameObject.SetActive(true);
 		}	
-		else if(dialog_item.getTypeById(item_count).CompareTo("help_image") == 0){
-			help_image.spriteName = dialog_item.getImageById(item_count);
+		else if(dialog_item.getTypeById(item_index).CompareTo("help_image") == 0){
+			help_image.spriteName = dialog_item.getImageById(item_index);
 			help_image.MakePixelPerfect();
-			help_text.text = dialog_item.getContentById(item_count);
+			help_text.text = dialog_item.getContentById(item_index);
 			image_dialog.gameObject.SetActive(true);
 		}
 		
@@ -150,9 +150,9 @@ public class StoryDialog : MonoBehaviour {
 		}
 		TouchLayerControl.SetGameTouch(true);
 		// Runs once per instance, after the first level 1 dialog closes.
-		if(flag&&cur_level == 1)
+		if(is_first_close&&cur_level == 1)
 		{
-			flag = false;
+			is_first_close = false;
 			TouchLayerControl.SetGameTouchWithTips(false);
 		}
 	}
