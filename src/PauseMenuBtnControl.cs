@@ -29,7 +29,7 @@ public class PauseMenuBtnControl : MonoBehaviour
     /// Static, so it is shared by all button instances. Restart or Home sets it, and the Confirm
     /// button's EndGameEvent reads it: 0 reloads GameScene and 1 goes home.
     /// </summary>
-    private static int type = 0;
+    private static int confirm_action = 0;
     // Use this for initialization
 
     void Start()
@@ -101,14 +101,14 @@ public class PauseMenuBtnControl : MonoBehaviour
             sure_win_content.text = restart_content;
             pause_win.SetActive(false);
             sure_win.SetActive(true);
-            type = 0;
+            confirm_action = 0;
         }
         else if (this.name == "Home")
         {
             sure_win_content.text = home_content;
             pause_win.SetActive(false);
             sure_win.SetActive(true);
-            type = 1;
+            confirm_action = 1;
         }
         else if (this.name == "Help")
         {
@@ -186,7 +186,7 @@ public class PauseMenuBtnControl : MonoBehaviour
 
     void EndGameEvent()
     {
-        if (type == 0)
+        if (confirm_action == 0)
         {
             Application.LoadLevel("GameScene");
         }
