@@ -10,16 +10,16 @@ public class SelfCar : Tank
 
     public override bool Attack(GameObject target)
     {
-        int is_ok = TankDetect.GetInstance().Dectect(gameObject.tag, target.tag);
+        int detect_result = TankDetect.GetInstance().Dectect(gameObject.tag, target.tag);
         if (is_keepmoving)
         {
             is_dis_ok = Fire(target);
         }
-        else if (is_ok == 1)
+        else if (detect_result == 1)
         {
             is_dis_ok = RotateAndFire(target);
         }
-        else if (is_ok < int.MaxValue)
+        else if (detect_result < int.MaxValue)
         {
             is_dis_ok = Fire(target);
         }
