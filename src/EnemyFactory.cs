@@ -54,25 +54,25 @@ public class EnemyFactory : ITankFactory{
 
     //刷新出敌人
     //pos_index 起始节点
-    //flag true 强制一次性走完整个路线
-    public void LanuchEnemy(int pos_index, bool flag = false) {
+    //force_full_route true 强制一次性走完整个路线
+    public void LanuchEnemy(int pos_index, bool force_full_route = false) {
         this.pos_index = pos_index;
-        int temp_index;
-        if (flag)
+        int spawn_index;
+        if (force_full_route)
         {
-            temp_index = 8;
+            spawn_index = 8;
         }
         else
         {
             // Start points are 1-based; forced mode uses slot 8, the ninth spawn position.
-            temp_index = pos_index - 1;
+            spawn_index = pos_index - 1;
         }
-        Vector3 NewPosition = GetInitPoint(EnemyRoad.enemy_factory_pos[temp_index]);
+        Vector3 NewPosition = GetInitPoint(EnemyRoad.enemy_factory_pos[spawn_index]);
 
         Vector3 NewDirection = GetInitDirection(NewPosition);
         GameObject temp_go = GetTank();
         //设置敌人程序直接走完路线
-        if (flag)
+        if (force_full_route)
         {
             Enemy enemy_script = temp_go.GetComponent<Enemy>();
             enemy_script.ClearPath();
