@@ -36,7 +36,7 @@ public class initAllTable : MonoBehaviour {
 		}
 		table_panel_prefab = Resources.Load("TankChoose2d/TablePanel");
 		item_prefab = Resources.Load("TankChoose2d/TankItem");
-		float cal = 0;
+		float row_count = 0;
 		for (int ti = 1; ti <=6; ti++) {
 			GameObject table_panel = (GameObject)Instantiate(table_panel_prefab);
 			table_panel.name = "tablePanel"+ti;
@@ -46,13 +46,13 @@ public class initAllTable : MonoBehaviour {
 			GameObject theGameObj = table_panel.gameObject.transform.GetChild(0).gameObject;
 			if(ti == 1){
 				for (int i = 1; i <=5; i++) {
-					setDataForTableView(i,(int)cal,theGameObj,true);
-					cal += num_kind[i-1];
+					setDataForTableView(i,(int)row_count,theGameObj,true);
+					row_count += num_kind[i-1];
 
 				}
 				table_panel.transform.localPosition = new Vector3(0,364f,0);
 				// Scroll extent is 190.2 per row minus 513.1, e.g. 25 rows give 4241.9.
-				theSm.setGameObjeAndWidth(theGameObj,190.2f* cal - 513.1f);
+				theSm.setGameObjeAndWidth(theGameObj,190.2f* row_count - 513.1f);
 				int index1 = 0;
 				// Open items are placed first, then locked ones, each 190 apart.
 				foreach(Transform child_child1 in theGameObj.transform){
@@ -104,15 +104,15 @@ public class initAllTable : MonoBehaviour {
 		item_prefab = null;
 	}
 
-	IEnumerator setDataForTableViewAsync(int number,int cal,GameObject gaObj,bool is_first_panel){
-		setDataForTableView(number,cal,gaObj,is_first_panel);
+	IEnumerator setDataForTableViewAsync(int number,int row_offset,GameObject gaObj,bool is_first_panel){
+		setDataForTableView(number,row_offset,gaObj,is_first_panel);
 		yield return 0;
 	}
 	
 	/// <summary>
 	/// Building ids are category*100 + slot*10 + 1, e.g. category 2 slot 3 gives 231.
 	/// </summary>
-	void setDataForTableView(int number,int cal,GameObject gameObj,bool is_first_panel){
+	void setDataForTableView(int number,int row_offset,GameObject gameObj,bool is_first_panel){
 		for (int i = 1; i <=num_kind[number-1]; i++) {
 			int id = number*100+i*10+1;
 			// Ids below 120 only occur for category 1 slot 1, which is shown only on panel 1.
@@ -121,22 +121,22 @@ public class initAllTable : MonoBehaviour {
 			int g_level = PlayInfor.Instance.getGameLevel();
 			int buildLevel = TankData.Instance.GetBuildingLockLevelById(id);
 			int buildGLevel = TankData.Instance.GetBuildingMinOpenLevelById(id);
-			int l = TankStatusInfor.Instance.getTankStatus(number,i);
+			int owned_level = TankStatusInfor.Instance.getTankStatus(number,i);
 
 			GameObject table_item = (GameObject)Instantiate(item_prefab);
 			table_item.name = "item"+number+""+i;
 			itemScript theItem = table_item.GetComponent<itemScript>();
 			theItem.setBuildingNameLabel(""+TankData.Instance.GetBuildingNameById(id));
-			theItem.setLevelLabel(""+l);
+			theItem.setLevelLabel(""+owned_level);
 			theItem.setDetailInfor(TankData.Instance.GetBuildingDescriById(id));
-			if(l == TankData.Instance.GetBuildingMaxLevelById(id)){
+			if(owned_level == TankData.Instance.GetBuildingMaxLevelById(id)){
 				theItem.setCost("MAX");
-			}else if(l == 0){
+			}else if(owned_level == 0){
 				theItem.setCost(""+TankData.Instance.GetBuildingBuyCostById(id));
 			}else{
 				// Cost of the next level is looked up at id plus current level, e.g. 231 at level
 				// 2 reads 233.
-				theItem.setCost(""+TankData.Instance.GetBuildingBuyCostById(id+l));
+				theItem.setCost(""+TankData.Instance.GetBuildingBuyCostById(id+owned_level));
 			}
 			theItem.setSpBuildBg(TankData.Instance.GetBuildingSpriteNameById(id));
 			if(number == 1 && i == 1){
@@ -146,7 +146,7 @@ public class initAllTable : MonoBehaviour {
 			}
 
 			menuBtnManager theBtnManager = table_item.GetComponent<menuBtnManager>();
-			if(l > 0){
+			if(owned_level > 0){
 				theBtnManager.setOpen(true);
 				theItem.setBuyBar("upgrade_bg");
 				theItem.setLockBar(false);
@@ -177,7 +177,7 @@ public class initAllTable : MonoBehaviour {
 				theItem.setBuyBar("buyBar");
 				theItem.setLockSig(true,buildLevel);
 				theItem.setLockSig2(false,0);
-			}else if(l == 0){
+			}else if(owned_level == 0){
 				theBtnManager.setOpen(false);
 				theItem.setBuyBar("buyBar");
 				theItem.setCost("");
@@ -194,26 +194,26 @@ public class initAllTable : MonoBehaviour {
 
 			// Payment type comes from the id of the price shown: the next level's, or the base id
 			// at level 0.
-			if(TankData.Instance.GetBuildingBuyTypeById(id+l) == "golden"){
+			if(TankData.Instance.GetBuildingBuyTypeById(id+owned_level) == "golden"){
 				theItem.setSpDec2("golden");
 
 				// The tip needs strictly more currency than the next level's price shown on the card.
-				if(upgrade_tips && l != 0 && PlayInfor.Instance.getGolden() > TankData.Instance.GetBuildingBuyCostById(id+l)){
+				if(upgrade_tips && owned_level != 0 && PlayInfor.Instance.getGolden() > TankData.Instance.GetBuildingBuyCostById(id+owned_level)){
 					upgrade_tips = false;
 					initScene tScene = initObj.GetComponent<initScene>();
 					tScene.setIsShowingAlter(true);
 					myAlertManager.addAlertDialog();
-					ShowTips.Show(ShowTips.TipsType.UpgradeBuilding, id+l,GameObject.Find("Anchor"),alertDiaObj,"showScrollZone");
+					ShowTips.Show(ShowTips.TipsType.UpgradeBuilding, id+owned_level,GameObject.Find("Anchor"),alertDiaObj,"showScrollZone");
 				}
 			}else{
 				theItem.setSpDec2("money");
 
-				if(upgrade_tips && l != 0 && PlayInfor.Instance.getMoney() > TankData.Instance.GetBuildingBuyCostById(id+l)){
+				if(upgrade_tips && owned_level != 0 && PlayInfor.Instance.getMoney() > TankData.Instance.GetBuildingBuyCostById(id+owned_level)){
 					upgrade_tips = false;
 					initScene tScene = initObj.GetComponent<initScene>();
 					tScene.setIsShowingAlter(true);
 					myAlertManager.addAlertDialog();
-					ShowTips.Show(ShowTips.TipsType.UpgradeBuilding, id+l,GameObject.Find("Anchor"),alertDiaObj,"showScrollZone");
+					ShowTips.Show(ShowTips.TipsType.UpgradeBuilding, id+owned_level,GameObject.Find("Anchor"),alertDiaObj,"showScrollZone");
 				}
 			}
 
@@ -221,9 +221,9 @@ public class initAllTable : MonoBehaviour {
 
 			// Category 1 outside panel 1 shifts up one row to fill the skipped slot.
 			if(number == 1 && !is_first_panel){
-				table_item.transform.localPosition = new Vector3(0,-190*(i+cal-1),0);
+				table_item.transform.localPosition = new Vector3(0,-190*(i+row_offset-1),0);
 			}else{
-				table_item.transform.localPosition = new Vector3(0,-190*(i+cal),0);
+				table_item.transform.localPosition = new Vector3(0,-190*(i+row_offset),0);
 			}
 			table_item.transform.localScale = new Vector3(1,1,1);
 		}
