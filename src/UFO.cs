@@ -19,7 +19,7 @@ public class UFO : MonoBehaviour
     public UFOFactory factroy;
     private UFODamageCalculator damage_calculator;
     private float self_rotate_speed = 50f;
-    private float self_change;
+    private float self_rotate_step;
     public Vector3 guiding_point;
     public float rotate_angel;
     public float rotate_cal;
@@ -39,7 +39,7 @@ public class UFO : MonoBehaviour
         s_transform = transform.GetChild(0).transform;
         // Computed once in Start from that frame's deltaTime, so the child's spin rate per frame
         // stays fixed after spawning rather than following frame time.
-        self_change = self_rotate_speed * Time.deltaTime;
+        self_rotate_step = self_rotate_speed * Time.deltaTime;
     }
 
     void Update()
@@ -53,7 +53,7 @@ public class UFO : MonoBehaviour
     {
         if (!is_moveforward)
             return;
-        s_transform.Rotate(new Vector3(0,0,self_change));
+        s_transform.Rotate(new Vector3(0,0,self_rotate_step));
     }
 
     public void MoveForward()
