@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Singleton pool of missiles under BulletPanel; reuse is last-in first-out.
 /// </summary>
 public class MissilePool {
-	private UnityEngine.Object bullet_resouce;
+	private UnityEngine.Object missile_prefab;
 	
 	private Transform game_panel;
 
@@ -42,20 +42,20 @@ public class MissilePool {
 	{
 		if (unuse_missile_list.Count > 0)
 		{
-			GameObject bullet = unuse_missile_list[unuse_missile_list.Count - 1];
+			GameObject missile = unuse_missile_list[unuse_missile_list.Count - 1];
 			unuse_missile_list.RemoveAt(unuse_missile_list.Count - 1);
-			bullet.SetActive(true);
+			missile.SetActive(true);
 
             // SetData runs on every reuse so attacker, damage and speed never carry over from the
             // last shot.
-            bullet.GetComponent<Missile>().SetData(attack_id, damage);
-            return bullet;
+            missile.GetComponent<Missile>().SetData(attack_id, damage);
+            return missile;
 		}
 		
-		//otherwise instance a new bullet
-		GameObject obj= CreateBullet();
+		//otherwise instance a new missile
+		GameObject obj= CreateMissile();
 		
-		// return new bullet object
+		// return new missile object
 		obj.GetComponent<Missile>().SetData(attack_id, damage);
 		return obj;
 		
@@ -72,14 +72,14 @@ public class MissilePool {
 		bullet.transform.position = init_pos;
 	}
 	
-	private GameObject CreateBullet()
+	private GameObject CreateMissile()
 	{
-		if (bullet_resouce == null)
+		if (missile_prefab == null)
 		{
-			bullet_resouce = Resources.Load("GameScene/Missile");
+			missile_prefab = Resources.Load("GameScene/Missile");
 		}
 
-		GameObject obj= (GameObject)GameObject.Instantiate(bullet_resouce);
+		GameObject obj= (GameObject)GameObject.Instantiate(missile_prefab);
 		if (game_panel == null)
 		{
 			game_panel = GameObject.Find("BulletPanel").transform;
