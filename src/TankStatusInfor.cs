@@ -61,11 +61,9 @@ public class TankStatusInfor : MonoBehaviour {
 	/*set all the tank's status to locked except the first one,this is the first init value, if enter this ,*/
 	public void initTankStatusAtFirstTime()
 	{
-		int i =0;
-		int j=0;
-		for(i=0;i<5;i++)
+		for(int i=0;i<5;i++)
 		{
-			for(j=0;j<num_kind[i];j++)
+			for(int j=0;j<num_kind[i];j++)
 			{
 				tank[i,j]=0;
 				is_first_time_show[i,j]=1;
@@ -80,13 +78,11 @@ public class TankStatusInfor : MonoBehaviour {
 
 	public void saveAllTankStatus()
 	{
-		int i=0;
-		int j=0;
 		string name_str;
 		string show_name_str;
-		for(i=0;i<5;i++)
+		for(int i=0;i<5;i++)
 		{
-			for(j=0;j<num_kind[i];j++)
+			for(int j=0;j<num_kind[i];j++)
 			{
                 // The key is the prefix plus the zero-based group and kind indices; for example,
                 // group 1 and kind 2 gives "status12".
@@ -113,13 +109,11 @@ public class TankStatusInfor : MonoBehaviour {
 
 	public void readTankStatus()
 	{
-		int i=0;
-		int j=0;
 		string name_str;
 		string show_name_str;
-		for(i=0;i<5;i++)
+		for(int i=0;i<5;i++)
 		{
-			for(j=0;j<num_kind[i];j++)
+			for(int j=0;j<num_kind[i];j++)
 			{
                 name_str = basic_name_str + i + j;
                 show_name_str = show_str + i + j;
@@ -149,10 +143,9 @@ public class TankStatusInfor : MonoBehaviour {
 
 	public bool IsAllTankNotBuy()
 	{
-		int i=0;int j=0;
-		for(i=0;i<5;i++)
+		for(int i=0;i<5;i++)
 		{
-			for(j=0;j<num_kind[i];j++)
+			for(int j=0;j<num_kind[i];j++)
 			{
 				if(i==0 && j==0)
 				{
