@@ -4,7 +4,6 @@ using UnityEngine;
 /// Enemy Boss 工厂类
 /// </summary>
 public class EnemyBossFactory : EnemyFactory {
-	// private
 	private bool isInit;
 	private EnemyBoss tank_script;
 
@@ -12,10 +11,8 @@ public class EnemyBossFactory : EnemyFactory {
 	private GameObject blood_obj;
 	private GameObject effect_panel;
 
-	// tank_obj_temp
 	private GameObject tank_obj_temp;
 
-	// orig_scale
 	private Vector3 orig_scale = new Vector3(1f,1f,1f);
 
 	void Start () {
