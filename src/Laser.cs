@@ -24,10 +24,6 @@ public class Laser : MonoBehaviour {
     private float damage;
     private int attack_id;
 
-    public Laser()
-    {
-
-    }
     public void LunchLaser(Vector3 tar_pos, LaserPlatform laser_pla, float thisdamage, int attackid)
     {
 
