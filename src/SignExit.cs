@@ -70,10 +70,6 @@ public class SignExit : MonoBehaviour {
 		{
 			PlayInfor.Instance.addMoney(number);
 		}
-		else
-		{
-
-		}
 	}
 
 	void OnClick()
