@@ -9,7 +9,7 @@ public class LoadingEffect : MonoBehaviour
     public GameObject light_block;
     private Vector3 light_block_pos;
     public GameObject up;
-    public GameObject down;     // Use this for initialization
+    public GameObject down;
     void Start()
     {
         transform.position = Vector3.zero;
