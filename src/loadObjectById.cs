@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Same one-per-frame activation; the static id is not read here.
+/// Activates each of Objects one per frame; the static id is not read here.
 /// </summary>
 public class loadObjectById : MonoBehaviour {
 	public GameObject[] Objects;
