@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public class AndroidJavaObject
     {
-        internal AndroidJavaObject(string className)
+        internal AndroidJavaObject()
         {
         }
 
@@ -21,7 +21,7 @@ namespace UnityEngine
         {
             if (fieldName == "currentActivity" && typeof(T).IsAssignableFrom(typeof(AndroidJavaObject)))
             {
-                return (T)(object)new AndroidJavaObject("currentActivity");
+                return (T)(object)new AndroidJavaObject();
             }
             return default(T);
         }
